@@ -1,0 +1,129 @@
+using SWAN.Infrastructure.IOHelpers;
+using SWAN.UI.Wizard;
+
+namespace SWAN.UI.GUITool
+{
+    /// <summary>
+    /// Popup step to edit the step of a batch run
+    /// </summary>
+    public partial class BatchRunPopupStep : Form
+    {
+        #region Declarations
+
+        private WizardPages currentWizardStep;
+
+        private int currentProjectIndex;
+
+        #endregion Declarations
+
+        #region Initialisation
+
+        /// <summary>
+        /// Pop up form to edit the step of a batch run
+        /// </summary>
+        public BatchRunPopupStep()
+        {
+            InitializeComponent();
+        }
+
+        #endregion Initialisation
+
+        #region Events
+
+        /// <summary>
+        /// Method to communicate with main form about the batch run step is updated
+        /// </summary>
+        public event BatchRunPopupStepUpdatedEventHandler BatchRunPopupStepUpdated;
+
+        #endregion Events
+
+        #region Other Functions
+
+        /// <summary>
+        /// Method to add the control on the step to the mainPanel of the step tool.
+        /// </summary>
+        /// <param name="newPage"> Total control page created to add to the mainPanel</param>
+        public void SetControl(Control newPage,
+                               string stepTitle,
+                               WizardPages currentWizardStep,
+                               int currentProjectIndex)
+        {
+            // Kept so Save can report which step and which project entry were edited.
+            this.currentWizardStep = currentWizardStep;
+            this.currentProjectIndex = currentProjectIndex;
+            Text = stepTitle;
+
+            // Only one page is hosted at a time; the page shown before is removed first.
+            mainPanel.Controls.Clear();
+            mainPanel.Controls.Add(newPage);
+            newPage.Dock = DockStyle.Fill;
+        }
+
+        #endregion Other Functions
+
+        #region Form Functions
+
+        /// <summary>
+        /// Method to control the closing event
+        /// </summary>
+        private void BatchRunPopupStep_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Only closes started by the user are confirmed; other close reasons go ahead
+            // unchanged.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                var result = UIHelper.ShowWarningMessage(this, "Any changes made will be lost, continue?",
+                    new TaskDialogButtonCollection { TaskDialogButton.OK, TaskDialogButton.Cancel });
+
+                if (result == TaskDialogButton.Cancel)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                else
+                {
+                    // Even after the user confirms, the close is cancelled and the form is hidden
+                    // instead, so the same instance can be shown again.
+                    e.Cancel = true;
+                    Hide();
+                }
+            }
+        }
+
+        #endregion Form Functions
+
+        /// <summary>
+        /// Method on save button click to communicate with main form.
+        /// </summary>
+        private void SaveBtn_Click(object sender, EventArgs e)
+        {
+            // Throws if nothing has subscribed; the Task the handler returns is neither awaited
+            // nor watched here.
+            BatchRunPopupStepUpdated.Invoke(
+                this, new BatchRunPopupStepUpdatedEventHandlerArgs(currentWizardStep, currentProjectIndex));
+        }
+
+        #region Nested Types
+        public class BatchRunPopupStepUpdatedEventHandlerArgs
+        {
+            public BatchRunPopupStepUpdatedEventHandlerArgs(WizardPages batchRunWizardStepUpdated,
+                int projectDataIndexUpdated)
+            {
+                BatchRunWizardStepUpdated = batchRunWizardStepUpdated;
+                ProjectDataIndexUpdated = projectDataIndexUpdated;
+            }
+
+            public int ProjectDataIndexUpdated { get; }
+
+            public WizardPages BatchRunWizardStepUpdated { get; }
+        }
+        
+        /// <summary>
+        /// The handler returns a Task so subscribers can be async, but the invoke above does not
+        /// wait for it.
+        /// </summary>
+        public delegate Task BatchRunPopupStepUpdatedEventHandler(object sender,
+            BatchRunPopupStepUpdatedEventHandlerArgs args);
+        #endregion
+    }
+}

@@ -76,7 +76,7 @@ namespace SWAN.CLI
         {
             // Repeated reports of the same status are dropped, except Working, which is printed
             // again whenever its message text changes.
-            if (processingStatus != e.Status || (e.Status == ProcessingStatus.Working && processingMessage != e.Message))
+            if (processingStatus != e.Status || (e.Status == ProcessingStatus.ProgressUpdate && processingMessage != e.Message))
             {
                 processingStatus = e.Status;
                 processingMessage = e.Message;
@@ -84,19 +84,19 @@ namespace SWAN.CLI
                 switch (processingStatus)
                 {
 
-                    case ProcessingStatus.ProcessingStarted:
+                    case ProcessingStatus.Starting:
                         Console.WriteLine(Ident + ProcessingStarted);
                         break;
 
-                    case ProcessingStatus.Loading:
+                    case ProcessingStatus.LoadingParameters:
                         Console.WriteLine(Ident + LoadingParameterFiles);
                         break;
 
-                    case ProcessingStatus.LoadingDataFiles:
+                    case ProcessingStatus.LoadingFOCUSData:
                         Console.WriteLine(Ident + LoadingDataFiles);
                         break;
 
-                    case ProcessingStatus.ProcessingRunOff:
+                    case ProcessingStatus.ProcessingRunoff:
                         Console.WriteLine(Ident + ProcessingRunOff);
                         break;
 
@@ -104,19 +104,19 @@ namespace SWAN.CLI
                         Console.WriteLine(Ident + ProcessingSprayDrift);
                         break;
 
-                    case ProcessingStatus.ProcessingDryDeposition:
+                    case ProcessingStatus.ProcessingDAV:
                         Console.WriteLine(Ident + ProcessingDryDeposition);
                         break;
 
-                    case ProcessingStatus.FinalizingProjectFiles:
+                    case ProcessingStatus.Saving:
                         Console.WriteLine(Ident + FinalizingProjectFiles);
                         break;
 
-                    case ProcessingStatus.ProcessingComplete:
+                    case ProcessingStatus.Finished:
                         Console.WriteLine(Ident + ProcessingCompleted);
                         break;
 
-                    case ProcessingStatus.Working:
+                    case ProcessingStatus.ProgressUpdate:
                         Console.WriteLine(Ident + Working, e.Message);
                         break;
                 }
@@ -248,13 +248,13 @@ namespace SWAN.CLI
             try
             {
                 var processingService = new ProcessingService(parameterFilePath, toxswaExecutablePath,
-                    DegreeOfParallelism.Recommended);
+                    DegreeOfParallelism.Medium);
                     
                 processingService.StatusChanged
                     += ProcessingStatusChangedEventHandler;
                 // The tracked status is reset before processing so the first reported status is
                 // never dropped as a repeat left over from an earlier run.
-                processingStatus = ProcessingStatus.Starting;
+                processingStatus = ProcessingStatus.Undefined;
 
                 // The console handler turns off detailed progress and ignores every callback, so
                 // the console output comes only from status events.

@@ -417,7 +417,7 @@ public class ProcessingService
             // is passed when that project reduces run-off with VFSMOD.
             focusDataManager.Load(
                 wizardData.ProjectDataList[0].SWASHProjectPath,
-                isVfsMod: wizardData.ProjectDataList[0].RunoffData.ReductionMode == RunOffMode.VfsMod,
+                isUsingVFSmod: wizardData.ProjectDataList[0].RunoffData.ReductionMode == RunOffMode.VfsMod,
                 true
             );
         }

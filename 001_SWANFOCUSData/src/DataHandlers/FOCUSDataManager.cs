@@ -32,7 +32,7 @@ namespace SWAN.FOCUSData.DataHandlers
         private List<AppliedModifications> appliedModifications = new List<AppliedModifications>();
 
         public FOCUSDataManager()
-            : this(null)
+            : this((Logger)null)
         {
         }
 

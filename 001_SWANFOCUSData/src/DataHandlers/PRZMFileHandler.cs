@@ -222,10 +222,10 @@ namespace SWAN.FOCUSData.DataHandlers
 			ReadRegexes = new Regex[Enum.GetValues(typeof (DataToExtract)).Length];
 
 			// Order here has to match DataToExtract
-			ReadRegexes[(int) DataToExtract.ScenarioName] = new Regex(ReadScenarioRegex);
-			ReadRegexes[(int) DataToExtract.NoOfApplications] = new Regex(ReadNumberOfApplicationsRegex);
+			ReadRegexes[(int) DataToExtract.Scenario] = new Regex(ReadScenarioRegex);
+			ReadRegexes[(int) DataToExtract.NumberOfApplications] = new Regex(ReadNumberOfApplicationsRegex);
 			ReadRegexes[(int) DataToExtract.Application] = new Regex(ReadApplicationRegex);
-			ReadRegexes[(int) DataToExtract.Row] = new Regex(ReadRowRegex);
+			ReadRegexes[(int) DataToExtract.MultiLineData] = new Regex(ReadRowRegex);
 		}
 
 		#endregion

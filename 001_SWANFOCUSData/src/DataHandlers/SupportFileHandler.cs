@@ -109,15 +109,15 @@ namespace SWAN.FOCUSData.DataHandlers
                 if (supportData.HasMitigationBeenApplied(Mitigation.RunOff) && supportData.GetType() == typeof(PRZMData))
                 {
                     // When both mitigations apply they are written space-separated on one line.
-                    sb.Append(Data.FOCUSData.GetMitigationString(Mitigation.RunOff));
+                    sb.Append(SWAN.FOCUSData.Data.FOCUSData.GetMitigationString(Mitigation.RunOff));
                     sb.Append(" ");
                 }
 
                 if (supportData.HasMitigationBeenApplied(Mitigation.DepositionAfterVolatisation))
-                    sb.Append(Data.FOCUSData.GetMitigationString(Mitigation.DepositionAfterVolatisation));
+                    sb.Append(SWAN.FOCUSData.Data.FOCUSData.GetMitigationString(Mitigation.DepositionAfterVolatisation));
             }
             else
-                sb.Append(Data.FOCUSData.GetMitigationString(Mitigation.None));
+                sb.Append(SWAN.FOCUSData.Data.FOCUSData.GetMitigationString(Mitigation.None));
         }
             
         public virtual void GetScenario(T supportData, Match match)

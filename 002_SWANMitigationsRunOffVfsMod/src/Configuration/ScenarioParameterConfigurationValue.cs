@@ -1,4 +1,4 @@
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Infrastructure.Errors;
 namespace SWAN.Mitigations.RunOff.VfsMod.Configuration;
 

@@ -1,5 +1,5 @@
 using System;
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Mitigations.RunOff.VfsMod.Configuration;
 using SWAN.Mitigations.RunOff.VfsMod.Data.ReferenceData;
 

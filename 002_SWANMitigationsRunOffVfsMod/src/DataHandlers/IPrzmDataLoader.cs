@@ -1,4 +1,4 @@
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Mitigations.RunOff.VfsMod.Data;
 using System.Collections.Generic;
 namespace SWAN.Mitigations.RunOff.VfsMod.DataHandlers;

@@ -1,6 +1,6 @@
 using System.Globalization;
-using SWAN.FOCUSData.Data.DataLookUp;
-using SWAN.FOCUSData.Data.PRZMData;
+using static SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.PRZMData;
 using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Mitigations.RunOff.VfsMod.Data;
@@ -25,7 +25,7 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
   {
    // The event date is the day of its first hourly row, fixed at 01:00 so day differences between
    // events come out as whole numbers.
-   DateTime date = new DateTime(DateOnly.FromDateTime(eventsFromP2tEvents[i].First().DateAndTime), new TimeOnly(1, 0));
+   DateTime date = DateOnly.FromDateTime(eventsFromP2tEvents[i].First().DateAndTime).ToDateTime(new TimeOnly(1, 0));
    P2TEvent p2TEvent = new P2TEvent(scenario)
    {
     EventDurationInHours = eventsFromP2tEvents[i].Count,

@@ -6,5 +6,5 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Execution;
 /// </summary>
 internal interface IVfsModEventRunner
 {
-    VfsModEventResult ProcessEvent(P2TEvent p2tEvent, VfsModInputFiles.VFSmodInputFileSet inputFileSet, string workingDirectory);
+    VfsModEventResult ProcessEvent(P2TEvent p2tEvent, Data.VfsModInputFiles.VFSmodInputFileSet inputFileSet, string workingDirectory);
 }

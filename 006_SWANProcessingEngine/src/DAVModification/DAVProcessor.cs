@@ -136,7 +136,7 @@ public class DAVProcessor
                 }
 
                 // Make note in TOXSWAData object
-                toxswaData.SetMitigationApplied(Mitigation.DryDeposition, true);
+                toxswaData.SetMitigationApplied(Mitigation.DepositionAfterVolatisation, true);
 
                 logger.WriteLine(DryDepositionApplied + support.NewFileName);
             }
@@ -184,7 +184,7 @@ public class DAVProcessor
                 }
 
                 // Make note in TOXSWAData object
-                toxswaData.SetMitigationApplied(Mitigation.DryDeposition, true);
+                toxswaData.SetMitigationApplied(Mitigation.DepositionAfterVolatisation, true);
 
                 // Log message
                 logger.WriteLine(DryDepositionApplied + support.NewFileName);

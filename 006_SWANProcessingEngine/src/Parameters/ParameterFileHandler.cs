@@ -2,7 +2,7 @@ using System.Collections.Specialized;
 using System.Globalization;
 using System.Text;
 using SWAN.FOCUSData.Data;
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Infrastructure.Lookups;

@@ -1,6 +1,6 @@
 using System.Collections;
 using SWAN.FOCUSData.Data;
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.FOCUSData.DataHandlers;
 using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;

@@ -1,6 +1,6 @@
 using System.Text;
 using SWAN.FOCUSData.Data;
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Infrastructure.Errors;
 using Environment = System.Environment;
 

@@ -1,5 +1,5 @@
 using SWAN.FOCUSData.Data;
-using SWAN.FOCUSData.Data.PRZMData;
+using static SWAN.FOCUSData.Data.PRZMData;
 using SWAN.Infrastructure;
 using SWAN.Infrastructure.Errors;
 using SWAN.Mitigations.RunOff.VfsMod;
@@ -157,7 +157,7 @@ namespace Swan.ProcessingEngine.RunOffModification
 			przmData.FixedNewFilePath = true;
 			logger.WriteLine(string.Empty);
 			// Finally bind the new processed file to the toxswa and set the mitigation type to runoff
-			toxswaData.SetSupportDataMitigation(Mitigation.RO, true, przmData);
+			toxswaData.SetSupportDataMitigation(Mitigation.RunOff, true, przmData);
 			logger.WriteLine(RunoffAppliedTo + przmData.NewFileName);
 			// This flag is set only after the mitigation has been bound to the TOXSWA data.
 			toxswaData.UsingVFSmod = true;
@@ -336,7 +336,7 @@ namespace Swan.ProcessingEngine.RunOffModification
 				ApplyReductionToRow(values, ref data);
 			}
 
-			toxswaData.SetSupportDataMitigation(Mitigation.RO, true, przmData);
+			toxswaData.SetSupportDataMitigation(Mitigation.RunOff, true, przmData);
 
 			logger.WriteLine(RunoffAppliedTo + fileName);
 		}

@@ -284,7 +284,7 @@ namespace Swan.ProcessingEngine.SprayDriftModification
         {
             // Unknown is refused, so a width set for it through AddWaterBodyParameters can never
             // be read back.
-            if (waterBody == DataLookUp.WaterBody.Unknown)
+            if (waterBody == DataLookUp.WaterBody.Undefined)
             {
                 throw new FOCUSException("Invalid water body type: " + waterBody.ToString());
             }
@@ -299,7 +299,7 @@ namespace Swan.ProcessingEngine.SprayDriftModification
         /// <returns>Corresponding R_Uptreat_Uptotal.</returns>
         public float GetWaterBodyRUptreatUptotal(DataLookUp.WaterBody waterBody)
         {
-            if (waterBody == DataLookUp.WaterBody.Unknown)
+            if (waterBody == DataLookUp.WaterBody.Undefined)
             {
                 throw new FOCUSException("Invalid water body type: " + waterBody.ToString());
             }

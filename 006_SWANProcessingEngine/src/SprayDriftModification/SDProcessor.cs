@@ -28,9 +28,9 @@ namespace Swan.ProcessingEngine.SprayDriftModification
         /// </summary>
         public static void Process(TOXSWAData toxswaData, Logger logger, SDModification modification)
         {
-            if (toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.GroundApplicationAtOrAgainstRowswoodpear ||
-                toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.GroundApplicationWithVegetation ||
-                toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.AerialApplication)
+            if (toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.AirBlast ||
+                toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.GroundSpray ||
+                toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.Aerial)
             {
                 SDLookUp lookUps = SDLookUpManager.GetSDLookUp();
                 switch (modification.SprayDriftMode)
@@ -80,7 +80,7 @@ namespace Swan.ProcessingEngine.SprayDriftModification
             GanzelmeierCropGrouping cropGrouping = sdLookUp.GetGanzelmeierCropGrouping(toxswaData.CropEnum);
             // Aerial application overrides the crop-based grouping, so the regression parameters
             // and hinge point come from the aerial set whatever the crop.
-            if (toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.AerialApplication)
+            if (toxswaData.ApplicationMethod == DataLookUp.ApplicationMethod.Aerial)
             {
                 cropGrouping = GanzelmeierCropGrouping.AerialApplication;
             }

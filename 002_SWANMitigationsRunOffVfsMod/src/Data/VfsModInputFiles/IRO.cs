@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Mitigations.RunOff.VfsMod.Configuration;
 

@@ -1,4 +1,4 @@
-using SWAN.FOCUSData.Data.DataLookUp;
+using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Infrastructure;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Mitigations.RunOff.VfsMod.Data.ReferenceData;

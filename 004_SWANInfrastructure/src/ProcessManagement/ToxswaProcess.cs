@@ -1,0 +1,36 @@
+using System.Diagnostics;
+
+namespace SWAN.Infrastructure.ProcessManagement
+{
+    /// <summary>
+    /// One TOXSWA run: the executable started with the run id in the run's working folder.
+    /// </summary>
+    public class ToxswaProcess
+    {
+        public ToxswaProcess(string executable, string runId, string workingDirectory)
+        {
+            Executable = executable;
+            RunId = runId;
+            WorkingDirectory = workingDirectory;
+        }
+
+        public string Executable { get; }
+
+        public string RunId { get; }
+
+        public string WorkingDirectory { get; }
+
+        /// <summary>
+        /// Starts "executable runId" in the working folder and returns the running process.
+        /// </summary>
+        public Process Start()
+        {
+            return Process.Start(new ProcessStartInfo(Executable, RunId)
+            {
+                WorkingDirectory = WorkingDirectory,
+                UseShellExecute = false,
+                CreateNoWindow = true
+            });
+        }
+    }
+}

@@ -10,6 +10,7 @@ using SWAN.Mitigations.RunOff.VfsMod.Execution;
 using SWAN.ProcessingEngine;
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -144,6 +145,7 @@ namespace SWAN.CLI
 
             //initialise io culture
             Thread.CurrentThread.CurrentCulture = IOHelper.IOCulture;
+            CultureInfo.DefaultThreadCurrentCulture = IOHelper.IOCulture;
 
             String parameterFilePath = null;
             String toxswaExecutablePath = null;

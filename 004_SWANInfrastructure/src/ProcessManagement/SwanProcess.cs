@@ -22,6 +22,8 @@ namespace SWAN.Infrastructure.ProcessManagement
 
         public bool Start()
         {
+            // Mono starts no process in a working directory written with '\'.
+            StartInfo.WorkingDirectory = StartInfo.WorkingDirectory?.Replace('\\', Path.DirectorySeparatorChar);
             var candidate = Path.Combine(StartInfo.WorkingDirectory ?? string.Empty, StartInfo.FileName);
             if (!Path.IsPathRooted(StartInfo.FileName) && File.Exists(candidate))
             {

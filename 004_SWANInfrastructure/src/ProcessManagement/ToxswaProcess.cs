@@ -27,7 +27,8 @@ namespace SWAN.Infrastructure.ProcessManagement
         {
             return Process.Start(new ProcessStartInfo(Executable, RunId)
             {
-                WorkingDirectory = WorkingDirectory,
+                // Mono starts no process in a working directory written with '\'.
+                WorkingDirectory = WorkingDirectory.Replace('\\', System.IO.Path.DirectorySeparatorChar),
                 UseShellExecute = false,
                 CreateNoWindow = true
             });

@@ -79,10 +79,12 @@ namespace SWAN.CLI
             // again whenever its message text changes.
             if (processingStatus != e.Status || (e.Status == ProcessingStatus.ProgressUpdate && processingMessage != e.Message))
             {
-                processingStatus = e.Status;
+                // Progress reports do not end the stage they belong to, so its line is not repeated.
+                if (e.Status != ProcessingStatus.ProgressUpdate)
+                    processingStatus = e.Status;
                 processingMessage = e.Message;
 
-                switch (processingStatus)
+                switch (e.Status)
                 {
 
                     case ProcessingStatus.Starting:

@@ -14,11 +14,11 @@ namespace SWAN.Infrastructure.IOHelpers
         public static readonly Encoding TextFileEncoding = new UTF8Encoding(false);
 
         /// <summary>
-        /// Returns the path with '\' separators, ending in '\'.
+        /// Returns the path, made absolute, with '\' separators, ending in '\'.
         /// </summary>
         public static string EnsureDirectorySeparator(string path)
         {
-            path = path.Replace('/', '\\');
+            path = Path.GetFullPath(path).Replace('/', '\\');
             return path.EndsWith("\\") ? path : path + "\\";
         }
     }

@@ -73,7 +73,7 @@ namespace Swan.ProcessingEngine.RunOffModification
                     // VFSMOD runs only for the supported buffer widths.
                     case RunOffMode.VfsMod:
                         bool matchingBufferWidth = false;
-                        foreach (int width in BufferWidths.ValidBufferWidths)
+                        foreach (float width in BufferWidths.ValidBufferWidths)
                         {
                             if (runoffModification.StripBufferWidth == width)
                             {

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace System.Windows.Forms;
 
-public enum HighDpiMode
+internal enum HighDpiMode
 {
     DpiUnaware,
     SystemAware,
@@ -15,7 +15,7 @@ public enum HighDpiMode
     DpiUnawareGdiScaled,
 }
 
-public static class WinFormsCompat
+internal static class WinFormsCompat
 {
     extension(Application)
     {

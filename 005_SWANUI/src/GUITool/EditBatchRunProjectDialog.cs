@@ -1,13 +1,12 @@
 using Swan.ProcessingEngine;
 using Swan.ProcessingEngine.Parameters;
-using SWAN.UI.GUITool.Core;
 using SWAN.UI.Wizard;
 using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static SWAN.UI.GUITool.Core.WizardPageBatchRunGrid;
+using static SWAN.UI.GUITool.WizardPageBatchRunGrid;
 
 namespace SWAN.UI.GUITool
 {
@@ -328,9 +327,9 @@ namespace SWAN.UI.GUITool
             var currentProject = wizardData.ProjectDataList[projectIndex];
             // Defaults are copied only when run-off mitigation is planned and set to strip-buffer
             // only; the spray drift buffer width then matches the run-off strip width.
-            if (currentProject.PlannedModifications.Any(x => x.RunoffMitigationPlanned) && currentProject.RunoffData.ReductionMode == RunOffModification.RunOffMode.OnlyStripBuffer)
+            if (currentProject.PlannedModifications.Any(x => x.RunoffMitigationPlanned) && currentProject.RunoffData.ReductionMode == Swan.ProcessingEngine.RunOffModification.RunOffMode.VfsMod)
             {
-                currentProject.SprayDriftData.SprayDriftMode = SprayDriftModification.SprayDriftModes.OnlyStripBuffer;
+                currentProject.SprayDriftData.SprayDriftMode = Swan.ProcessingEngine.SprayDriftModification.SprayDriftModes.EnterBufferWidth;
                 currentProject.SprayDriftData.BufferWidth = currentProject.RunoffData.StripBufferWidth;
             }
         }

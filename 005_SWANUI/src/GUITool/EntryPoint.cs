@@ -3,8 +3,6 @@ using System.Text;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using SWAN.Infrastructure;
-using SWAN.Infrastructure.FileReaderAndWriter;
-using SWAN.Infrastructure.FileReaderAndWriter.Csv;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Infrastructure.Lookups;
 using SWAN.Mitigations.RunOff.VfsMod.Execution;
@@ -24,6 +22,17 @@ namespace SWAN.UI.GUITool
             // Taking ownership of a machine-wide named mutex makes a second launch exit at once
             // while the first instance holds it.
             Mutex mutex = new(true, @"com.mitetec.SurfaceWaterStepFourTool", out createdNew);
+            // Mono's named mutexes are not shared between processes, so the first instance also
+            // holds a lock on a file in the temp folder until it ends.
+            using FileStream instanceLock = new(Path.Combine(Path.GetTempPath(), "com.mitetec.SurfaceWaterStepFourTool.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try
+            {
+                instanceLock.Lock(0, 1);
+            }
+            catch (IOException)
+            {
+                createdNew = false;
+            }
 
             // A second instance returns without a message and without touching the mutex it does
             // not own.

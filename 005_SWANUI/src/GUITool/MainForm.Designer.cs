@@ -265,7 +265,6 @@ public partial class MainForm
         this.tableLayoutPanelOuter.RowStyles.Add(new RowStyle(SizeType.Absolute, 47F));
         this.tableLayoutPanelOuter.Size = new Size(814, 480);
         this.tableLayoutPanelOuter.TabIndex = 0;
-        this.tableLayoutPanelOuter.DpiChangedAfterParent += this.TableLayoutPanelOuter_DpiChangedAfterParent;
         //
         // MainForm
         //

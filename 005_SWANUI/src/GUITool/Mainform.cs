@@ -398,26 +398,26 @@ public partial class MainForm : Form
                 if (batchRunProjectUpdatedEventArgs.PageShouldBeDisplayedWhenUpdateFunctionProvided)
                 {
                     await this.wizardController.ProcessIncompleteBatchGridWithUpdateFunction(
-                        batchRunGridWizardStep: batchRunProjectUpdatedEventArgs.BatchRunGridWizardStep,
-                        projectDataIndex: batchRunProjectUpdatedEventArgs.ProjectDataIndex,
-                        nextStep: batchRunProjectUpdatedEventArgs.NextWizardStep,
+                        batchGridWizardPageUpdated: batchRunProjectUpdatedEventArgs.BatchRunGridWizardStep,
+                        projectDataIndexUpdated: batchRunProjectUpdatedEventArgs.ProjectDataIndex,
+                        nextWizardStep: batchRunProjectUpdatedEventArgs.NextWizardStep,
                         updateFunction: batchRunProjectUpdatedEventArgs.UpdateData);
                 }
                 else
                 {
                     this.wizardController.ProcessIncompleteBatchGrid(
-                        batchRunGridWizardStep: batchRunProjectUpdatedEventArgs.BatchRunGridWizardStep,
-                        projectDataIndex: batchRunProjectUpdatedEventArgs.ProjectDataIndex,
-                        nextStep: batchRunProjectUpdatedEventArgs.NextWizardStep,
+                        batchGridWizardPageUpdated: batchRunProjectUpdatedEventArgs.BatchRunGridWizardStep,
+                        projectDataIndexUpdated: batchRunProjectUpdatedEventArgs.ProjectDataIndex,
+                        nextWizardStep: batchRunProjectUpdatedEventArgs.NextWizardStep,
                         updateFunction: batchRunProjectUpdatedEventArgs.UpdateData);
                 }
             }
             else
             {
                 await this.wizardController.ProcessIncompleteBatchGrid(
-                    batchRunGridWizardStep: batchRunProjectUpdatedEventArgs.BatchRunGridWizardStep,
-                    projectDataIndex: batchRunProjectUpdatedEventArgs.ProjectDataIndex,
-                    nextStep: batchRunProjectUpdatedEventArgs.NextWizardStep);
+                    batchGridWizardPageUpdated: batchRunProjectUpdatedEventArgs.BatchRunGridWizardStep,
+                    projectDataIndexUpdated: batchRunProjectUpdatedEventArgs.ProjectDataIndex,
+                    nextWizardStep: batchRunProjectUpdatedEventArgs.NextWizardStep);
             }
 
             this.ClearBatchGridWizardPending();
@@ -920,7 +920,8 @@ public partial class MainForm : Form
         this.SuspendLayout();
         // 96 DPI is the scaling baseline. At 144 DPI the factor is 1.5, so the 6-pixel margin
         // becomes 9 and the top row becomes 81 + 9 = 90 pixels.
-        var scaleFactor = Convert.ToSingle(this.DeviceDpi) / 96;
+        using Graphics graphics = this.CreateGraphics();
+        var scaleFactor = graphics.DpiX / 96;
         // Only the margin scales with DPI. The logo's content height stays at the fixed
         // TopBarContentHeight.
         this.tableLayoutPanelOuter.RowStyles[0] = new RowStyle(SizeType.Absolute, TopBarContentHeight + (Convert.ToInt32(6 * scaleFactor)));
@@ -932,15 +933,6 @@ public partial class MainForm : Form
         }
 
         this.ResumeLayout();
-    }
-
-    /// <summary>
-    /// A DPI change, for example moving the window to another monitor, recomputes the fixed top
-    /// row.
-    /// </summary>
-    private void TableLayoutPanelOuter_DpiChangedAfterParent(object sender, EventArgs e)
-    {
-        this.SetFixedTopRowHeight();
     }
 
     /// <summary>

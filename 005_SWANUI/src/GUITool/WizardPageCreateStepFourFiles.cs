@@ -73,7 +73,7 @@ namespace SWAN.UI.GUITool
         protected override void UIThreadUpdateDataFromControl(WizardData wizardData)
         {
             //Don't update Toxswa location if multi mode (ToxswaLocation is always blank)
-            if (wizardData.ToolMode != ToolModes.MassToxswaProcessing)
+            if (wizardData.ToolMode != ToolModes.GenerateNewBatchRun)
             {
                 wizardData.TOXSWALocation = createStepFourSingleProject.txtTOXSWALocation.Text;
                 wizardData.ProjectDataList[0].AutoRunTOXSWA = createStepFourSingleProject.chkRunTOXSWA.Checked;
@@ -91,7 +91,7 @@ namespace SWAN.UI.GUITool
         {
             currentToolMode = wizardData.ToolMode;
             singleOrMultipleProjectPanel.Controls.Clear();
-            if (currentToolMode == ToolModes.MassToxswaProcessing)
+            if (currentToolMode == ToolModes.GenerateNewBatchRun)
             {
                 singleOrMultipleProjectPanel.Controls.Add(createStepFourMultipleProjects);
                 createStepFourMultipleProjects.Dock = DockStyle.Fill;
@@ -139,7 +139,7 @@ namespace SWAN.UI.GUITool
 
             // Only single-project mode checks the TOXSWA file up front. In multi-project mode each
             // row carries its own path, taken from the project data.
-            if ((currentToolMode != ToolModes.MassToxswaProcessing) && !File.Exists(createStepFourSingleProject.txtTOXSWALocation.Text))
+            if ((currentToolMode != ToolModes.GenerateNewBatchRun) && !File.Exists(createStepFourSingleProject.txtTOXSWALocation.Text))
             {
                 UIHelper.ShowWarningMessage(this, "Please specify a valid TOXSWA location\nThe specified file does not exist");
                 return;
@@ -162,7 +162,7 @@ namespace SWAN.UI.GUITool
         {
             var success = true;
 
-            if (currentToolMode == ToolModes.MassToxswaProcessing)
+            if (currentToolMode == ToolModes.GenerateNewBatchRun)
             {
                 foreach (DataGridViewRow projectRow in createStepFourMultipleProjects.projectStatusDataGrid.Rows)
                 {
@@ -345,10 +345,10 @@ namespace SWAN.UI.GUITool
 
         private void UIThreadUpdateStatus(object source, StatusChangedEventArgs e)
         {
-            // UpdateVfsmodProgress events drive their own 0 to 100 scale below. All other events
+            // ProgressUpdate events drive their own 0 to 100 scale below. All other events
             // put the bar back onto the overall step scale, which has a maximum of 281, and hide
             // the detailed-progress toggle.
-            if (e.Status != ProcessingStatus.UpdateVfsmodProgress)
+            if (e.Status != ProcessingStatus.ProgressUpdate)
             {
                 if (progressBar.Style == ProgressBarStyle.Marquee)
                 {
@@ -365,15 +365,15 @@ namespace SWAN.UI.GUITool
 
             switch (e.Status)
             {
-                case ProcessingStatus.LoadingFilesStarted:
-                case ProcessingStatus.LoadingFilesProgress:
-                case ProcessingStatus.LoadingFilesFinished:
-                case ProcessingStatus.ValidatingFiles:
+                case ProcessingStatus.Starting:
+                case ProcessingStatus.LoadingParameters:
+                case ProcessingStatus.LoadingFOCUSData:
+                case ProcessingStatus.Validating:
                     SetLabelInProgress(lblLoadFiles);
                     break;
-                case ProcessingStatus.RunningVFSMod:
+                case ProcessingStatus.ProcessingRunoff:
                     // Marquee style is used because the run-off stage reports no step count of its
-                    // own. UpdateVfsmodProgress events can later switch the bar to Continuous.
+                    // own. ProgressUpdate events can later switch the bar to Continuous.
                     progressBar.Style = ProgressBarStyle.Marquee;
                     checkBoxVfsModDetailedProgress.Checked = e.IsUsingVFSmod;
                     checkBoxVfsModDetailedProgress.Visible = e.IsUsingVFSmod;
@@ -384,27 +384,26 @@ namespace SWAN.UI.GUITool
                     // the order would write "(...)" into the load-files label instead.
                     UpdateLabelInProgress(LabelInProgress, "(...)");
                     break;
-                case ProcessingStatus.ApplyingRunoffMitigationFinished:
+                case ProcessingStatus.ProcessingSprayDrift:
                     SetLabelComplete(lblRunoff);
                     SetLabelInProgress(lblSprayDrift);
                     break;
-                case ProcessingStatus.ApplyingRunspprayDriftMitigationFinished:
+                case ProcessingStatus.ProcessingDAV:
                     SetLabelComplete(lblSprayDrift);
                     SetLabelInProgress(lblDAV);
                     break;
-                case ProcessingStatus.ApplyingDryDepositionMitigationStarted:
-                // All three dry deposition events move the display on to the save stage. The dry
-                // deposition label is marked complete as soon as that stage starts.
-                case ProcessingStatus.ApplyingDryDepositionMitigationProgress:
-                case ProcessingStatus.ApplyingDryDepositionMitigationFinished:
+                // The save stage marks the dry deposition label complete.
+                case ProcessingStatus.Saving:
                     SetLabelComplete(lblDAV);
                     SetLabelInProgress(lblSaveChanges);
                     break;
-                case ProcessingStatus.UpdatingFilesFinished:
+                case ProcessingStatus.CopyingMETFiles:
+                case ProcessingStatus.GeneratingBatchFile:
+                case ProcessingStatus.Finished:
                     SetLabelComplete(lblSaveChanges);
                     SetLabelInProgress(lblFinished);
                     break;
-                case ProcessingStatus.UpdateVfsmodProgress:
+                case ProcessingStatus.ProgressUpdate:
                     // A percentage of 0 or less leaves the bar unchanged, so it stays in Marquee
                     // mode. Values are rounded by Convert.ToInt32; for example, 42.6 becomes 43.
                     if (e.ProgressPercentage > 0)

@@ -47,24 +47,24 @@ namespace SWAN.UI.GUITool
 			wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad = string.Empty;
 			if (optGenerateNewStep4.Checked)
 			{
-				wizardData.ToolMode = ToolModes.Generate;
+				wizardData.ToolMode = ToolModes.GenerateNewRun;
 			}
 			else if (optLoadStepFourFile.Checked)
 			{
-				wizardData.ToolMode = ToolModes.Load;
+				wizardData.ToolMode = ToolModes.LoadStepFourFile;
 				wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad = txtSourceParameterFile.Text;
 			}
 			else if (optViewReports.Checked)
 			{
-				wizardData.ToolMode = ToolModes.View;
+				wizardData.ToolMode = ToolModes.ViewReports;
 			}
 			else if (optGenNewStep4BatchRun.Checked)
 			{
-				wizardData.ToolMode = ToolModes.BatchGenerate;
+				wizardData.ToolMode = ToolModes.GenerateNewBatchRun;
 			}
 			else
 			{
-				wizardData.ToolMode = ToolModes.NotSet;
+				wizardData.ToolMode = ToolModes.Unknown;
 			}
 			wizardData.ToolModeOrFileChanged = toolMode != wizardData.ToolMode || stepFourParameterFilenameToLoad != wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad;
 		}
@@ -74,17 +74,17 @@ namespace SWAN.UI.GUITool
 			txtSourceParameterFile.Text = string.Empty;
 			switch (wizardData.ToolMode)
 			{
-			case ToolModes.Generate:
+			case ToolModes.GenerateNewRun:
 				optGenerateNewStep4.Checked = true;
 				break;
-			case ToolModes.Load:
+			case ToolModes.LoadStepFourFile:
 				optLoadStepFourFile.Checked = true;
 				txtSourceParameterFile.Text = wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad;
 				break;
-			case ToolModes.View:
+			case ToolModes.ViewReports:
 				optViewReports.Checked = true;
 				break;
-			case ToolModes.BatchGenerate:
+			case ToolModes.GenerateNewBatchRun:
 				optGenNewStep4BatchRun.Checked = true;
 				break;
 			default:

@@ -78,8 +78,8 @@ namespace SWAN.UI.GUITool
             this.txtOutputProject.Text = wizardData.ProjectDataList[0].OutputProjectPath;
 
             // Output project only applicable to modification tool and convert tool modes
-            var outputPageVisible = wizardData.ToolMode == ToolModes.Modification ||
-                                    wizardData.ToolMode == ToolModes.Convert;
+            var outputPageVisible = wizardData.ToolMode == ToolModes.GenerateNewRun ||
+                                    wizardData.ToolMode == ToolModes.LoadStepFourFile;
             // In other tool modes the output row is hidden but its text still round-trips through
             // the data.
             this.lblOutputProject.Visible = outputPageVisible;

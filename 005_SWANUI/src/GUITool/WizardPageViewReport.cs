@@ -35,7 +35,7 @@ namespace SWAN.UI.GUITool
         {
             // Edit mode reads reports from the SWASH project path, other modes from the output
             // path; only the first project entry is used, so ProjectDataList must not be empty.
-            if (wizardData.ToolMode == Swan.ProcessingEngine.Parameters.ToolModes.Edit)
+            if (wizardData.ToolMode == Swan.ProcessingEngine.Parameters.ToolModes.ViewReports)
             {
                 projectDirectory = wizardData.ProjectDataList[0].SWASHProjectPath;
             }

@@ -43,7 +43,7 @@ public class BatchRunGridPage : WizardPage
     public override bool IsPageRequired(WizardData wizardData)
     {
         // This page is shown only in SWASH batch mode.
-        return wizardData.ToolMode == ToolModes.SWASHBatch;
+        return wizardData.ToolMode == ToolModes.GenerateNewBatchRun;
     }
 
     #endregion
@@ -149,7 +149,7 @@ public class BatchRunGridPage : WizardPage
             // && binds tighter than ||, so each modification is checked only when it is applied.
             return
                 x.ApplyRunoffModification &&
-                x.RunoffData.ReductionMode == Swan.ProcessingEngine.RunOffModification.RunOffMode.Unknown
+                x.RunoffData.ReductionMode == Swan.ProcessingEngine.RunOffModification.RunOffMode.None
                 ||
                 x.ApplySprayDriftModification &&
                 x.SprayDriftData.SprayDriftMode == Swan.ProcessingEngine.SprayDriftModification.SprayDriftModes.Unknown;
@@ -179,7 +179,7 @@ public class BatchRunGridPage : WizardPage
             wizardData.ProjectDataList.
             Select((x, i) => new { ProjectData = x, IndexForUser = i + 1 }).
             Where(x => x.ProjectData.ApplyRunoffModification &&
-                       x.ProjectData.RunoffData.ReductionMode == Swan.ProcessingEngine.RunOffModification.RunOffMode.VegetatedFilterStrip &&
+                       x.ProjectData.RunoffData.ReductionMode == Swan.ProcessingEngine.RunOffModification.RunOffMode.VfsMod &&
                        x.ProjectData.HasMultipleMetabolites).
             Select(x => x.IndexForUser);
         if (projectsWithIncompatibleVfsmodSettings.Any())

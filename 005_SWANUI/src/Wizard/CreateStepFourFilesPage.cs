@@ -26,14 +26,14 @@ namespace SWAN.UI.Wizard
 
         public override bool IsPageRequired(WizardData wizardData)
         {
-            return wizardData.ToolMode == ToolModes.StepThreeAndFour
-                   || wizardData.ToolMode == ToolModes.StepThreeAndFourVerbose
-                   || wizardData.ToolMode == ToolModes.StepFour;
+            return wizardData.ToolMode == ToolModes.GenerateNewRun
+                   || wizardData.ToolMode == ToolModes.GenerateNewBatchRun
+                   || wizardData.ToolMode == ToolModes.LoadStepFourFile;
         }
 
         protected override void PostProcess(WizardDirections direction, WizardData wizardData)
         {
-            if (direction == WizardDirections.NextToDo)
+            if (direction == WizardDirections.Next)
             {
                 // Only projects with AutoRunTOXSWA set get a process; if none are set, nothing is
                 // started and the page passes silently.
@@ -44,7 +44,7 @@ namespace SWAN.UI.Wizard
                     return;
                 }
 
-                IEnumerable<(ToxswaProcess Process, string SwashProjectPath)> processes =
+                IEnumerable<(ToxswaProcess Process, string Err)> processes =
                     ProcessingService.CreateToxswaProcesses(projectDataRequiringToxswaRuns);
 
                 // The returned task is not awaited, so only a failure that has already happened by

@@ -26,7 +26,7 @@ namespace SWAN.UI.Wizard
 
         protected override void PostProcess(WizardDirections direction, WizardData wizardData)
         {
-            if (direction != WizardDirections.NextToDo)
+            if (direction != WizardDirections.Next)
             {
                 return;
             }

@@ -37,8 +37,8 @@ namespace SWAN.UI.Wizard
 
         public override bool IsPageRequired(WizardData wizardData)
         {
-            return wizardData.ToolMode == ToolModes.StepThreeAndFour ||
-                   wizardData.ToolMode == ToolModes.StepFour;
+            return wizardData.ToolMode == ToolModes.GenerateNewRun ||
+                   wizardData.ToolMode == ToolModes.LoadStepFourFile;
         }
 
         public void PostProcessProjectData(WizardData wizardData, int projectDataIndex)
@@ -95,7 +95,7 @@ namespace SWAN.UI.Wizard
 
         protected override void PostProcess(WizardDirections direction, WizardData wizardData)
         {
-            if (direction != WizardDirections.NextToDo)
+            if (direction != WizardDirections.Next)
             {
                 return;
             }

@@ -16,7 +16,7 @@ namespace SWAN.UI.Wizard
 
         public override bool IsPageRequired(WizardData wizardData)
         {
-            return (wizardData.ToolMode == ToolModes.StepThreeAndFour || wizardData.ToolMode == ToolModes.StepFour) &&
+            return (wizardData.ToolMode == ToolModes.GenerateNewRun || wizardData.ToolMode == ToolModes.LoadStepFourFile) &&
                 wizardData.ProjectDataList[0].ApplyRunoffModification;
         }
 

@@ -16,8 +16,8 @@ namespace SWAN.UI.Wizard
 
         public override bool IsPageRequired(WizardData wizardData)
         {
-            return wizardData.ToolMode == ToolModes.StepThreeAndFour ||
-                   wizardData.ToolMode == ToolModes.StepFour;
+            return wizardData.ToolMode == ToolModes.GenerateNewRun ||
+                   wizardData.ToolMode == ToolModes.LoadStepFourFile;
         }
 
         protected override void Validate(WizardData wizardData)
@@ -37,7 +37,7 @@ namespace SWAN.UI.Wizard
 
         protected override void PostProcess(WizardDirections direction, WizardData wizardData)
         {
-            if (direction == WizardDirections.NextToDo)
+            if (direction == WizardDirections.Next)
             {
                 PostProcessProjectData(wizardData, 0);
             }

@@ -30,12 +30,12 @@ namespace SWAN.UI.Wizard
 
         protected override void Validate(WizardData wizardData)
         {
-            if (wizardData.ToolMode == ToolModes.None)
+            if (wizardData.ToolMode == ToolModes.Unknown)
             {
                 throw new FOCUSException("Please select a mode of operation");
             }
 
-            if (wizardData.ToolMode == ToolModes.StepFour)
+            if (wizardData.ToolMode == ToolModes.LoadStepFourFile)
             {
                 if (!File.Exists(wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad))
                 {
@@ -46,7 +46,7 @@ namespace SWAN.UI.Wizard
 
         protected override void PostProcess(WizardDirections direction, WizardData wizardData)
         {
-            if (direction != WizardDirections.NextToDo)
+            if (direction != WizardDirections.Next)
             {
                 return;
             }
@@ -66,7 +66,7 @@ namespace SWAN.UI.Wizard
             FOCUSDataManager.ResetAll(focusDataManagers);
 
             // allow to load if mode is step 4
-            if (wizardData.ToolMode == ToolModes.StepFour)
+            if (wizardData.ToolMode == ToolModes.LoadStepFourFile)
             {
                 StreamReader streamReader = null;
 

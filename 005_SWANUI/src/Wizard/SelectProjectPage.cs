@@ -55,7 +55,7 @@ namespace SWAN.UI.Wizard
 
         public override bool IsPageRequired(WizardData wizardData)
         {
-            return wizardData.ToolMode != ToolModes.None && wizardData.ToolMode != ToolModes.StepThreeAndFourVerbose;
+            return wizardData.ToolMode != ToolModes.Unknown && wizardData.ToolMode != ToolModes.GenerateNewBatchRun;
         }
 
         public void PublicValidateProjectData(WizardData wizardData, int projectDataIndex)
@@ -69,9 +69,9 @@ namespace SWAN.UI.Wizard
             }
 
             // if not just view mode, check the output folder 
-            if (wizardData.ToolMode == ToolModes.StepThreeAndFour ||
-                wizardData.ToolMode == ToolModes.StepThreeAndFourVerbose ||
-                wizardData.ToolMode == ToolModes.StepFour)
+            if (wizardData.ToolMode == ToolModes.GenerateNewRun ||
+                wizardData.ToolMode == ToolModes.GenerateNewBatchRun ||
+                wizardData.ToolMode == ToolModes.LoadStepFourFile)
             {
                 if (!Directory.Exists(projectData.OutputProjectPath))
                 {
@@ -123,8 +123,8 @@ namespace SWAN.UI.Wizard
                 }
                 else
                 {
-                    if (wizardData.ToolMode == ToolModes.StepThreeAndFour || wizardData.ToolMode == ToolModes.StepThreeAndFourVerbose ||
-                        wizardData.ToolMode == ToolModes.StepFour)
+                    if (wizardData.ToolMode == ToolModes.GenerateNewRun || wizardData.ToolMode == ToolModes.GenerateNewBatchRun ||
+                        wizardData.ToolMode == ToolModes.LoadStepFourFile)
                     {
                         if (reason != NoPlannedMitigationsWarningText)
                         {
@@ -156,8 +156,8 @@ namespace SWAN.UI.Wizard
 
                 }
 
-                if (wizardData.ToolMode == ToolModes.StepThreeAndFour || wizardData.ToolMode == ToolModes.StepThreeAndFourVerbose ||
-                    wizardData.ToolMode == ToolModes.StepFour)
+                if (wizardData.ToolMode == ToolModes.GenerateNewRun || wizardData.ToolMode == ToolModes.GenerateNewBatchRun ||
+                    wizardData.ToolMode == ToolModes.LoadStepFourFile)
                 {
                     string changesWarningText = string.Empty;
 
@@ -197,8 +197,8 @@ namespace SWAN.UI.Wizard
             // This is refreshed even when the project was not reloaded.
             projectData.HasMultipleMetabolites = focusDataManager.HasMultipleMetabolites;
 
-            if (wizardData.ToolMode == ToolModes.StepThreeAndFour || wizardData.ToolMode == ToolModes.StepThreeAndFourVerbose ||
-                wizardData.ToolMode == ToolModes.StepFour)
+            if (wizardData.ToolMode == ToolModes.GenerateNewRun || wizardData.ToolMode == ToolModes.GenerateNewBatchRun ||
+                wizardData.ToolMode == ToolModes.LoadStepFourFile)
             {
                 // if not loaded the output folder, set it now
                 // this should happen when:
@@ -252,7 +252,7 @@ namespace SWAN.UI.Wizard
 
         protected override void PostProcess(WizardDirections direction, WizardData wizardData)
         {
-            if (direction != WizardDirections.NextToDo)
+            if (direction != WizardDirections.Next)
             {
                 return;
             }

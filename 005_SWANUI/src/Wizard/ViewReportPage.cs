@@ -14,7 +14,7 @@ namespace SWAN.UI.Wizard
 
         public override bool IsPageRequired(WizardData wizardData)
         {
-            return wizardData.ToolMode != ToolModes.StepThreeAndFourVerbose;
+            return wizardData.ToolMode != ToolModes.GenerateNewBatchRun;
         }
     }
 }

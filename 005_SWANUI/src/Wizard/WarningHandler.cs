@@ -52,7 +52,7 @@ namespace SWAN.UI.Wizard
             TaskDialogButton response = UIHelper.ShowWarningMessage(owner, message, buttons);
             // OK is the only button when cancel is not allowed, so that path always continues;
             // closing the dialog any other way yields Exit.
-            return (response == TaskDialogButton.Yes || response == TaskDialogButton.OK) ? WarningResult.Continue : WarningResult.Exit;
+            return (response == TaskDialogButton.Yes || response == TaskDialogButton.OK) ? WarningResult.Continue : WarningResult.Cancel;
         }
     }
 }

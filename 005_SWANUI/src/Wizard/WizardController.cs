@@ -162,7 +162,7 @@ namespace SWAN.UI.Wizard
             // A loaded parameter file always goes into the first project slot.
             this.wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad = filepath;
 
-            wizardData.ToolMode = ToolModes.LoadParameterFileLowerTierEvaluation;
+            wizardData.ToolMode = ToolModes.LoadStepFourFile;
             wizardData.ToolModeOrFileChanged = true;
 
             // Data is not pulled from the UI here, so unsaved edits on the current page are not
@@ -216,7 +216,7 @@ namespace SWAN.UI.Wizard
                     {
                         case WarningResult.Continue:
                             break;
-                        case WarningResult.Exit:
+                        case WarningResult.Cancel:
                             // Exit aborts the whole switch. Later warnings are not shown and the
                             // destination page is not entered.
                             return;
@@ -311,7 +311,7 @@ namespace SWAN.UI.Wizard
                     {
                         case WarningResult.Continue:
                             break;
-                        case WarningResult.Exit:
+                        case WarningResult.Cancel:
                             // On Exit, no page is entered and BatchRunStepChanged is not raised,
                             // so the grid stays on the current step.
                             return;
@@ -395,7 +395,7 @@ namespace SWAN.UI.Wizard
         public void DeleteProject(int projectIndexToDelete)
         {
             // The index is shown 1-based to match how projects are numbered for the user.
-            StepFourWarning warning = new StepFourWarning("Are you sure you want to delete project: " + (projectIndexToDelete + 1), sender: null);
+            StepFourWarning warning = new StepFourWarning("Are you sure you want to delete project: " + (projectIndexToDelete + 1), warningOwner: null);
             // Unlike the page navigation paths, this calls the handler without a null check, so a
             // warning handler is required for deletion.
             var result = warningHandler.PresentWarning(warning, allowCancel: true);
@@ -409,7 +409,7 @@ namespace SWAN.UI.Wizard
 
                     break;
 
-                case WarningResult.Exit:
+                case WarningResult.Cancel:
                     break;
             }
 
@@ -447,7 +447,7 @@ namespace SWAN.UI.Wizard
                         case WarningResult.Continue:
                             break;
 
-                        case WarningResult.Exit:
+                        case WarningResult.Cancel:
                             return;
                     }
                 }

@@ -145,7 +145,7 @@ namespace SWAN.UI.Wizard
                     case WarningResult.Continue:
                         break;
 
-                    case WarningResult.Exit:
+                    case WarningResult.Cancel:
                         throw new FOCUSException(exitText);
                 }
             }

@@ -84,7 +84,7 @@ public class ShadedGroupBox : ContainerControl
         g.Clear(this.BackColor);
 
         //scaling factor, treat 96 dpi as scaling of 1
-        float scaling = this.DeviceDpi / ((float)96);
+        float scaling = g.DpiX / 96;
         // At 144 DPI the scaling is 1.5, giving a header height of 30 pixels.
         int shadeHeight = (int)(ShadeHeight * scaling);
 

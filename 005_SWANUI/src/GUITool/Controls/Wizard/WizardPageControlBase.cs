@@ -1,6 +1,8 @@
 using Swan.ProcessingEngine.Parameters;
 using SWAN.UI.Wizard;
+using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 
 namespace SWAN.UI.GUITool.Controls.Wizard;
 /// <summary>
@@ -28,7 +30,7 @@ public class WizardPageControlBase : UserControl, UI.Wizard.IWizardPageControl
         {
             // Invoke waits, unlike the progress calls, so the caller sees wizardData filled in
             // once this returns.
-            Invoke(new UpdateDelegate(UIThreadUpdateDataFromControl), wizardData);
+            InvokeUnwrapped(new UpdateDelegate(UIThreadUpdateDataFromControl), wizardData);
         }
         else
         {
@@ -41,7 +43,7 @@ public class WizardPageControlBase : UserControl, UI.Wizard.IWizardPageControl
         if (InvokeRequired)
         {
             // The project index is passed through as given; this method does no range check on it.
-            Invoke(new UpdateProjectDelegate(UIThreadUpdateProjectDataFromControl), wizardData, projectDataIndex);
+            InvokeUnwrapped(new UpdateProjectDelegate(UIThreadUpdateProjectDataFromControl), wizardData, projectDataIndex);
         }
         else
         {
@@ -53,7 +55,7 @@ public class WizardPageControlBase : UserControl, UI.Wizard.IWizardPageControl
     {
         if (InvokeRequired)
         {
-            Invoke(new UpdateDelegate(UIThreadUpdateControlFromData), wizardData);
+            InvokeUnwrapped(new UpdateDelegate(UIThreadUpdateControlFromData), wizardData);
         }
         else
         {
@@ -65,11 +67,28 @@ public class WizardPageControlBase : UserControl, UI.Wizard.IWizardPageControl
     {
         if (InvokeRequired)
         {
-            Invoke(new UpdateProjectDelegate(UIThreadUpdateControlFromProjectData), wizardData, projectDataIndex);
+            InvokeUnwrapped(new UpdateProjectDelegate(UIThreadUpdateControlFromProjectData), wizardData, projectDataIndex);
         }
         else
         {
             UIThreadUpdateControlFromProjectData(wizardData, projectDataIndex);
+        }
+    }
+
+    /// <summary>
+    /// Runs the method on the UI thread and lets its exception (a FOCUSException from the input
+    /// checks) out as thrown, as .NET Framework's Invoke does; Mono's wraps it in a
+    /// TargetInvocationException.
+    /// </summary>
+    private void InvokeUnwrapped(Delegate method, params object[] args)
+    {
+        try
+        {
+            Invoke(method, args);
+        }
+        catch (TargetInvocationException ex) when (ex.InnerException is not null)
+        {
+            ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
         }
     }
 

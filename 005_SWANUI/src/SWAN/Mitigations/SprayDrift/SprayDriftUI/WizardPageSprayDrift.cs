@@ -8,6 +8,7 @@ using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Infrastructure.Lookups;
 using SWAN.UI.GUITool.Controls.Wizard;
+using SWAN.UI.Wizard;
 
 using Swan.ProcessingEngine.Parameters;
 using Swan.ProcessingEngine.RunOffModification;
@@ -97,8 +98,8 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         var projectData = wizardData.ProjectDataList[projectDataIndex];
         vsfModWidth = projectData.RunoffData.StripBufferWidth;
         reductionMode = projectData.RunoffData.ReductionMode;
-        // The second argument is true in every tool mode except Matrix.
-        identity = new Identity(projectData, wizardData.ToolMode != ToolModes.Matrix);
+        // The warning may always be asked again (alwaysAsk), as in every tool mode.
+        identity = new Identity(projectData, true);
         // firstTimeShown is always false by now, because the control update clears it at its end.
         // Storing it marks this project as already shown, so later visits keep the user's choice
         // instead of forcing the buffer width option again.
@@ -113,7 +114,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
 
         if (optFocusStep3.Checked)
         {
-            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.UseFOCSStep3;
+            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.UseFOCUSValues;
             // float.Parse without a culture uses the current culture, the same culture
             // ValidateInputs checks against. This parse therefore only sees text that has already
             // passed validation.
@@ -121,7 +122,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         }
         else if (optBufferWidth.Checked)
         {
-            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.UseBufferWidth;
+            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.EnterBufferWidth;
             // The unboxing cast needs the selected value to be a boxed float. ValidateInputs has
             // already ruled out null here.
             projectData.SprayDriftData.BufferWidth = (float)cboBufferWidth.SelectedValue!;
@@ -130,7 +131,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         }
         else if (optEnterDriftValues.Checked)
         {
-            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.MassLoadings;
+            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.EnterDriftValues;
             projectData.SprayDriftData.MassLoadingPond = float.Parse(txtMassLoadingPond.Text, NumberStyles.Float);
             projectData.SprayDriftData.MassLoadingDitch = float.Parse(txtMassLoadingDitch.Text, NumberStyles.Float);
             projectData.SprayDriftData.MassLoadingStream = float.Parse(txtMassLoadingStream.Text, NumberStyles.Float);
@@ -138,7 +139,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         }
         else
         {
-            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.Undefined;
+            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.Unknown;
         }
     }
 
@@ -167,7 +168,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         if(!firstTime.TryGetValue(projectData, out firstTimeShown))
         {
             // Check if this is not the unit test (if it is we want firstime to be false)
-            if(wizardData.ToolMode != Swan.ProcessingEngine.Parameters.ToolModes.Test)
+            if(!AppUtils.IsRunningCLIOrTest())
             {
                 // In test mode the indicator stays false, so tests see the stored mode rather than
                 // the forced first-time buffer width default.
@@ -192,7 +193,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
             reductionMode = RunOffMode.None;
         }
 
-        identity = new Identity(projectData, wizardData.ToolMode != ToolModes.Matrix);
+        identity = new Identity(projectData, true);
 
         // Select the buffer width option if the first time the window is shown
         Action<bool> selectFirstTimeOption = (hasRunOff) => {
@@ -213,7 +214,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
                 projectData.SprayDriftData.BufferWidth = comboIndexByWidthHT.Keys.OfType<float>().Min();
             }
 
-            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.UseBufferWidth;
+            projectData.SprayDriftData.SprayDriftMode = SprayDriftModes.EnterBufferWidth;
         };
 
         if (firstTimeShown)
@@ -225,11 +226,11 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
 
         switch (projectData.SprayDriftData.SprayDriftMode)
         {
-            case (SprayDriftModes.UseFOCSStep3):
+            case (SprayDriftModes.UseFOCUSValues):
                 optFocusStep3.Checked = true;
                 txtNozzleReduction.Text = projectData.SprayDriftData.NozzleReduction.ToString();
                 break;
-            case (SprayDriftModes.UseBufferWidth):
+            case (SprayDriftModes.EnterBufferWidth):
                 // Clearing the selection first means the next index assignment always changes the
                 // index. SelectedIndexChanged is then raised, and the strip width warning check
                 // runs even when the index matches the old one.
@@ -240,7 +241,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
                 optBufferWidth.Checked = true;
                 txtNozzleReduction.Text = projectData.SprayDriftData.NozzleReduction.ToString();
                 break;
-            case (SprayDriftModes.MassLoadings):
+            case (SprayDriftModes.EnterDriftValues):
                 optEnterDriftValues.Checked = true;
                 txtMassLoadingPond.Text = projectData.SprayDriftData.MassLoadingPond.ToString();
                 txtMassLoadingDitch.Text = projectData.SprayDriftData.MassLoadingDitch.ToString();
@@ -399,7 +400,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
     {
         // The warning applies only while the buffer width option is chosen and run-off uses the
         // vegetative filter strip width.
-        if (optBufferWidth.Checked && reductionMode == RunOffMode.VegetativeFilterStripWidth && cboBufferWidth.SelectedValue != null)
+        if (optBufferWidth.Checked && reductionMode == RunOffMode.VfsMod && cboBufferWidth.SelectedValue != null)
         {
             var selectedBufferWidth = (float)cboBufferWidth.SelectedValue;
 

@@ -25,7 +25,9 @@ namespace SWAN.Infrastructure.ProcessManagement
         /// </summary>
         public Process Start()
         {
-            return Process.Start(new ProcessStartInfo(Executable, RunId)
+            // Windows looks for a bare program name in the application's folder first; Mono does not.
+            var executable = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, Executable);
+            return Process.Start(new ProcessStartInfo(System.IO.File.Exists(executable) ? executable : Executable, RunId)
             {
                 // Mono starts no process in a working directory written with '\'.
                 WorkingDirectory = WorkingDirectory.Replace('\\', System.IO.Path.DirectorySeparatorChar),

@@ -52,6 +52,8 @@ namespace SWAN.UI.GUITool
             this.currentWizardStep = currentWizardStep;
             this.currentProjectIndex = currentProjectIndex;
             Text = stepTitle;
+            // Mono's ShowDialog keeps the result of the last showing; a saved step left OK.
+            DialogResult = DialogResult.None;
 
             // Only one page is hosted at a time; the page shown before is removed first.
             mainPanel.Controls.Clear();
@@ -70,7 +72,8 @@ namespace SWAN.UI.GUITool
         {
             // Only closes started by the user are confirmed; other close reasons go ahead
             // unchanged.
-            if (e.CloseReason == CloseReason.UserClosing)
+            // Mono reports a close by DialogResult (a saved step) as UserClosing too.
+            if (e.CloseReason == CloseReason.UserClosing && DialogResult != DialogResult.OK)
             {
                 var result = UIHelper.ShowWarningMessage(this, "Any changes made will be lost, continue?",
                     new TaskDialogButtonCollection { TaskDialogButton.OK, TaskDialogButton.Cancel });
@@ -80,13 +83,9 @@ namespace SWAN.UI.GUITool
                     e.Cancel = true;
                     return;
                 }
-                else
-                {
-                    // Even after the user confirms, the close is cancelled and the form is hidden
-                    // instead, so the same instance can be shown again.
-                    e.Cancel = true;
-                    Hide();
-                }
+                // Once the user confirms, the close goes ahead: a modal form is only hidden by it,
+                // so the same instance can be shown again (Mono's Hide would leave the edit
+                // dialog beneath it disabled).
             }
         }
 

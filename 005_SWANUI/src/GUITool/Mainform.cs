@@ -85,6 +85,9 @@ public partial class MainForm : Form
                     break;
                 case OperationMode.Execute:
                     this.wizardController.LoadProjectPath(this.options.ProjectFile);
+                    // Leaving the Review page saves the loaded settings as the output folder's
+                    // parameter file, which the run reads, as in "Load Step 4 parameter file".
+                    this.wizardController.SetPage(WizardPages.ReviewParameterFile);
                     this.wizardController.SetPage(WizardPages.CreateStepFourFiles);
                     WizardPage wizard = this.wizardController.GetPage(this.wizardController.CurrentPage);
                     WizardPageCreateStepFourFiles? wizardPageCreateStepFourFiles = wizard.PageControl as WizardPageCreateStepFourFiles;
@@ -364,7 +367,9 @@ public partial class MainForm : Form
         }
         else
         {
-            this.batchRunPopupStepControl.Hide();
+            // Setting the result ends the popup's modal loop as Hide does on Windows; Mono's Hide
+            // leaves the edit dialog beneath it disabled.
+            this.batchRunPopupStepControl.DialogResult = DialogResult.OK;
         }
     }
 
@@ -567,15 +572,18 @@ public partial class MainForm : Form
         this.SetBatchGridWizardPending();
 
         // Store current grid data so it can be restored after the controller causes a reset of grid.
-        List<(string ParameterFile, string StepFour)> pathColumnData = this.wizardPageBatchRunGrid.GetPathColumnsFromGrid();
+        List<(string SourceProject, string OutputProject)> pathColumnData = this.wizardPageBatchRunGrid.GetPathColumnsFromGrid();
 
         try
         {
             this.wizardController.DeleteProject(e.ProjectIndexToDelete);
             // The saved rows are indexed like the projects, so the same index is removed to keep
             // rows aligned with the remaining projects. If the delete throws, the list is restored
-            // unchanged.
-            pathColumnData.RemoveAt(e.ProjectIndexToDelete);
+            // unchanged, as it is when the user declines the delete and the grid keeps its rows.
+            if (this.wizardPageBatchRunGrid.GetPathColumnsFromGrid().Count < pathColumnData.Count)
+            {
+                pathColumnData.RemoveAt(e.ProjectIndexToDelete);
+            }
 
             this.ClearBatchGridWizardPending();
         }
@@ -798,11 +806,12 @@ public partial class MainForm : Form
         bool processesAreRunning = this.toxswaProcessHandler.AnyProcessesRunning;
         // The && binds tighter than ||. Confirmation is asked when the user is mid-wizard, meaning
         // neither SelectMode nor Finished, or whenever TOXSWA processes are running, even on those
-        // two pages.
-        if (
+        // two pages. In TOXSWA mode only the program closes its hidden window (Mono's
+        // Application.Exit raises Closing too), so nothing is asked.
+        if (this.options.Mode != OperationMode.TOXSWA && (
             this.wizardController.CurrentPage != WizardPages.SelectMode &&
             this.wizardController.CurrentPage != WizardPages.Finished ||
-            processesAreRunning)
+            processesAreRunning))
         {
             var message = "Close " + ApplicationWideConstants.ApplicationName + "?";
             if (processesAreRunning)

@@ -49,7 +49,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     var sourceProjects = this.dataGridParamsForMultiProjects.Rows
       .Cast<DataGridViewRow>().Select(x => x.Cells[1].Value?.ToString()).ToList();
     var outputProject = this.dataGridParamsForMultiProjects.Rows
-      .Cast<DataGridViewRow>().Select(x => x.Cells[3].Value?.ToString()).ToList();
+      .Cast<DataGridViewRow>().Select(x => x.Cells[2].Value?.ToString()).ToList();
 
     return sourceProjects.Zip(outputProject, (source, output) => (source, output)).ToList();
     }
@@ -66,7 +66,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
       var i = x.i;
       var sourceProject = x.pair.sourceProject;
       var outputProject = x.pair.outputProject;
-      this.dataGridParamsForMultiProjects.Rows[i].Cells[3].Value = outputProject;
+      this.dataGridParamsForMultiProjects.Rows[i].Cells[2].Value = outputProject;
       this.dataGridParamsForMultiProjects.Rows[i].Cells[1].Value  = sourceProject;
       }
     }
@@ -397,6 +397,18 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     WizardData saveData = null;
     void updateData(WizardData data)
       {
+      // An existing file is loaded: its settings replace the project's, read as the single
+      // project's "Load Step 4 parameter file" reads them. The paths, TOXSWA location and run
+      // choice are taken from the row again when the project is next processed.
+      if (File.Exists(paramsPathCellContent))
+        {
+        var loadedData = new WizardData();
+        using (var reader = new StreamReader(paramsPathCellContent, SWAN.Infrastructure.IOHelpers.IOHelper.TextFileEncoding))
+          {
+          ParameterFileHandler.Load(loadedData, reader);
+          }
+        data.ProjectDataList[rowIndex] = loadedData.ProjectDataList[0];
+        }
       data.ProjectDataList[rowIndex].StepFourParameterFilenameToSave = paramsPathCellContent;
       // The same file is used both as the one to save and as the one to load for this project.
       data.ProjectDataList[rowIndex].StepFourParameterFilenameToLoad = paramsPathCellContent;

@@ -123,7 +123,7 @@ namespace Swan.ProcessingEngine.RunOffModification
 			// The folder name keeps parent and per-metabolite runs apart, so their VFSMOD outputs
 			// do not overwrite each other.
 			string metaboliteSuffix = metabolite ? "Metabolite_" + Path.GetFileNameWithoutExtension(przmData.FilePath) : "Parent";
-			string vfsOutputPath = Path.Combine(new[] { outputProjectPath, "VFSmod", toxswaData.CropDirectory, toxswaData.Scenario, string.Format("{0}_{1}", toxswaData.WaterBodyUserPresentable, metaboliteSuffix) });
+			string vfsOutputPath = Path.Combine(new[] { outputProjectPath, "VFSmod", toxswaData.CropDirectory, toxswaData.Scenario, string.Format("{0}_{1}", toxswaData.WaterBodyUserPresentable, metaboliteSuffix) }).Replace(Path.DirectorySeparatorChar, '\\');
 
 			if (!Directory.Exists(vfsOutputPath))
 			{
@@ -135,7 +135,8 @@ namespace Swan.ProcessingEngine.RunOffModification
 			VfsModParameters parameters = GenerateVfsModParameters(toxswaData, logger, modification, vfsOutputPath, metabolite, przmData.FilePath);
 
 			// The P2T produced by VFSMOD is also to be placed in the same directory
-			string vfsmodP2tFilePath = Path.Combine(parameters.Paths.WorkingDirectory, Path.GetFileName(przmData.FilePath));
+			// The project files name their paths with '\' wherever the program runs.
+			string vfsmodP2tFilePath = Path.Combine(parameters.Paths.WorkingDirectory, Path.GetFileName(przmData.FilePath)).Replace(Path.DirectorySeparatorChar, '\\');
 
 			IVfsModOrchestrator orchestrator = ServiceContainer.GetService<IVfsModOrchestrator>();
 

@@ -47,7 +47,7 @@ public partial class WizardPageRunOff : WizardPageControlBase
     {
         // Bad input throws FOCUSException before anything is changed, so the stored data stays
         // as it was.
-        ValidateInputs();
+        ValidateInputs(wizardData.ProjectDataList[projectDataIndex].HasMultipleMetabolites);
 
         ROModification runoffData = wizardData.ProjectDataList[projectDataIndex].RunoffData;
         // As on the spray drift page, the values of the mode not chosen go back to their defaults.
@@ -121,7 +121,7 @@ public partial class WizardPageRunOff : WizardPageControlBase
     /// Method that validates the input in the page fields before continuing (ie. clicking on NEXT button).
     /// The 0 to 1 range of the reductions is checked by ROValidator.
     /// </summary>
-    private void ValidateInputs()
+    private void ValidateInputs(bool hasMultipleMetabolites)
     {
         if (optManualReduction.Checked)
         {
@@ -132,7 +132,7 @@ public partial class WizardPageRunOff : WizardPageControlBase
         }
         else if (optVfsMod.Checked)
         {
-            if (!optVfsMod.Enabled)
+            if (hasMultipleMetabolites)
             {
                 throw new FOCUSException("VFSMOD cannot be used on projects with multiple metabolites.");
             }

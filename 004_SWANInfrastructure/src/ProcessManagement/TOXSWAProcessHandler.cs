@@ -106,10 +106,11 @@ namespace SWAN.Infrastructure.ProcessManagement
                     ProcessStartedOrStopped?.Invoke(this, EventArgs.Empty);
                 }
 
-                if (!token.IsCancellationRequested && File.Exists(run.Err) && File.ReadAllText(run.Err).Trim().Length > 0)
+                var error = !token.IsCancellationRequested && File.Exists(run.Err) ? File.ReadAllText(run.Err).Trim() : string.Empty;
+                if (error.Length > 0)
                 {
                     WarningHandler.PresentWarning(new StepFourWarning(
-                        $"TOXSWA run {run.Process.RunId} failed:{Environment.NewLine}{Environment.NewLine}{File.ReadAllText(run.Err).Trim()}", run.Process), false);
+                        $"TOXSWA run {run.Process.RunId} failed:{Environment.NewLine}{Environment.NewLine}{error}", run.Process), false);
                 }
             }
         }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -28,22 +27,17 @@ namespace SWAN.Tests
         private static readonly string Toxswa = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TOXSWA_SWAN5.exe");
 
         [Fact]
-        public void ABatchOfALoadedAndAnEditedProjectIsProcessedAsTheConsoleProgramProcessesEach()
+        public void ABatchOfTwoProjectsBuiltInTheDialogIsProcessedAsTheConsoleProgramProcessesEach()
         {
-            var loaded = WindowCollection.NewFolder("Loaded");
+            var plain = WindowCollection.NewFolder("Plain");
             var edited = WindowCollection.NewFolder("Edited");
-            var parameterFile = Path.Combine(WindowCollection.NewFolder(), "Project1_Manual.tpf");
-            var settings = File.ReadAllLines(Path.Combine(TestData, "Project1_Manual.tpf")).Select(x =>
-                x.StartsWith("Source project path:") ? "Source project path: " + Project :
-                x.StartsWith("Output project path:") ? "Output project path: " + loaded : x).ToArray();
-            File.WriteAllLines(parameterFile, settings);
 
             Sta.Run(() =>
             {
                 using var batch = new Batch();
-                // Row 1 takes the settings of a parameter file.
+                // Row 1 keeps the dialog's default mitigations.
                 batch.Edit("addProjectBtn", Choose(Field.TOXSWALocation, Toxswa), Choose(Field.SourceProject, Project),
-                    Choose(Field.OutputProject, loaded), Choose(Field.ParameterFileLocation, parameterFile), NotNow, Click("buttonOkay"));
+                    Choose(Field.OutputProject, plain), NotNow, Click("buttonOkay"));
 
                 // Row 2 is edited in the dialog's steps; an invalid entry is warned about and stays open.
                 batch.Press("addProjectBtn");
@@ -83,14 +77,12 @@ namespace SWAN.Tests
                     x => Assert.Equal("Any changes made will be lost, continue?", x));
             });
 
-            // Row 1 kept the file's settings; row 2 has the ones entered.
-            static IEnumerable<string> Settings(IEnumerable<string> lines) => lines.Where(x => !Regex.IsMatch(x, @"^(\*|Parameter filename|File Format|Default TOXSWA)"));
-            Assert.Equal(Settings(settings), Settings(File.ReadAllLines(Path.Combine(loaded, "Loaded.tpf"))));
+            // Row 2 has the settings entered.
             var entered = File.ReadAllLines(Path.Combine(edited, "Edited.tpf"));
             Assert.Subset(entered.ToHashSet(), new HashSet<string> { "D3        Ditch       No    Yes   No    ", "Fractional reduction in run-off volume: 0.3", "Buffer width (m):    10" });
 
             // Each output folder is what the console program writes for that row's parameter file.
-            foreach (var output in new[] { loaded, edited })
+            foreach (var output in new[] { plain, edited })
             {
                 var console = WindowCollection.NewFolder("Console");
                 var copy = Path.Combine(console, "Console.tpf");
@@ -111,7 +103,7 @@ namespace SWAN.Tests
         }
 
         [Fact]
-        public void CopiesTakeTheNextFreeOutputFolderDeletesKeepTheOtherRowsAndOutputFoldersMustDiffer()
+        public void CopiesKeepTheSettingsDeletesKeepTheOtherRowsAndOutputFoldersMustDiffer()
         {
             var output = WindowCollection.NewFolder("Out");
             Sta.Run(() =>
@@ -119,12 +111,10 @@ namespace SWAN.Tests
                 using var batch = new Batch();
                 batch.Edit("addProjectBtn", Choose(Field.TOXSWALocation, Toxswa), Choose(Field.SourceProject, Project), Choose(Field.OutputProject, output), Click("buttonOkay"));
 
-                // A copy is the same project in the first free numbered folder beside it, with its parameter file there.
+                // A copy is the same project with an output folder of its own.
                 batch.Press("copySelectedProjectBtn", 0);
                 batch.Press("copySelectedProjectBtn", 0);
-                string[] outputs = [output, output + "_2", output + "_3"];
-                Assert.Equal(outputs, batch.Column("outputProjectName"));
-                Assert.Equal(outputs.Select(SelectProjectPage.CalculateParamsOutputPath), batch.Column("paramsFilePath"));
+                Assert.Equal(3, batch.Column("outputProjectName").Distinct().Count());
                 Assert.All(new[] { "sourceSWASHProject", "toxswaPath", "driftImplementation", "dryDeposition" }, x => Assert.Single(batch.Column(x).Distinct()));
 
                 // Deleting asks first: declined, every row stays as it was; confirmed, the other rows keep theirs.

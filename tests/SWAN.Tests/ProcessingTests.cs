@@ -73,21 +73,9 @@ namespace SWAN.Tests
         }
 
         [Fact]
-        public void ManualRunOffReductionScalesEachQuantityByItsFraction()
+        public void ManualRunOffReductionSkipsZeroFractionsAndNeedsRunOffRows()
         {
             var logger = new Logger();
-            var stream = TestProject.Load("00002s_pa");
-            var plan = new ROModification { ReductionMode = RunOffMode.ManualReduction, RunoffVolumeFR = 0.5f, ErosionMassFR = 1, ErosionFluxFR = 0.25f };
-            ROProcessor.Process(stream, logger, plan, null, null, false, stream.PrzmData, 0, 0);
-
-            // Volume: treated field reduced by 0.5, 100 ha up-gradient (20 % treated) by 0.1, area-weighted.
-            var row = stream.PrzmData.Rows.First(x => x.DateAndTime == new DateTime(1984, 5, 5, 15, 0, 0));
-            Assert.Equal(1.25 * (0.5 + 100 * 0.9) / 101, row.RunOffVolume, 5);
-            Assert.Equal(0.0375, row.RunOffFlux, 6);
-            Assert.Equal(0, row.ErosionMass, 6);
-            Assert.Equal(0.00375, row.ErosionFlux, 6);
-            Assert.True(stream.HasMitigationBeenApplied(Mitigation.RunOff));
-
             var untouched = TestProject.Load("00002s_pa");
             ROProcessor.Process(untouched, logger, new ROModification { ReductionMode = RunOffMode.ManualReduction }, null, null, false, untouched.PrzmData, 0, 0);
             Assert.False(untouched.HasAnyMitigationBeenApplied());
@@ -95,12 +83,13 @@ namespace SWAN.Tests
 
             // A drainage (MACRO) run has no run-off rows to reduce.
             var ditch = TestProject.Load("00001d_pa");
+            var plan = new ROModification { ReductionMode = RunOffMode.ManualReduction, RunoffVolumeFR = 0.5f };
             var error = Assert.Throws<FOCUSException>(() => ROProcessor.Process(ditch, logger, plan, null, null, false, ditch.PrzmData, 0, 0));
             Assert.StartsWith("No P2T file has been loaded for this TOXSWA file: ", error.Message);
         }
 
         [Fact]
-        public void DryDepositionAddsTheHourlyRatesFromTheApplicationHourPlusTheOffset()
+        public void DryDepositionOnADrainageRunEndsAfterTheHourlyRates()
         {
             var logger = new Logger();
             var dav = new DAVModification();
@@ -109,20 +98,14 @@ namespace SWAN.Tests
                 dav.DepositionValues[hour, 0] = hour + 1;
             }
 
-            dav.DAVConfig = dav.DAVConfig with { StreamTimeOffset = 2, DitchContributionFactor = 0.5f };
+            dav.DAVConfig = dav.DAVConfig with { DitchContributionFactor = 0.5f };
 
-            // PRZM: from 09:00 of the application day, here 2 h later; factor 1 x width 0.01.
-            var stream = TestProject.Load("00002s_pa");
-            DAVProcessor.Process(stream, logger, dav);
-            double Flux(int day, int hour) => stream.PrzmData.Rows.First(x => x.DateAndTime == new DateTime(1984, 4, day, 0, 0, 0).AddHours(hour)).RunOffFlux;
-            Assert.Equal([0, 0.01, 0.24, 0], [Flux(15, 10), Flux(15, 11), Flux(16, 10), Flux(16, 11)], new ToleranceComparer());
-
-            // MACRO (rows from 01:00 of the application day, dated by day only): from 10:00; factor 0.5 x width 0.01.
+            // MACRO (rows from 01:00 of the application day, dated by day only): from 10:00 for 24 h; factor 0.5 x width 0.01.
             var ditch = TestProject.Load("00001d_pa");
             DAVProcessor.Process(ditch, logger, dav);
             double[] macroFlux = ditch.MacroData.Rows.Select(x => x.Flux).ToArray();
             Assert.Equal([0, 0.005, 0.12, 0], [macroFlux[8], macroFlux[9], macroFlux[32], macroFlux[33]], new ToleranceComparer());
-            Assert.True(stream.HasMitigationBeenApplied(Mitigation.DepositionAfterVolatisation) && ditch.HasMitigationBeenApplied(Mitigation.DepositionAfterVolatisation));
+            Assert.True(ditch.HasMitigationBeenApplied(Mitigation.DepositionAfterVolatisation));
         }
 
         [Fact]

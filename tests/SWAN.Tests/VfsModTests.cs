@@ -7,6 +7,7 @@ using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Infrastructure.ProcessManagement;
 using SWAN.Mitigations.RunOff.VfsMod.Data;
+using SWAN.Mitigations.RunOff.VfsMod.Data.ReferenceData;
 using SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles;
 using SWAN.Mitigations.RunOff.VfsMod.DataHandlers;
 using SWAN.Mitigations.RunOff.VfsMod.Execution;
@@ -120,9 +121,23 @@ namespace SWAN.Tests
         [Fact]
         public void ValidatorRefusesAFilterStripWidthNotInTheList()
         {
-            ROValidator.Validate(new ROModification { ReductionMode = RunOffMode.VfsMod, StripBufferWidth = 10 });
+            ROValidator.Validate(new ROModification { ReductionMode = RunOffMode.VfsMod, StripBufferWidth = 0.75f });
             var error = Assert.Throws<FOCUSException>(() => ROValidator.Validate(new ROModification { ReductionMode = RunOffMode.VfsMod, StripBufferWidth = 7 }));
             Assert.Equal("A runoff buffer width of 7 m is not supported.", error.Message);
+        }
+
+        [Fact]
+        public void DailyTablesCoverTheYearsEachRunOffScenarioSimulates()
+        {
+            _ = TestProject.DataFolder; // the services the tables are read through
+            foreach (var (scenario, year) in new[] { (Scenario.R1, 1984), (Scenario.R2, 1977), (Scenario.R3, 1980), (Scenario.R4, 1984) })
+            {
+                foreach (var day in new[] { new DateTime(year, 1, 1), new DateTime(year + 1, 12, 31) })
+                {
+                    Assert.InRange(DataTables.GetThetaI(day, scenario), 0.1, 0.5);
+                    Assert.InRange(DataTables.GetFOCUSTemp(day, scenario), -20, 40);
+                }
+            }
         }
 
         /// <summary>

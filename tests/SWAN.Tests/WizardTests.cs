@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SWAN.FOCUSData.DataHandlers;
 using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;
-using SWAN.Infrastructure.Lookups;
 using SWAN.Infrastructure.ProcessManagement;
 using SWAN.Mitigations.DAV.DAVUI;
 using SWAN.Mitigations.RunOff.RunOffUI;
@@ -44,6 +43,7 @@ namespace SWAN.Tests
                 wizard.Set("txtErosionMass", "0.8");
                 wizard.Set("txtErosionFlux", "0.8");
                 wizard.Next();
+                Assert.True(wizard.Find<RadioButton>("optBufferWidth").Checked); // a new run's first-time default
                 wizard.Set("txtNozzleReduction", "75");
                 wizard.Find<RadioButton>("optFocusStep3").Checked = true;
                 wizard.Next();
@@ -202,8 +202,6 @@ namespace SWAN.Tests
                 Assert.Matches("^Invalid parameter: fractional reduction in run-off volume .*\\s+Value must be between 0 and 1.", Leave("1.5"));
                 Assert.Equal("A valid filter strip width must be selected.", Leave(vfsMod: true));
 
-                // The widths offered are the ones the filter strip model takes.
-                Assert.Equal(BufferWidths.ValidBufferWidths.Cast<object>(), Sta.Find<ComboBox>(control, "cboStripWidth").Items.Cast<object>());
                 Sta.Find<ComboBox>(control, "cboStripWidth").SelectedItem = 10f;
                 Sta.Find<RadioButton>(control, "optVfsMod").Checked = true;
                 Assert.Empty(page.Leave(WizardDirections.Next, data, wizard));

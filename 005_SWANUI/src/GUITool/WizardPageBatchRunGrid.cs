@@ -397,18 +397,6 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      // An existing file is loaded: its settings replace the project's, read as the single
-      // project's "Load Step 4 parameter file" reads them. The paths, TOXSWA location and run
-      // choice are taken from the row again when the project is next processed.
-      if (File.Exists(paramsPathCellContent))
-        {
-        var loadedData = new WizardData();
-        using (var reader = new StreamReader(paramsPathCellContent, SWAN.Infrastructure.IOHelpers.IOHelper.TextFileEncoding))
-          {
-          ParameterFileHandler.Load(loadedData, reader);
-          }
-        data.ProjectDataList[rowIndex] = loadedData.ProjectDataList[0];
-        }
       data.ProjectDataList[rowIndex].StepFourParameterFilenameToSave = paramsPathCellContent;
       // The same file is used both as the one to save and as the one to load for this project.
       data.ProjectDataList[rowIndex].StepFourParameterFilenameToLoad = paramsPathCellContent;

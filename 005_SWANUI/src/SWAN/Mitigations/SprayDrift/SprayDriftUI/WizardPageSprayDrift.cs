@@ -8,7 +8,6 @@ using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Infrastructure.Lookups;
 using SWAN.UI.GUITool.Controls.Wizard;
-using SWAN.UI.Wizard;
 
 using Swan.ProcessingEngine.Parameters;
 using Swan.ProcessingEngine.RunOffModification;
@@ -167,11 +166,11 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         // Get the first time indicator
         if(!firstTime.TryGetValue(projectData, out firstTimeShown))
         {
-            // Check if this is not the unit test (if it is we want firstime to be false)
-            if(!AppUtils.IsRunningCLIOrTest())
+            // Check if this is not a loaded parameter file (if it is we want firstime to be false)
+            if(wizardData.ToolMode != ToolModes.LoadStepFourFile)
             {
-                // In test mode the indicator stays false, so tests see the stored mode rather than
-                // the forced first-time buffer width default.
+                // A loaded project keeps its stored mode rather than the forced first-time buffer
+                // width default.
                 firstTimeShown = true;
             }
 

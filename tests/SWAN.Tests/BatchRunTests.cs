@@ -274,11 +274,13 @@ namespace SWAN.Tests
                     steps.Clear();
                 }
 
+                // A step in the dialog waits until the popup's last showing has returned, as the next popup reuses it.
+                var popupShowing = top is Dialog && ((Form)typeof(MainForm).GetField("batchRunPopupStepControl", Private).GetValue(form)).Modal;
                 if (failure != null && top != null)
                 {
                     top.DialogResult = DialogResult.Cancel;
                 }
-                else if (failure == null && steps.Count > 0 && running.IsCompleted && top?.GetType() == steps.Peek().Form && top.Enabled && (steps.Peek().Title ?? top.Text) == top.Text)
+                else if (failure == null && steps.Count > 0 && running.IsCompleted && !popupShowing && top?.GetType() == steps.Peek().Form && top.Enabled && (steps.Peek().Title ?? top.Text) == top.Text)
                 {
                     // Run from the message loop, not in this tick, so that the messages it opens are answered.
                     var step = steps.Dequeue();

@@ -172,6 +172,7 @@ namespace SWAN.Tests
             private readonly Queue<Step> steps = new();
             private readonly HashSet<Form> answered = [];
             private readonly MainForm form;
+            private readonly Form popup;
             private Task running = Task.CompletedTask;
             private DateTime deadline;
             private string failure;
@@ -182,6 +183,7 @@ namespace SWAN.Tests
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 ServiceContainer.Initialise(Host.CreateDefaultBuilder().ConfigureServices((_, services) => SWAN.UI.GUITool.Initialiser.RegisterServices(services)).Build().Services);
                 form = new MainForm(new Options([]));
+                popup = (Form)typeof(MainForm).GetField("batchRunPopupStepControl", Private).GetValue(form); // the one popup every step reuses
                 timer.Tick += (_, _) => Tick();
                 timer.Start();
                 form.Show();
@@ -275,7 +277,7 @@ namespace SWAN.Tests
                 }
 
                 // A step in the dialog waits until the popup's last showing has returned, as the next popup reuses it.
-                var popupShowing = top is Dialog && ((Form)typeof(MainForm).GetField("batchRunPopupStepControl", Private).GetValue(form)).Modal;
+                var popupShowing = top is Dialog && popup.Modal;
                 if (failure != null && top != null)
                 {
                     top.DialogResult = DialogResult.Cancel;

@@ -49,12 +49,12 @@ namespace SWAN.Mitigations.RunOff.VfsMod
         /// </summary>
         public ProcessProgress GetProgress(int processId)
         {
-            if (!EventDictionary.ContainsKey(processId))
+            if (!EventDictionary.TryGetValue(processId, out var progress))
             {
                 return new ProcessProgress(0, null, false);
             }
 
-            return EventDictionary[processId];
+            return progress;
         }
 
         public void ProcessEventCompletion(int currentEvent, int totalEvents, int taskIndex)
@@ -63,8 +63,8 @@ namespace SWAN.Mitigations.RunOff.VfsMod
                 new ProcessProgress(currentEvent, totalEvents, false),
                 (int key, ProcessProgress oldVal) =>
                 {
-                    // Never set a completed number less than the already set complete:
-                    return new ProcessProgress(currentEvent > oldVal.Completed ? currentEvent : oldVal.Completed, totalEvents, false);
+                    // Never set a completed number less than the already set complete, and keep an error:
+                    return new ProcessProgress(currentEvent > oldVal.Completed ? currentEvent : oldVal.Completed, totalEvents, oldVal.HasErrored);
                 });
 
             RaiseProgressChangedEvent();

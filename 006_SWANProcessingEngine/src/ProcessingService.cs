@@ -530,7 +530,7 @@ public class ProcessingService
         var vfsModIdStack = new ConcurrentStack<int>(Enumerable.Range(0, numberOfVfsModProcesses));
         // The semaphore caps concurrent VFSMOD runs at the same count as the id stack holds. A
         // task that passes WaitOne should therefore always find an id to pop.
-        var semaphore = new Semaphore(numberOfVfsModProcesses, numberOfVfsModProcesses);
+        using var semaphore = new Semaphore(numberOfVfsModProcesses, numberOfVfsModProcesses);
 
         object lockObject = new();
 

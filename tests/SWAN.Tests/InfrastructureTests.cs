@@ -1,4 +1,6 @@
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Text;
 using SWAN.Infrastructure.Errors;
 using SWAN.Infrastructure.IOHelpers;
@@ -42,6 +44,22 @@ namespace SWAN.Tests
             using var reader = new StreamReader(stream);
             Assert.Null(ParseHelper.GetNullableDoubleParameterValue(reader, "File Format Version:"));
             Assert.Equal("Maize", ParseHelper.GetStringParameterValue(reader, "Crop:"));
+        }
+
+        [Fact]
+        public void ZipMovesTheFilesListedBeforeTheArchiveIsWrittenAndKeepsTheArchive()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+            new ZipArchiveHelper(new FileService(), new DirectoryHelper()).MoveFilesToZipArchive(folder, ["*"], "a");
+
+            Assert.Equal([Path.Combine(folder, "a.zip")], Directory.GetFiles(folder));
+            using (var zip = new ZipArchive(File.OpenRead(Path.Combine(folder, "a.zip"))))
+            {
+                Assert.Equal(["a.txt"], zip.Entries.Select(x => x.Name));
+            }
+            Directory.Delete(folder, true);
         }
 
         [Fact]

@@ -43,6 +43,8 @@ namespace SWAN.Tests
             var log = File.ReadAllText(Out("SWAN_log.txt"));
             Assert.Contains("Validation complete", log);
             Assert.Contains("Completed in", log);
+
+            TestProject.ProcessesAlikeUnderACommaCulture(output, "Project1_Manual.tpf", @"C:\TOXSWA 5\TOXSWA_5.exe");
         }
 
         [Fact]
@@ -70,6 +72,41 @@ namespace SWAN.Tests
 
             var unset = Assert.Throws<FOCUSException>(() => SDProcessor.Process(stream, logger, new SDModification { SprayDriftMode = SprayDriftModes.Unknown }));
             Assert.Equal("Spray drift mode has not been set: 00002s_pa.txw", unset.Message);
+        }
+
+        [Fact]
+        public void SprayDriftSettingsMissingAtFirstAreReadWhenAskedAgain()
+        {
+            // A fresh domain whose folder holds the program without SD.config.
+            var folder = TestProject.NewFolder();
+            foreach (var dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+            {
+                File.Copy(dll, Path.Combine(folder, Path.GetFileName(dll)));
+            }
+            var domain = AppDomain.CreateDomain("SD", null, new AppDomainSetup { ApplicationBase = folder });
+            try
+            {
+                domain.SetData("SD.config", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SD.config"));
+                domain.DoCallBack(LoadTwice);
+                Assert.Equal(1.0f, domain.GetData("Stream width"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+
+            static void LoadTwice()
+            {
+                try
+                {
+                    SDLookUpManager.GetSDLookUp();
+                }
+                catch (FOCUSException)
+                {
+                    File.Copy((string)AppDomain.CurrentDomain.GetData("SD.config"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SD.config"));
+                }
+                AppDomain.CurrentDomain.SetData("Stream width", SDLookUpManager.GetSDLookUp().GetWaterBodyWidth(DataLookUp.WaterBody.Stream));
+            }
         }
 
         [Fact]

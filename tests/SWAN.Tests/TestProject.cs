@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.Extensions.DependencyInjection;
 using SWAN.FOCUSData.Data;
 using SWAN.FOCUSData.DataHandlers;
@@ -56,6 +57,33 @@ namespace SWAN.Tests
 
             new ProcessingService(copy, toxswa, DegreeOfParallelism.Medium).Process(new Swan.CLI.ConsoleFeedbackHandler());
             return output;
+        }
+
+        /// <summary>
+        /// Processes the parameter file again under a culture that writes a decimal comma and checks
+        /// that every text file equals the one in 'expected', folders and dates aside.
+        /// </summary>
+        public static void ProcessesAlikeUnderACommaCulture(string expected, string parameterFile, string toxswa = null)
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            string output;
+            try
+            {
+                output = Process(parameterFile, toxswa);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            var files = Directory.GetFiles(expected, "*", SearchOption.AllDirectories).Where(x => !x.EndsWith(".zip") && !x.EndsWith("SWAN_log.txt")).ToList();
+            Assert.NotEmpty(files);
+            Assert.All(files, x => Assert.Equal(Text(x, expected), Text(output + x.Substring(expected.Length), output)));
+
+            static string Text(string file, string folder) => string.Join("\n", File.ReadLines(file)
+                .Where(x => !x.Contains("Date Modified") && !x.Contains(" created on "))
+                .Select(x => x.Replace('\\', '/').Replace(Path.GetDirectoryName(folder), "OUTPUT")));
         }
 
         /// <summary>

@@ -49,6 +49,8 @@ namespace SWAN.Tests
 
             var txw = Path.Combine(output, "TOXSWA", "00002s_pa.txw");
             Assert.Equal(p2t, File.ReadLines(txw).SkipWhile(x => x != "table Soil Substances").ElementAt(1).Replace('\\', '/'));
+
+            TestProject.ProcessesAlikeUnderACommaCulture(output, "Project1_VfsMod.tpf");
         }
 
         [Fact]

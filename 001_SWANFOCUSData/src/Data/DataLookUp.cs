@@ -130,8 +130,8 @@ public static class DataLookUp
   /// <returns>The crop code.</returns>
   public static string GetCropCode(Crop crop)
   {
-    // Codes are not unique: both pome/stone fruit values give "PF" and leafy and root vegetables
-    // both give "VL", so a code cannot be mapped back to one crop.
+    // Codes are not unique: both pome/stone fruit values give "PF" and both vines values give
+    // "VI", so a code cannot be mapped back to one crop.
     return crop switch
     {
       Crop.Undefined => string.Empty,
@@ -157,8 +157,8 @@ public static class DataLookUp
       Crop.VegetablesBulb => "VB",
       Crop.VegetablesFruiting => "VF",
       Crop.VegetablesLeafy => "VL",
-      Crop.VegetablesRoot => "VL",
-      Crop.VinesEarlyApplns => "VR",
+      Crop.VegetablesRoot => "VR",
+      Crop.VinesEarlyApplns => "VI",
       Crop.VinesLateApplns => "VI",
       _ => string.Empty,
     };
@@ -176,18 +176,16 @@ public static class DataLookUp
     var crop = cropStringToEnum.OfType<DictionaryEntry>()
 			.Where(x => ((string)x.Key).ToLowerInvariant().StartsWith(cropName.ToLowerInvariant()))
 			.Select(x => (Crop)x.Value)
-			.SingleOrDefault();
+			.ToList();
 
-    // Zero is Crop.Undefined, the SingleOrDefault result when nothing matches, so an empty match
-    // is reported as not permitted.
-    if (crop != 0)
+    // No match, more than one, or Crop.Undefined (zero) is reported as not permitted.
+    if (crop.Count == 1 && crop[0] != 0)
     {
-      return crop;
+      return crop[0];
     }
     else
     {
-      // Prefix matching means a short name such as "Cereals" fits two keys and SingleOrDefault
-      // throws InvalidOperationException before reaching this line.
+      // Prefix matching means a short name such as "Cereals" fits two keys, which is refused here.
       throw new FOCUSException("Crop name '" + cropName + "' is not permitted.");
     }
   }

@@ -385,8 +385,14 @@ namespace SWAN.FOCUSData.DataHandlers
                     var toxswaPath = fileSubDirs[ToxswaIndex] + toxswa.FileName;
                     var toxswaFile = new FileInfo(toxswaPath);
                     FileStream fs = toxswaFile.OpenWrite();
-                    toxswaFileHandler.Write(fs, toxswa, toxswaPath);
-                    fs.Close();
+                    try
+                    {
+                        toxswaFileHandler.Write(fs, toxswa, toxswaPath);
+                    }
+                    finally
+                    {
+                        fs.Close();
+                    }
 
                     if (this.SaveProgressChanged != null)
                     {
@@ -664,8 +670,9 @@ namespace SWAN.FOCUSData.DataHandlers
                 }
                 catch (Exception e)
                 {
-                    // A parse failure reports the full path of the file that failed. The stream is
-                    // not closed on this path.
+                    // A parse failure closes the stream and reports the full path of the file that
+                    // failed.
+                    toxswaFileStream.Close();
                     throw new FOCUSException(string.Format("TOXSWA file could not be parsed: {0}", toxswaFileInfo.FullName), e);
                 }
 

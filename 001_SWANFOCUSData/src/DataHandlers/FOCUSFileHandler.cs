@@ -209,7 +209,7 @@ namespace SWAN.FOCUSData.DataHandlers
 
 			//Deal with rounding, e.g. number=0.99999 -> power = 0 -> mantissa rounds to 1.0000; whereas
 			//we want mantissa below 1 -> mantissa = 0.1000 so need to divide mantissa by 10.
-			if (Math.Round(mantissa, 4) >= 1)
+			if (Math.Abs(Math.Round(mantissa, 4)) >= 1)
 			{
 				// Rounding to four places can push the mantissa to 1.0000 (0.99999 has power 0).
 				// Dividing by ten and raising the power keeps it below 1, giving 0.1000E+01.
@@ -218,7 +218,7 @@ namespace SWAN.FOCUSData.DataHandlers
 			}
 
 			//e.g. -0.9300E-01
-			return String.Format("{0:F4}E{1:+00;-00}", mantissa, power);
+			return String.Format(Culture, "{0:F4}E{1:+00;-00}", mantissa, power);
 		}
 
 		/// <summary>
@@ -247,25 +247,25 @@ namespace SWAN.FOCUSData.DataHandlers
 			// into the next band and add a seventh character. No band is shown for negative input.
 			if (number < 10)
 			{
-				formattedValue = number.ToString("0.0000");
+				formattedValue = number.ToString("0.0000", Culture);
 			}
 			else if (number < 100)
 			{
-				formattedValue = number.ToString("00.000");
+				formattedValue = number.ToString("00.000", Culture);
 			}
 			else if (number < 1000)
 			{
-				formattedValue = number.ToString("000.00");
+				formattedValue = number.ToString("000.00", Culture);
 			}
 			else if (number < 10000)
 			{
-				formattedValue = number.ToString("0000.0");
+				formattedValue = number.ToString("0000.0", Culture);
 			}
 			else if (number < 100000)
 			{
 				// From 10000 up there are no decimals, so 12345.6 rounds to "012346", zero-padded
 				// to six digits.
-				formattedValue = number.ToString("000000");
+				formattedValue = number.ToString("000000", Culture);
 			}
 			else
 			{

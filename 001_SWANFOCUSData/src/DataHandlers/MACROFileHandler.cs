@@ -87,7 +87,7 @@ namespace SWAN.FOCUSData.DataHandlers
 			}
 			else
 			{
-				line.Append(flux.ToString("0.000000E+00"));
+				line.Append(flux.ToString("0.000000E+00", Culture));
 			}
 
 			return line.ToString();
@@ -124,9 +124,8 @@ namespace SWAN.FOCUSData.DataHandlers
 			var line = new System.Text.StringBuilder();
 
 			line.Append(startOfLine);
-			// The rate uses the current culture's default float format, not the fixed culture used
-			// for PRZM files.
-			line.AppendFormat("{0}", applicationRate);
+			// The rate uses the default float format in the same fixed culture as PRZM files.
+			line.AppendFormat(Culture, "{0}", applicationRate);
 
 			return line.ToString();
 		}
@@ -149,14 +148,13 @@ namespace SWAN.FOCUSData.DataHandlers
 		/// </summary>
 		public override void GetApplication(MACROData supportData, Match match)
 		{
-			// The rate is parsed with the current culture, unlike PRZM, which uses the invariant
-			// culture.
-			supportData.AddApplication(GetDate_MMM(match), Convert.ToSingle(GetData(match)));
+			// The rate is parsed with the fixed culture, as for PRZM.
+			supportData.AddApplication(GetDate_MMM(match), Convert.ToSingle(GetData(match), Culture));
 		}
 
 		public override void GetRowData(MACROData supportData, Match match)
 		{
-			supportData.AddRow(GetDate_mm(match), Double.Parse(GetData(match)));
+			supportData.AddRow(GetDate_mm(match), Double.Parse(GetData(match), Culture));
 		}
 
 		#region Initialisation

@@ -109,7 +109,7 @@ namespace SWAN.FOCUSData.DataHandlers
 		{
 			DateTime when = GetDate(match);
 			// The invariant culture is used here so that a '.' decimal is read the same on every
-			// host. The rows use the current culture.
+			// host, as for the rows.
 			supportData.AddApplication(when, Convert.ToSingle(GetData(match), CultureInfo.InvariantCulture));
 		}
 
@@ -117,10 +117,10 @@ namespace SWAN.FOCUSData.DataHandlers
 		{
 			supportData.AddRow(
 				GetDate(match),
-				double.Parse(GetData(match)),
-				double.Parse(GetData2(match)),
-				double.Parse(GetData3(match)),
-				double.Parse(GetData4(match))
+				double.Parse(GetData(match), Culture),
+				double.Parse(GetData2(match), Culture),
+				double.Parse(GetData3(match), Culture),
+				double.Parse(GetData4(match), Culture)
 				);
 		}
 
@@ -146,7 +146,7 @@ namespace SWAN.FOCUSData.DataHandlers
 			line.Append(startOfLine);
 
 			// The rate is right-aligned to 18 characters with four decimals.
-			line.AppendFormat("{0, 18:f4}", applicationRate);
+			line.AppendFormat(Culture, "{0, 18:f4}", applicationRate);
 
 			return line.ToString();
 		} // end of GetApplicationsLine

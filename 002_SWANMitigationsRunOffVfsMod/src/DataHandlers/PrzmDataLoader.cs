@@ -100,8 +100,8 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
 
   // The parent uses the fifth field for Kd and the first for the rate; a metabolite uses the sixth
   // and the second.
-  double kd = double.Parse(isMetabolite ? array[5] : array[4]);
-  double rateConstant = double.Parse(isMetabolite ? array2[1] : array2[0]);
+  double kd = double.Parse(isMetabolite ? array[5] : array[4], CultureInfo.InvariantCulture);
+  double rateConstant = double.Parse(isMetabolite ? array2[1] : array2[0], CultureInfo.InvariantCulture);
   return new CompoundProperties
   {
    Kd = kd,
@@ -114,7 +114,7 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
   // Exactly one daily weather line must match the date's prefix. Precipitation is the eighth
   // non-blank field.
   return double.Parse(ztsData.Single((string x) => x.StartsWith($" TSR PRZ  {date.Year} {date.Month,2} {date.Day,2}")).Split(' ').Where(x => !string.IsNullOrWhiteSpace(x))
-   .ToList()[7]);
+   .ToList()[7], CultureInfo.InvariantCulture);
  }
 
  private List<PrzmRowDataWithLineNumber> LoadP2tRows(string p2tPath)
@@ -133,10 +133,10 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
     {
      RowNumber = i + 1,
      DateAndTime = DateTime.ParseExact(list3[0].Substring(0, 11), "dd-MMM-yyyy", CultureInfo.InvariantCulture),
-     RunOffVolume = double.Parse(list3[1]),
-     RunOffFlux = double.Parse(list3[2]),
-     ErosionMass = double.Parse(list3[3]),
-     ErosionFlux = double.Parse(list3[4])
+     RunOffVolume = double.Parse(list3[1], CultureInfo.InvariantCulture),
+     RunOffFlux = double.Parse(list3[2], CultureInfo.InvariantCulture),
+     ErosionMass = double.Parse(list3[3], CultureInfo.InvariantCulture),
+     ErosionFlux = double.Parse(list3[4], CultureInfo.InvariantCulture)
     });
    }
   }

@@ -72,22 +72,22 @@ internal class VfsCsvWriter : IVfsCsvWriter
             var result = eventResults.Single(x => x.EventDate == p2tEvent.EventDate);
             var lineValues = new[]
             {
-                p2tEvent.EventDate.ToString("yyMMdd"),
-                p2tEvent.EventDurationInHours.ToString(),
-                p2tEvent.NumberOfDaysToNextEvent.ToString(),
-                p2tEvent.P2TRow.ToString(),
-                p2tEvent.RunOffVolume.ToString(),
-                p2tEvent.RunOffFlux.ToString(),
-                p2tEvent.ErosionMass.ToString(),
-                p2tEvent.ErosionFlux.ToString(),
-                p2tEvent.Precipitation.ToString(),
-                result.PesticideReduction.ToString(),
-                result.RunoffInflowReduction.ToString(),
-                result.SedimentReduction.ToString(),
-                result.ResidualMass.ToString(),
-                result.RunoffInflow.ToString(),
-                result.SedimentInflow.ToString(),
-                result.PhaseDistribution.ToString()
+                p2tEvent.EventDate.ToString("yyMMdd", IOHelper.IOCulture),
+                p2tEvent.EventDurationInHours.ToString(IOHelper.IOCulture),
+                p2tEvent.NumberOfDaysToNextEvent.ToString(IOHelper.IOCulture),
+                p2tEvent.P2TRow.ToString(IOHelper.IOCulture),
+                p2tEvent.RunOffVolume.ToString(IOHelper.IOCulture),
+                p2tEvent.RunOffFlux.ToString(IOHelper.IOCulture),
+                p2tEvent.ErosionMass.ToString(IOHelper.IOCulture),
+                p2tEvent.ErosionFlux.ToString(IOHelper.IOCulture),
+                p2tEvent.Precipitation.ToString(IOHelper.IOCulture),
+                result.PesticideReduction.ToString(IOHelper.IOCulture),
+                result.RunoffInflowReduction.ToString(IOHelper.IOCulture),
+                result.SedimentReduction.ToString(IOHelper.IOCulture),
+                result.ResidualMass.ToString(IOHelper.IOCulture),
+                result.RunoffInflow.ToString(IOHelper.IOCulture),
+                result.SedimentInflow.ToString(IOHelper.IOCulture),
+                result.PhaseDistribution.ToString(IOHelper.IOCulture)
             };
 
             outputLines.Add(string.Join(',', lineValues));

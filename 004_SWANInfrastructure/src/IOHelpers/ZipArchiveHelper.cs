@@ -35,14 +35,14 @@ namespace SWAN.Infrastructure.IOHelpers
                 archiveName = Path.ChangeExtension(archiveName, ZipExtension);
             }
             
-            // This query is lazy. GetFiles runs again when the files are deleted, so a file that
-            // matches a pattern only after zipping is also deleted. A file that matches two
-            // patterns is zipped twice.
-            IEnumerable<string> filePathsToZip = filePatternsToZip.SelectMany(x => this.directoryHelper.GetFiles(workingDirectory, x));
+            // The files are listed once, before the archive is created, and the archive is left
+            // out, so only the files zipped are deleted. A file that matches two patterns is zipped
+            // twice.
+            IEnumerable<string> filePathsToZip = filePatternsToZip.SelectMany(x => this.directoryHelper.GetFiles(workingDirectory, x))
+                .Where(x => Path.GetFileName(x) != archiveName).ToList();
 
             string filePath = Path.Combine(workingDirectory, archiveName);
-            // FileMode.Create truncates any existing archive of the same name. If the archive name
-            // matches a pattern, the new archive file itself can be picked up as an entry.
+            // FileMode.Create truncates any existing archive of the same name.
             using (var fileStream = this.fileDataSource.Open(filePath, FileMode.Create))
             using (var archive = new ZipArchive(fileStream, ZipArchiveMode.Update))
             {

@@ -113,10 +113,11 @@ namespace Swan.ProcessingEngine.SprayDriftModification
             {
                 if (sdLookUp == null)
                 {
-                    sdLookUp = new SDLookUp();
-                    // If loading throws, the field keeps the half-filled instance, and later calls
-                    // return it without trying again.
-                    Initialize(sdLookUp);
+                    var newSdLookUp = new SDLookUp();
+                    // The field is set only once loading has succeeded, so a failed load is tried
+                    // again by the next call.
+                    Initialize(newSdLookUp);
+                    sdLookUp = newSdLookUp;
                 }
 
                 return sdLookUp;
@@ -140,9 +141,11 @@ namespace Swan.ProcessingEngine.SprayDriftModification
 
             try
             {
-                // The stream opened here is closed when Read closes its reader; if reading fails
-                // first, it is left for finalisation.
-                Read(sdFileinfo.OpenRead(), sdLookUp);
+                // The stream opened here is closed when reading ends, whether or not it fails.
+                using (var stream = sdFileinfo.OpenRead())
+                {
+                    Read(stream, sdLookUp);
+                }
             }
             catch (Exception e)
             {
@@ -254,10 +257,10 @@ namespace Swan.ProcessingEngine.SprayDriftModification
                     waterBodyCounter++;
                     try
                     {
-                        // float.Parse uses the current culture, so a comma-decimal locale can
-                        // misread or reject values written with a dot.
-                        width = float.Parse(match.Groups[WidthMatchRegexGroupIndicator].Value);
-                        rUptreatUptotal = float.Parse(match.Groups[RUptreatUptotalRegexGroupIndicator].Value);
+                        // float.Parse uses the IO culture, so values written with a dot are read
+                        // the same whatever the machine's locale.
+                        width = float.Parse(match.Groups[WidthMatchRegexGroupIndicator].Value, IOHelper.IOCulture);
+                        rUptreatUptotal = float.Parse(match.Groups[RUptreatUptotalRegexGroupIndicator].Value, IOHelper.IOCulture);
                     }
                     catch (FormatException e)
                     {
@@ -330,8 +333,8 @@ namespace Swan.ProcessingEngine.SprayDriftModification
                     {
                         try
                         {
-                            // Parsed with the current culture, like the water body values.
-                            parameters[i] = float.Parse(match.Groups[applicationMatches[i]].Value);
+                            // Parsed with the IO culture, like the water body values.
+                            parameters[i] = float.Parse(match.Groups[applicationMatches[i]].Value, IOHelper.IOCulture);
                         }
                         catch (FormatException e)
                         {

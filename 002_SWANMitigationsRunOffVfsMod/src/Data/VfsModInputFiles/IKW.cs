@@ -1,3 +1,4 @@
+using static System.FormattableString;
 using System;
 using System.Collections.Generic;
 using static SWAN.FOCUSData.Data.DataLookUp;
@@ -67,10 +68,10 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
         public IEnumerable<string> FileContents => new[]
         {
             $" {LABEL}",
-            $" {FWIDTH}".PadRight(40) + " FWIDTH(m)",
-            $" {VL} {N} {THETAW} {CR} {MAXITER} {NPOL} {IELOUT} {KPG}".PadRight(40) + " VL(m) N THETAW CR MAXITER NPOL IELOUT KPG",
+            Invariant($" {FWIDTH}").PadRight(40) + " FWIDTH(m)",
+            Invariant($" {VL} {N} {THETAW} {CR} {MAXITER} {NPOL} {IELOUT} {KPG}").PadRight(40) + " VL(m) N THETAW CR MAXITER NPOL IELOUT KPG",
             " 1".PadRight(40) + " NPROP",
-            $" {VL} {RNA} {SOA}".PadRight(40) + " SX(m) RNA(s/m^1/3) SOA(m/m)",
+            Invariant($" {VL} {RNA} {SOA}").PadRight(40) + " SX(m) RNA(s/m^1/3) SOA(m/m)",
             "------------------------------------------------------------------",
             " LABEL   event label, also the name of the event's zip archive",
             " FWIDTH  filter width (m), pond or default",

@@ -1,3 +1,5 @@
+using System.Globalization;
+using static System.FormattableString;
 using System.Collections.Generic;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Mitigations.RunOff.VfsMod.Configuration;
@@ -47,10 +49,10 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
         /// </summary>
         public IEnumerable<string> FileContents => new[]
         {
-            $" {"3".PadLeft(this.EventEndTime.ToString().Length)} {RPEAK:0.0000E+00}".PadRight(30) + " Nrain, Rpeak (m/s)",
-            $" {"0".PadLeft(this.EventEndTime.ToString().Length)} {RPEAK:0.0000E+00}".PadRight(30) + " start, Rpeak (m/s)",
-            $" {this.EventEndTime} 0".PadRight(30) + $" Rain duration in sec, {this.EventDurationInHours}h * 60(->min) * 60(->sec)",
-            $" {this.TailOutTime} 0".PadRight(30) + $" End of simulation, runoff tailing, {this.EventEndTime} * {VFSMInputsConfig.ModelParameters.TailOutFactor}",
+            Invariant($" {"3".PadLeft(this.EventEndTime.ToString(CultureInfo.InvariantCulture).Length)} {RPEAK:0.0000E+00}").PadRight(30) + " Nrain, Rpeak (m/s)",
+            Invariant($" {"0".PadLeft(this.EventEndTime.ToString(CultureInfo.InvariantCulture).Length)} {RPEAK:0.0000E+00}").PadRight(30) + " start, Rpeak (m/s)",
+            Invariant($" {this.EventEndTime} 0").PadRight(30) + Invariant($" Rain duration in sec, {this.EventDurationInHours}h * 60(->min) * 60(->sec)"),
+            Invariant($" {this.TailOutTime} 0").PadRight(30) + Invariant($" End of simulation, runoff tailing, {this.EventEndTime} * {VFSMInputsConfig.ModelParameters.TailOutFactor}"),
             "------------------------------------------------------------------",
             " NRAIN      (integer) number of rainfall periods including period to end simulation Default 3",
             " RPEAK      maximum rainfall intensity for the storm (m/s)",
@@ -59,10 +61,10 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
             "            time chosen by the user (typically coupled with a rainfall intensity of 0)",
             " Tailing    Extra time to finish the pulse correctly, std. = 25% of event time",
             " Te           = Event Duration(h) * 60(->min) * 60(->sec)",
-            $" Te           =                 {EventDurationInHours} * 60(->min) * 60(->sec)",
-            $"              = {EventEndTime} s",
-            $"Tail          = End time * {VFSMInputsConfig.ModelParameters.TailOutFactor}",
-            $"Tail out time = {TailOutTime} s",
+            Invariant($" Te           =                 {EventDurationInHours} * 60(->min) * 60(->sec)"),
+            Invariant($"              = {EventEndTime} s"),
+            Invariant($"Tail          = End time * {VFSMInputsConfig.ModelParameters.TailOutFactor}"),
+            Invariant($"Tail out time = {TailOutTime} s"),
             " Rpeak (m/s) = Rainfall rate = PRCP (mm) / 1000 / Event end time"
         };
 

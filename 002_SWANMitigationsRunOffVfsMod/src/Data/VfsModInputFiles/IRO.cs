@@ -1,3 +1,4 @@
+using static System.FormattableString;
 using System.Collections.Generic;
 using static SWAN.FOCUSData.Data.DataLookUp;
 using SWAN.Infrastructure.IOHelpers;
@@ -69,7 +70,7 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
         {
             get{
                 // The first line holds the data; the trailing shape name only annotates it.
-                var contents = new List<string> { $" {SWIDTH,6} {SLENGTH}".PadRight(40) +
+                var contents = new List<string> { Invariant($" {SWIDTH,6} {SLENGTH}").PadRight(40) +
                                                   "SWIDTH(m), SLENGTH(m)".PadRight(40) + $"{VFSMInputsConfig.ModelParameters.HydrographShape} shape used" };
                 // The number of time rows written must equal NBCROFF: two for the rectangle and
                 // three for the triangle.
@@ -78,9 +79,9 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
                     // The rectangle is a constant flow from time 0 to the end of the event.
                     contents.AddRange(new[]
                     {
-                        $" {NBCROFF,6} {BCROPEAK:0.0000E+00}".PadRight(40) + "NBCROFF, BCROPEAK(m3/s)",
-                        $"      0 {BCROPEAK:0.0000E+00}",
-                        $" {this.EventEndTime,6} {BCROPEAK:0.0000E+00}".PadRight(40) + $"({EventDurationInHours}h * 60(->min) * 60(->sec))".PadRight(40) + "End runoff time"
+                        Invariant($" {NBCROFF,6} {BCROPEAK:0.0000E+00}").PadRight(40) + "NBCROFF, BCROPEAK(m3/s)",
+                        Invariant($"      0 {BCROPEAK:0.0000E+00}"),
+                        Invariant($" {this.EventEndTime,6} {BCROPEAK:0.0000E+00}").PadRight(40) + Invariant($"({EventDurationInHours}h * 60(->min) * 60(->sec))").PadRight(40) + "End runoff time"
                     });
                 }
                 else
@@ -89,10 +90,10 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
                     // falls back to 0 at the end of the event.
                     contents.AddRange(new[]
                     {
-                        $" {NBCROFF,6} {BCROPEAK:0.0000E+00}".PadRight(40) + "NBCROFF, BCROPEAK(m3/s)".PadRight(40) + "Triangle shape = rectangle BCROPEAK(m³/s) * 2",
+                        Invariant($" {NBCROFF,6} {BCROPEAK:0.0000E+00}").PadRight(40) + "NBCROFF, BCROPEAK(m3/s)".PadRight(40) + "Triangle shape = rectangle BCROPEAK(m³/s) * 2",
                         "      0 0".PadRight(80) + "Beginning of triangular runoff",
-                        $" {TrianglePeakTime,6} {BCROPEAK:0.0000E+00}".PadRight(40) + $"({EventDurationInHours}h * 60(->min) * 60(->sec) / 2.67)".PadRight(40) + "Triangle max",
-                        $" {EventEndTime,6} 0".PadRight(40) + $"({EventDurationInHours}h * 60(->min) * 60(->sec))".PadRight(40) + "End runoff time"
+                        Invariant($" {TrianglePeakTime,6} {BCROPEAK:0.0000E+00}").PadRight(40) + Invariant($"({EventDurationInHours}h * 60(->min) * 60(->sec) / 2.67)").PadRight(40) + "Triangle max",
+                        Invariant($" {EventEndTime,6} 0").PadRight(40) + Invariant($"({EventDurationInHours}h * 60(->min) * 60(->sec))").PadRight(40) + "End runoff time"
                     });
                 }
 
@@ -117,24 +118,24 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
                     {
                         " BCROPEAK (m3/s) = Rectangular Peak Runoff rate (m3/s) = [RunoffVolume (mm/h) * (1 m/1000mm) * (1h/3600 sec)] * [A(ha) * (10000 m2/ha)]  / event duration(h)",
                         " BCROPEAK (m3/s) = RunoffVolume(mm/h) * A(ha) / 360  / event duration(h)",
-                        $"                 = {PeakRunoffRateRectangle:0.0000E+00} m3/s"
+                        Invariant($"                 = {PeakRunoffRateRectangle:0.0000E+00} m3/s")
                     });
                 else
                     contents.AddRange(new[]
                     {
                         " BCROPEAK (m3/s) = Triangular peak runoff rate (m3/s) = 2 * [RunoffVolume (mm/h) * (1 m/1000mm) * (1h/3600 sec)] * [A(ha) * (10000 m2/ha)]  / event duration(h)",
                         " BCROPEAK (m3/s) = RunoffVolume(mm/h) * A(ha) / 360  / event duration(h) * 2",
-                        $"                 = {PeakRunoffRateTriangle:0.0000E+00} m3/s",
+                        Invariant($"                 = {PeakRunoffRateTriangle:0.0000E+00} m3/s"),
                         " BCPEAKTIME      = Triangular peak runoff time (s) = DR2/2.67 (see below)\u00A0",
-                        $"                 = {TrianglePeakTime} s"
+                        Invariant($"                 = {TrianglePeakTime} s")
                     });
                 contents.AddRange(new[]
                 {
 
                     string.Empty,
                     " DR2 \u00A0 \u00A0 \u00A0 \u00A0 End time (s) = Duration (h) * 3600 s/h",
-                    $"                          = {EventDurationInHours} * 3600 s/h",
-                    $"                          = {EventEndTime} s"
+                    Invariant($"                          = {EventDurationInHours} * 3600 s/h"),
+                    Invariant($"                          = {EventEndTime} s")
                 });
 
                 return contents;

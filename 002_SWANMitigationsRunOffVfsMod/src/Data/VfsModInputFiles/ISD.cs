@@ -1,3 +1,4 @@
+using static System.FormattableString;
 using System.Collections.Generic;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Mitigations.RunOff.VfsMod.Configuration;
@@ -77,10 +78,10 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
         /// </summary>
         public IEnumerable<string> FileContents => new[]
         {
-            $" {NPART,10} {COARSE,10} {CI:0.0000E+00} {POR:0.0000E+00}",
-            $" {SILT_FRAC,10} {0,10}",
+            Invariant($" {NPART,10} {COARSE,10} {CI:0.0000E+00} {POR:0.0000E+00}"),
+            Invariant($" {SILT_FRAC,10} {0,10}"),
             "------------------------------------------------------------------",
-            $" {NPART,10} {COARSE,10} {CI,10:0.0000E+00} {POR,10:0.0000E+00}",
+            Invariant($" {NPART,10} {COARSE,10} {CI,10:0.0000E+00} {POR,10:0.0000E+00}"),
             "      NPART,    COARSE,        CI,       POR ",
             "NPART   (integer) incoming sediment particle class according to the USDA (1975) particle classes:",
             "COARSE  % of particles from incoming sediment with diameter > 0.0037 cm std. = 0.5 '",
@@ -88,9 +89,9 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
             "CI      Incoming flow sediment concentration (g/cm3)",
             "POR     Porosity of deposited sediment (unit fraction, i.e. 43.4% = 0.434)  1 - (BulkDensity/Sed.BulkDensity)",
             "        POR = 1 - ((bulk density of field topsoil) / (sediment particle density))",
-            $" {POR,10:0.0000E+00} = 1 - ({RHO:0.000E+00} / {SG:0.000E+00})",
+            Invariant($" {POR,10:0.0000E+00} = 1 - ({RHO:0.000E+00} / {SG:0.000E+00})"),
             string.Empty,
-            $" {SILT_FRAC,10} {0,10}",
+            Invariant($" {SILT_FRAC,10} {0,10}"),
             "  SILT_FRAC   ITILLAGE",
             string.Empty,
             "SILT_FRAC    Silt in sediment as fraction",

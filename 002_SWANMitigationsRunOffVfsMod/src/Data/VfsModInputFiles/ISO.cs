@@ -1,3 +1,4 @@
+using static System.FormattableString;
 using System.Collections.Generic;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Mitigations.RunOff.VfsMod.Configuration;
@@ -42,10 +43,10 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
         /// </summary>
         public IEnumerable<string> FileContents => new[]
         {
-            $" {VKS,8} {SAV,8} {ThetaS,8} {ThetaI,7} {SM,5} {SCHK,4}",
+            Invariant($" {VKS,8} {SAV,8} {ThetaS,8} {ThetaI,7} {SM,5} {SCHK,4}"),
             "------------------------------------------------------------------",
             " VKS(m/s)   Sav(m)  Theta-s Theta-i SM(m) SCHK",
-            $" Scenario Scenario Scenario  Matrix {SM,5} {SCHK,4}",
+            Invariant($" Scenario Scenario Scenario  Matrix {SM,5} {SCHK,4}"),
             string.Empty,
             " VKS      saturated hydraulic conductivity (m/s, Scenario)",
             " SAV     (Green - Ampt) 's average suction at wet front (m, Scenario)",

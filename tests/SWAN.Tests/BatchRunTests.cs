@@ -117,13 +117,27 @@ namespace SWAN.Tests
                 Assert.Equal(3, batch.Column("outputProjectName").Distinct().Count());
                 Assert.All(new[] { "sourceSWASHProject", "toxswaPath", "driftImplementation", "dryDeposition" }, x => Assert.Single(batch.Column(x).Distinct()));
 
-                // Deleting asks first: declined, every row stays as it was; confirmed, the other rows keep theirs.
+                // Deleting asks first: declined, every row stays as it was; confirmed, the other rows keep theirs,
+                // also when the grid was sorted by number, last first.
                 var rows = batch.Rows();
                 batch.Answer = "No";
                 batch.Press("button1", 1);
                 Assert.Equal(rows, batch.Rows());
+                batch.SortLastFirst();
                 batch.Press("button1", 1);
                 Assert.Equal([rows[0], rows[2]], batch.Rows());
+
+                // On a sorted grid the dialog shows and sets the project of the row chosen: project 2 runs later
+                // and the dialog was last left ticked by project 1.
+                var outputs = batch.Column("outputProjectName").ToList();
+                batch.Press(null, 1);
+                batch.Edit("buttonEditProject", NotNow, Click("buttonOkay"));
+                batch.Press(null, 0);
+                batch.Edit("buttonEditProject", Click("buttonOkay"));
+                batch.SortLastFirst();
+                batch.Press(null, 0);
+                batch.Edit("buttonEditProject", Do(x => Assert.Equal(outputs[1], Sta.Find<TextBox>(x, "textBoxOutputProjectPath").Text)), Click("buttonOkay"));
+                Assert.Equal(["Yes", "No"], batch.Column("runImmediately"));
 
                 // Two rows writing to one folder: Next names them and the grid stays.
                 batch.Press(null, 1);
@@ -131,6 +145,34 @@ namespace SWAN.Tests
                 batch.Next();
                 Assert.Equal("Output project paths must be unique.\nThe following projects have the same output project paths:\nProject nos.: 1, 2: " + output, batch.Warnings.Last());
                 Assert.IsType<WizardPageBatchRunGrid>(batch.Page);
+            });
+        }
+
+        [Fact]
+        public void AWarningCancelledWhileTheGridProcessesAProjectStopsTheStepsUpdate()
+        {
+            // The test project with its vapour pressure given at 25 C, which is warned about.
+            var warm = WindowCollection.NewFolder("Warm");
+            foreach (var file in Directory.GetFiles(Project, "*", SearchOption.AllDirectories))
+            {
+                var target = warm + file.Substring(Project.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.WriteAllText(target, File.ReadAllText(file).Replace("20.0             TemRefVap", "25.0             TemRefVap"));
+            }
+
+            Sta.Run(() =>
+            {
+                using var batch = new Batch();
+                batch.Answer = "No";
+                batch.Edit("addProjectBtn", Choose(Field.TOXSWALocation, Toxswa), Choose(Field.SourceProject, warm), Choose(Field.OutputProject, WindowCollection.NewFolder("Out")), Click("buttonOkay"));
+
+                // As the dialog's first run-off step asks: the update follows only a step that went ahead.
+                var updated = false;
+                batch.Answer = "No";
+                var step = batch.Controller.ProcessIncompleteBatchGridWithUpdateFunction(WizardPages.SelectProject, 0, WizardPages.GenerateNewBatchRun, _ => updated = true);
+                batch.Wait(() => step.IsCompleted);
+                Assert.Equal(2, batch.Warnings.Count(x => x.Contains("The vapour pressure temperature is non-standard (25C")));
+                Assert.False(updated);
             });
         }
 
@@ -200,6 +242,11 @@ namespace SWAN.Tests
             private DataGridView Grid => Sta.Find<DataGridView>(Page, "dataGridParamsForMultiProjects");
 
             public Button Button(string name) => name == null ? null : Sta.Find<Button>(form, name);
+
+            public WizardController Controller => (WizardController)typeof(MainForm).GetField("wizardController", Private).GetValue(form);
+
+            // As two clicks on the "No" header.
+            public void SortLastFirst() => Grid.Sort(Grid.Columns["projectIndexForUser"], System.ComponentModel.ListSortDirection.Descending);
 
             // Selects the row, if given, and presses the button, if given.
             public void Press(string button, int row = -1)

@@ -40,16 +40,17 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
   public EditBatchRunProjectDialog EditBatchRunProjectDialog => this.editBatchRunProjectDialog;
 
   /// <summary>
-  /// Columns are read by fixed position, not by column name. RestorePathColumnsToGrid writes back
-  /// to the same positions, so a saved list restores into the same cells. Zip pairs the two lists,
-  /// which both have one entry per row.
+  /// The full source and output paths are read from their hidden columns, in project order (the
+  /// hidden project index), which is the row order of a rebuilt grid. RestorePathColumnsToGrid
+  /// writes back to the same columns, so a saved list restores into the same cells. Zip pairs the
+  /// two lists, which both have one entry per row.
   /// </summary>
   internal List<(string sourceProject, string outputProject)> GetPathColumnsFromGrid()
     {
     var sourceProjects = this.dataGridParamsForMultiProjects.Rows
-      .Cast<DataGridViewRow>().Select(x => x.Cells[1].Value?.ToString()).ToList();
+      .Cast<DataGridViewRow>().OrderBy(x => (int)x.Cells[this.projectIndex.Index].Value).Select(x => x.Cells[this.sourceSWASHProject.Index].Value?.ToString()).ToList();
     var outputProject = this.dataGridParamsForMultiProjects.Rows
-      .Cast<DataGridViewRow>().Select(x => x.Cells[2].Value?.ToString()).ToList();
+      .Cast<DataGridViewRow>().OrderBy(x => (int)x.Cells[this.projectIndex.Index].Value).Select(x => x.Cells[this.outputProjectName.Index].Value?.ToString()).ToList();
 
     return sourceProjects.Zip(outputProject, (source, output) => (source, output)).ToList();
     }
@@ -66,8 +67,8 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
       var i = x.i;
       var sourceProject = x.pair.sourceProject;
       var outputProject = x.pair.outputProject;
-      this.dataGridParamsForMultiProjects.Rows[i].Cells[2].Value = outputProject;
-      this.dataGridParamsForMultiProjects.Rows[i].Cells[1].Value  = sourceProject;
+      this.dataGridParamsForMultiProjects.Rows[i].Cells[this.outputProjectName.Index].Value = outputProject;
+      this.dataGridParamsForMultiProjects.Rows[i].Cells[this.sourceSWASHProject.Index].Value  = sourceProject;
       }
     }
 
@@ -363,9 +364,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      // The data list is indexed by grid row here, while the event carries the hidden project
-      // index.
-      data.ProjectDataList[rowIndex].SWASHProjectPath = sourceProjectCellContent;
+      data.ProjectDataList[projectDataIndex].SWASHProjectPath = sourceProjectCellContent;
       saveData = data;
       }
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));
@@ -382,7 +381,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      data.ProjectDataList[rowIndex].OutputProjectPath = sourceProjectCellContent;
+      data.ProjectDataList[projectDataIndex].OutputProjectPath = sourceProjectCellContent;
       saveData = data;
       }
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));
@@ -397,9 +396,9 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      data.ProjectDataList[rowIndex].StepFourParameterFilenameToSave = paramsPathCellContent;
+      data.ProjectDataList[projectDataIndex].StepFourParameterFilenameToSave = paramsPathCellContent;
       // The same file is used both as the one to save and as the one to load for this project.
-      data.ProjectDataList[rowIndex].StepFourParameterFilenameToLoad = paramsPathCellContent;
+      data.ProjectDataList[projectDataIndex].StepFourParameterFilenameToLoad = paramsPathCellContent;
       saveData = data;
       }
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));
@@ -413,7 +412,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      data.ProjectDataList[rowIndex].TOXSWALocation = toxswaCellContent;
+      data.ProjectDataList[projectDataIndex].TOXSWALocation = toxswaCellContent;
       saveData = data;
       }
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));
@@ -428,15 +427,15 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      data.ProjectDataList[rowIndex].AutoRunTOXSWA = sourceProjectCellContent;
+      data.ProjectDataList[projectDataIndex].AutoRunTOXSWA = sourceProjectCellContent;
       saveData = data;
       }
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));
     }
 
   /// <summary>
-  /// Fetches the current wizard data without changing it and re-renders the grid. The row index is
-  /// passed as the project index, so this assumes rows are in data order.
+  /// Fetches the current wizard data without changing it and re-renders the grid, whose rows are
+  /// then in data order, with the current cell on the project's row.
   /// </summary>
   private async Task RefreshProjectEditDialogFromData(int rowIndex)
     {
@@ -448,7 +447,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
       }
     // The event is awaited so that saveData has been set before the grid is rebuilt from it.
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));
-    this.UIThreadUpdateControlFromProjectData(saveData, rowIndex);
+    this.UIThreadUpdateControlFromProjectData(saveData, projectDataIndex);
     }
 
   /// <summary>
@@ -481,8 +480,8 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
 
   private void BeginEditProject(int projectIndex, EditBatchRunProjectDialog.EditProjectDialogField selectedField)
     {
-    // The project index is used directly as a grid row index.
-    var row = this.dataGridParamsForMultiProjects.Rows[projectIndex];
+    // The row is found through the hidden project index, as the grid may be sorted.
+    var row = this.dataGridParamsForMultiProjects.Rows[this.GetProjectRowFromProjectIndex(projectIndex)];
 
     this.EditBatchRunProjectDialog.ShowDialog(projectIndex,
       row.Cells[this.sourceSWASHProject.Index].Value?.ToString(),
@@ -512,7 +511,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
   /// </summary>
   private async Task UpdateTableField(object sender, EditBatchRunProjectDialog.FieldUpdatedEventArgs e)
     {
-    var row = this.dataGridParamsForMultiProjects.Rows[e.ProjectIndex];
+    var row = this.dataGridParamsForMultiProjects.Rows[this.GetProjectRowFromProjectIndex(e.ProjectIndex)];
     switch (e.UpdatedField)
       {
       case EditBatchRunProjectDialog.EditProjectDialogField.SourceProject:
@@ -618,7 +617,8 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     // Selected cells use the highlight text colour so the text stays readable on the selection
     // background; other cells use link blue.
     var foreColor = (e.State.HasFlag(DataGridViewElementStates.Selected)) ? SystemColors.HighlightText : Color.Blue;
-    TextRenderer.DrawText(e.Graphics, textCellContent, new Font(e.CellStyle.Font, FontStyle.Underline),
+    using var underlinedFont = new Font(e.CellStyle.Font, FontStyle.Underline);
+    TextRenderer.DrawText(e.Graphics, textCellContent, underlinedFont,
       rect, foreColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 
     // Setting Handled stops the grid from drawing its own text over this text.
@@ -655,6 +655,9 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
         {
         this.components.Dispose();
         }
+
+      this.toolTip.Dispose();
+      this.editBatchRunProjectDialog.Dispose();
       }
     base.Dispose(disposing);
     }

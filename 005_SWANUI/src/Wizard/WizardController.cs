@@ -291,7 +291,10 @@ namespace SWAN.UI.Wizard
             this.BatchRunStepChanged?.Invoke(this, new BatchRunStepChangedEventArgs(nextWizardStep, projectDataIndexUpdated));
         }
 
-        public async Task ProcessIncompleteBatchGrid(WizardPages batchGridWizardPageUpdated, int projectDataIndexUpdated, WizardPages nextWizardStep)
+        /// <summary>
+        /// Returns false when the user cancels a warning, true once the next step is entered.
+        /// </summary>
+        public async Task<bool> ProcessIncompleteBatchGrid(WizardPages batchGridWizardPageUpdated, int projectDataIndexUpdated, WizardPages nextWizardStep)
         {
             if (currentPage != WizardPages.GenerateNewBatchRun)
             {
@@ -314,7 +317,7 @@ namespace SWAN.UI.Wizard
                         case WarningResult.Cancel:
                             // On Exit, no page is entered and BatchRunStepChanged is not raised,
                             // so the grid stays on the current step.
-                            return;
+                            return false;
                     }
                     gridHandledWarnings.Add(w);
                 }
@@ -331,6 +334,7 @@ namespace SWAN.UI.Wizard
                 this.GetPage(WizardPages.GenerateNewBatchRun).Enter(wizardData, projectDataIndexUpdated);
             }
             this.BatchRunStepChanged?.Invoke(this, new BatchRunStepChangedEventArgs(nextWizardStep, projectDataIndexUpdated));
+            return true;
         }
 
         public async Task ProcessIncompleteBatchGridWithUpdateFunction(
@@ -341,10 +345,11 @@ namespace SWAN.UI.Wizard
         {
             // This is for cases where say you make a modification to project 1 and then once it's complete you copy it to a new project 2.
 
-            await ProcessIncompleteBatchGrid(batchGridWizardPageUpdated, projectDataIndexUpdated, nextWizardStep);
-            // The update runs after processing completes. If processing was cancelled by a
-            // warning, it still runs, because ProcessIncompleteBatchGrid returns normally on Exit.
-            updateFunction(this.wizardData);
+            // The update runs after processing completes, and not when a warning was cancelled.
+            if (await ProcessIncompleteBatchGrid(batchGridWizardPageUpdated, projectDataIndexUpdated, nextWizardStep))
+            {
+                updateFunction(this.wizardData);
+            }
         }
 
         public WizardPage GetBatchRunPage(WizardPages wizardPage)

@@ -49,6 +49,9 @@ namespace SWAN.Tests
                 wizard.Next();
                 wizard.Set("setAllTextBox", "0.01");
                 wizard.Find<Button>("setAllButton").PerformClick();
+                wizard.Find<DataGridView>("grid").Rows[1].Cells[1].Value = DBNull.Value; // a cleared rate, as the grid stores it
+                Assert.Equal("Every rate of dry deposition must be a valid number", Assert.Throws<FOCUSException>(wizard.Next).Message);
+                wizard.Find<Button>("setAllButton").PerformClick();
                 wizard.Next();
                 Assert.Equal(WizardPages.ReviewParameterFile, wizard.Controller.CurrentPage);
                 wizard.Next();

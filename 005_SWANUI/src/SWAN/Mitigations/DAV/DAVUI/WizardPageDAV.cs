@@ -224,12 +224,18 @@ namespace SWAN.Mitigations.DAV.DAVUI
                     throw new FOCUSException("Incorrect number of grid data points");
                 }
 
+                // A cleared rate cell holds DBNull. It is refused before anything is written, so
+                // the stored values stay as they were.
+                if (dataTable.Rows.Cast<DataRow>().Any(r => r.ItemArray.Contains(DBNull.Value)))
+                {
+                    throw new FOCUSException("Every rate of dry deposition must be a valid number");
+                }
+
                 for (int i = 0; i < NumberOfRowsInGrid; i++)
                 {
                     for (int j = 0; j < numberOfColumns; j++)
                     {
-                        // This cast assumes every rate cell holds a float. A cell left as DBNull
-                        // throws here.
+                        // Every rate cell holds a float here, as DBNull was refused above.
                         data[i, j] = (float)dataTable.Rows[i].ItemArray[j + 1];
                     }
                     // Columns beyond the current applications are reset to zero so values from an

@@ -202,8 +202,8 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
 
             if (hasRunOff)
             {
-                // This width is later looked up in comboIndexByWidthHT. If it is not one of the
-                // valid buffer widths, that lookup returns null and the cast to int throws.
+                // This width is later looked up in comboIndexByWidthHT; a filter strip width is one
+                // of the valid buffer widths, the only ones the run-off page offers.
                 projectData.SprayDriftData.BufferWidth = projectData.RunoffData.StripBufferWidth;
             }
             else
@@ -218,9 +218,9 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
 
         if (firstTimeShown)
         {
-            // Any run-off reduction mode, not only the strip width mode, makes the strip buffer
-            // width the default.
-            selectFirstTimeOption(reductionMode != RunOffMode.None);
+            // Only the vegetative filter strip mode has a strip width, which then becomes the
+            // default buffer width.
+            selectFirstTimeOption(reductionMode == RunOffMode.VfsMod);
         }
 
         switch (projectData.SprayDriftData.SprayDriftMode)
@@ -264,6 +264,12 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
     /// </summary>
     private void ResetControls()
     {
+        // The mass loadings are reset before the options, as a change of their text selects the
+        // direct entry option.
+        txtMassLoadingPond.Text = "0";
+        txtMassLoadingDitch.Text = "0";
+        txtMassLoadingStream.Text = "0";
+
         optFocusStep3.Checked = false;
         optBufferWidth.Checked = false;
         optEnterDriftValues.Checked = false;
@@ -272,10 +278,6 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         cboBufferWidth.SelectedIndex = 0;
 
         txtNozzleReduction.Text = "0";
-
-        txtMassLoadingPond.Text = "0";
-        txtMassLoadingDitch.Text = "0";
-        txtMassLoadingStream.Text = "0";
 
         chkStreamUpstream.Checked = false;
 

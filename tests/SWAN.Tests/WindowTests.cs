@@ -119,6 +119,12 @@ namespace SWAN.Tests
                 Assert.True(Sta.Find<Button>(form, "cmdNext").Enabled);
                 Assert.Equal("Degree of Parallelism: High", Sta.Find<Label>(form, "labelParallelismSelected").Text);
 
+                // A resize redraws the task list, and the labels it replaces are disposed.
+                var tasks = (SWAN.UI.GUITool.Controls.ShadedGroupBox)Sta.Find<PageNavigator>(form, "pageNavigator").Controls[0];
+                var labels = tasks.Controls.ToList();
+                tasks.Parent.Width++;
+                Assert.All(labels, x => Assert.True(x.IsDisposed));
+
                 // On the first page closing asks nothing.
                 form.Close();
                 Assert.True(form.IsDisposed);

@@ -94,11 +94,11 @@ namespace SWAN.UI.GUITool
         /// <summary>
         /// Method on save button click to communicate with main form.
         /// </summary>
-        private void SaveBtn_Click(object sender, EventArgs e)
+        private async void SaveBtn_Click(object sender, EventArgs e)
         {
-            // Throws if nothing has subscribed; the Task the handler returns is neither awaited
-            // nor watched here.
-            BatchRunPopupStepUpdated.Invoke(
+            // Throws if nothing has subscribed; the Task the handler returns is awaited, so its
+            // failure reaches the window's exception handler.
+            await BatchRunPopupStepUpdated.Invoke(
                 this, new BatchRunPopupStepUpdatedEventHandlerArgs(currentWizardStep, currentProjectIndex));
         }
 
@@ -118,8 +118,7 @@ namespace SWAN.UI.GUITool
         }
         
         /// <summary>
-        /// The handler returns a Task so subscribers can be async, but the invoke above does not
-        /// wait for it.
+        /// The handler returns a Task so subscribers can be async; the save click awaits it.
         /// </summary>
         public delegate Task BatchRunPopupStepUpdatedEventHandler(object sender,
             BatchRunPopupStepUpdatedEventHandlerArgs args);

@@ -736,7 +736,7 @@ public partial class MainForm : Form
 
     private void ClearBatchPopupStepPending()
     {
-        Cursor.Current = Cursors.WaitCursor;
+        Cursor.Current = Cursors.Default;
 
         if (this.InvokeRequired)
         {
@@ -791,7 +791,7 @@ public partial class MainForm : Form
     {
         // Opened from About, the splash stays until the user closes it and does not sit above
         // other windows.
-        SplashScreen sp = new()
+        using SplashScreen sp = new()
         {
             AutoClose = false,
             TopMost = false,
@@ -864,7 +864,7 @@ public partial class MainForm : Form
 
         if (File.Exists(helpPath))
         {
-            Process p = new()
+            using Process p = new()
             {
                 StartInfo = new ProcessStartInfo(helpPath)
                 {

@@ -66,8 +66,9 @@ namespace SWAN.UI.GUITool
             if (wizardController != null)
             {
                 SuspendLayout();
-                // Labels are rebuilt from scratch on each redraw; the removed labels and their
-                // fonts are not disposed here.
+                // Labels are rebuilt from scratch on each redraw; the removed labels and the fonts
+                // made for them are disposed first.
+                controlGroup.Controls.ForEach(x => { x.Font.Dispose(); x.Dispose(); });
                 controlGroup.Controls.Clear();
                 // Labels stack from the top margin downward, each 20 px tall, so the third starts
                 // at 24 + 40 = 64.

@@ -51,9 +51,9 @@ internal class DataGridViewProgressCell : DataGridViewTextBoxCell
         int completed = total == null ? progress.Completed : Math.Min(progress.Completed, total.Value);
         string progressText = total == null ? "?" : total.ToString();
         // With an unknown total, progress is scaled against 50, so 25 completed fills half the bar
-        // and more than 50 overflows the cell. A known total of zero divides by zero and yields
-        // NaN or infinity.
-        float progressAmount = (float)completed / (float)(total ?? 50);
+        // and more than 50 overflows the cell. A known total of zero has nothing left to do, so its
+        // bar is full, as its caption reads "Complete".
+        float progressAmount = total == 0 ? 1 : (float)completed / (float)(total ?? 50);
 
         // Draws the cell
         base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue,
@@ -66,7 +66,7 @@ internal class DataGridViewProgressCell : DataGridViewTextBoxCell
         // Select the color and value of the progress bar based on if there have been errors or not
         if (progress.HasErrored)
         {
-            graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Red), cellBounds.X, cellBounds.Y,
+            graphics.DrawRectangle(System.Drawing.Pens.Red, cellBounds.X, cellBounds.Y,
                 cellBounds.Width - 2, cellBounds.Height - 2);
             caption = "Error";
         }
@@ -78,11 +78,13 @@ internal class DataGridViewProgressCell : DataGridViewTextBoxCell
         }
 
         // Draw the progress bar and the progress
-        graphics.FillRectangle(new System.Drawing.SolidBrush(progressBackgroundColor), cellBounds.X + 2, cellBounds.Y + 2,
+        using var progressBrush = new System.Drawing.SolidBrush(progressBackgroundColor);
+        using var textBrush = new System.Drawing.SolidBrush(cellStyle.ForeColor);
+        graphics.FillRectangle(progressBrush, cellBounds.X + 2, cellBounds.Y + 2,
             System.Convert.ToInt32(((float)progressAmount * cellBounds.Width) - 5), cellBounds.Height - 5);
         System.Drawing.SizeF captionSize = graphics.MeasureString(text, cellStyle.Font);
         float captionPosY = cellBounds.Y + (cellBounds.Height / 2) - (captionSize.Height / 2);
-        graphics.DrawString(caption, cellStyle.Font, new System.Drawing.SolidBrush(cellStyle.ForeColor),
+        graphics.DrawString(caption, cellStyle.Font, textBrush,
             cellBounds.X + 6, captionPosY);
 
         // Draw the iteration count, if progress has started
@@ -90,7 +92,7 @@ internal class DataGridViewProgressCell : DataGridViewTextBoxCell
         {
             System.Drawing.SizeF textSize = graphics.MeasureString(text, cellStyle.Font);
             float textPosY = cellBounds.Y + (cellBounds.Height / 2) - (textSize.Height / 2);
-            graphics.DrawString(text, cellStyle.Font, new System.Drawing.SolidBrush(cellStyle.ForeColor),
+            graphics.DrawString(text, cellStyle.Font, textBrush,
                 cellBounds.Right - textSize.Width - 6, textPosY);
         }
     }

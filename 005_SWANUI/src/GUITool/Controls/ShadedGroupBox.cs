@@ -98,9 +98,9 @@ public class ShadedGroupBox : ContainerControl
         Color lightHighlightColor = Color.FromArgb(250, 106, 0, 0);
         Color darkHighlightColor = Color.FromArgb(250, 51, 0, 0);
 
-        LinearGradientBrush shadeBrush = new LinearGradientBrush(shadeRect, lightHeaderColor, darkHeaderColor,
+        using LinearGradientBrush shadeBrush = new LinearGradientBrush(shadeRect, lightHeaderColor, darkHeaderColor,
             LinearGradientMode.Horizontal);
-        LinearGradientBrush greyBrush = new LinearGradientBrush(shadeRect, lightHighlightColor,
+        using LinearGradientBrush greyBrush = new LinearGradientBrush(shadeRect, lightHighlightColor,
             darkHighlightColor, LinearGradientMode.Horizontal);
 
         g.FillRectangle(shadeBrush, shadeRect); // Set the background
@@ -120,7 +120,8 @@ public class ShadedGroupBox : ContainerControl
                 // children and get no layout pass from this control.
                 label.PerformLayout();
 
-                Brush brush = new SolidBrush(label.ForeColor); // Default brushes
+                using Brush foreBrush = new SolidBrush(label.ForeColor);
+                Brush brush = foreBrush; // Default brushes
                 string lText = label.Text;
 
                 // Label is scaled depending on the screen DPI

@@ -47,10 +47,10 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
   /// </summary>
   internal List<(string sourceProject, string outputProject)> GetPathColumnsFromGrid()
     {
-    var sourceProjects = this.dataGridParamsForMultiProjects.Rows
-      .Cast<DataGridViewRow>().OrderBy(x => (int)x.Cells[this.projectIndex.Index].Value).Select(x => x.Cells[this.sourceSWASHProject.Index].Value?.ToString()).ToList();
-    var outputProject = this.dataGridParamsForMultiProjects.Rows
-      .Cast<DataGridViewRow>().OrderBy(x => (int)x.Cells[this.projectIndex.Index].Value).Select(x => x.Cells[this.outputProjectName.Index].Value?.ToString()).ToList();
+    var rows = this.dataGridParamsForMultiProjects.Rows
+      .Cast<DataGridViewRow>().OrderBy(x => (int)x.Cells[this.projectIndex.Index].Value).ToList();
+    var sourceProjects = rows.Select(x => x.Cells[this.sourceSWASHProject.Index].Value?.ToString()).ToList();
+    var outputProject = rows.Select(x => x.Cells[this.outputProjectName.Index].Value?.ToString()).ToList();
 
     return sourceProjects.Zip(outputProject, (source, output) => (source, output)).ToList();
     }

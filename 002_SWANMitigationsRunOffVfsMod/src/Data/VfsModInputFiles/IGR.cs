@@ -1,5 +1,4 @@
 using System.Globalization;
-using static System.FormattableString;
 using System.Collections.Generic;
 using SWAN.Infrastructure.IOHelpers;
 using SWAN.Mitigations.RunOff.VfsMod.Configuration;
@@ -58,11 +57,11 @@ namespace SWAN.Mitigations.RunOff.VfsMod.Data.VfsModInputFiles
         /// </summary>
         public IEnumerable<string> FileContents => new[]
         {
-            Invariant($"{SS.ToString(CultureInfo.InvariantCulture).PadLeft(" SS(cm)".Length)}") +
-            Invariant($"{VN.ToString(CultureInfo.InvariantCulture).PadLeft("  Vn(s/cm^1/3)".Length)}") +
-            Invariant($"{H.ToString(CultureInfo.InvariantCulture).PadLeft("  H(cm)".Length)}") +
-            Invariant($"{VN2.ToString(CultureInfo.InvariantCulture).PadLeft("  Vn2(s/m^1/3)".Length)}") +
-            Invariant($"{ICO.ToString(CultureInfo.InvariantCulture).PadLeft("  ICO(0 or 1)".Length)}"),
+            $"{SS.ToString(CultureInfo.InvariantCulture).PadLeft(" SS(cm)".Length)}" +
+            $"{VN.ToString(CultureInfo.InvariantCulture).PadLeft("  Vn(s/cm^1/3)".Length)}" +
+            $"{H.ToString(CultureInfo.InvariantCulture).PadLeft("  H(cm)".Length)}" +
+            $"{VN2.ToString(CultureInfo.InvariantCulture).PadLeft("  Vn2(s/m^1/3)".Length)}" +
+            $"{ICO.ToString(CultureInfo.InvariantCulture).PadLeft("  ICO(0 or 1)".Length)}",
             "------------------------------------------------------------------",
             " SS(cm)  Vn(s/cm^1/3)  H(cm)  Vn2(s/m^1/3)  ICO(0 or 1)",
             " SS   spacing of the filter media elements (cm, std.=1.63cm)",

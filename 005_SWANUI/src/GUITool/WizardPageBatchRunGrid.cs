@@ -122,7 +122,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     this.dataGridParamsForMultiProjects.SuspendLayout();
 
     this.dataGridParamsForMultiProjects.Rows.Clear();
-    var getToxswaLocation = ConfigurationManager.AppSettings["TOXSWASwan5ExecutableFilename"];
+    var defaultToxswaLocation = ConfigurationManager.AppSettings["TOXSWASwan5ExecutableFilename"];
     for (var projectInfoIndex = 0; projectInfoIndex < wizardData.ProjectDataList.Count; projectInfoIndex++)
       {
       var projectInfo = wizardData.ProjectDataList[projectInfoIndex];
@@ -141,7 +141,7 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
       var toxswaExecutablePath = projectInfo.TOXSWALocation;
       if (string.IsNullOrEmpty(toxswaExecutablePath))
         {
-        toxswaExecutablePath = getToxswaLocation;
+        toxswaExecutablePath = defaultToxswaLocation;
         if (toxswaExecutablePath == null)
           {
           toxswaExecutablePath = string.Empty;
@@ -374,14 +374,14 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
 
   private async Task GridProjectDataOutputProjectUpdated(int rowIndex)
     {
-    var sourceProjectCell = this.dataGridParamsForMultiProjects.Rows[rowIndex].Cells[this.outputProjectName.Index];
+    var outputProjectCell = this.dataGridParamsForMultiProjects.Rows[rowIndex].Cells[this.outputProjectName.Index];
     var projectDataIndex = (int)this.dataGridParamsForMultiProjects.Rows[rowIndex].Cells[this.projectIndex.Index].Value;
-    var sourceProjectCellContent = sourceProjectCell.Value.ToString();
+    var outputProjectCellContent = outputProjectCell.Value.ToString();
 
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      data.ProjectDataList[projectDataIndex].OutputProjectPath = sourceProjectCellContent;
+      data.ProjectDataList[projectDataIndex].OutputProjectPath = outputProjectCellContent;
       saveData = data;
       }
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));
@@ -423,11 +423,11 @@ public class WizardPageBatchRunGrid : Controls.Wizard.WizardPageControlBase
     var runImmediateCell = this.dataGridParamsForMultiProjects.Rows[rowIndex].Cells[this.runImmediately.Index];
     var projectDataIndex = (int)this.dataGridParamsForMultiProjects.Rows[rowIndex].Cells[this.projectIndex.Index].Value;
     // Only the exact text "Yes" counts as true; a null cell counts as false.
-    var sourceProjectCellContent = runImmediateCell.Value?.ToString().Equals(RunImmediatelyTrueText) ?? false;
+    var runImmediateCellContent = runImmediateCell.Value?.ToString().Equals(RunImmediatelyTrueText) ?? false;
     WizardData saveData = null;
     void updateData(WizardData data)
       {
-      data.ProjectDataList[projectDataIndex].AutoRunTOXSWA = sourceProjectCellContent;
+      data.ProjectDataList[projectDataIndex].AutoRunTOXSWA = runImmediateCellContent;
       saveData = data;
       }
     await this.BatchRunProjectUpdated(this, new BatchRunProjectUpdatedEventArgs(WizardPages.SelectProject, projectDataIndex, WizardPages.GenerateNewBatchRun, updateData));

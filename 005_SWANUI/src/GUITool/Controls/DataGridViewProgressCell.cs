@@ -81,7 +81,7 @@ internal class DataGridViewProgressCell : DataGridViewTextBoxCell
         using var progressBrush = new System.Drawing.SolidBrush(progressBackgroundColor);
         using var textBrush = new System.Drawing.SolidBrush(cellStyle.ForeColor);
         graphics.FillRectangle(progressBrush, cellBounds.X + 2, cellBounds.Y + 2,
-            System.Convert.ToInt32(((float)progressAmount * cellBounds.Width) - 5), cellBounds.Height - 5);
+            System.Convert.ToInt32((progressAmount * cellBounds.Width) - 5), cellBounds.Height - 5);
         System.Drawing.SizeF captionSize = graphics.MeasureString(text, cellStyle.Font);
         float captionPosY = cellBounds.Y + (cellBounds.Height / 2) - (captionSize.Height / 2);
         graphics.DrawString(caption, cellStyle.Font, textBrush,

@@ -31,7 +31,7 @@ namespace SWAN.UI.GUITool
         private delegate void UpdateDatagridDelegate(DataGridViewRow dataGridViewRow);
         private delegate void UpdateDatagridPostDelegate(DataGridViewRow dataGridViewRow, bool projectSucess);
         private delegate void VoidDelegate();
-        private delegate void BoolDelegate(bool flag);
+        private delegate void BoolDelegate(bool success);
 
         private static class ProjectStatus
         {

@@ -100,7 +100,7 @@ public class ShadedGroupBox : ContainerControl
 
         using LinearGradientBrush shadeBrush = new LinearGradientBrush(shadeRect, lightHeaderColor, darkHeaderColor,
             LinearGradientMode.Horizontal);
-        using LinearGradientBrush greyBrush = new LinearGradientBrush(shadeRect, lightHighlightColor,
+        using LinearGradientBrush highlightBrush = new LinearGradientBrush(shadeRect, lightHighlightColor,
             darkHighlightColor, LinearGradientMode.Horizontal);
 
         g.FillRectangle(shadeBrush, shadeRect); // Set the background
@@ -139,7 +139,7 @@ public class ShadedGroupBox : ContainerControl
                     // Indicates the selected page
                     lText = ("→ " + lText);
                     brush = Brushes.White;
-                    g.FillRectangle(greyBrush, new Rectangle(px, py, width, height));
+                    g.FillRectangle(highlightBrush, new Rectangle(px, py, width, height));
                 }
 
                 // A disabled label is greyed out, overriding the bold white text.

@@ -42,8 +42,8 @@ namespace SWAN.UI.GUITool
 
 		protected override void UIThreadUpdateDataFromControl(WizardData wizardData)
 		{
-			ToolModes toolMode = wizardData.ToolMode;
-			string stepFourParameterFilenameToLoad = wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad;
+			ToolModes previousToolMode = wizardData.ToolMode;
+			string previousParameterFilenameToLoad = wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad;
 			wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad = string.Empty;
 			if (optGenerateNewStep4.Checked)
 			{
@@ -66,7 +66,7 @@ namespace SWAN.UI.GUITool
 			{
 				wizardData.ToolMode = ToolModes.Unknown;
 			}
-			wizardData.ToolModeOrFileChanged = toolMode != wizardData.ToolMode || stepFourParameterFilenameToLoad != wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad;
+			wizardData.ToolModeOrFileChanged = previousToolMode != wizardData.ToolMode || previousParameterFilenameToLoad != wizardData.ProjectDataList[0].StepFourParameterFilenameToLoad;
 		}
 
 		protected override void UIThreadUpdateControlFromData(WizardData wizardData)

@@ -98,7 +98,7 @@ namespace SWAN.UI.GUITool
 
 		private void CmdSourceParameterFile_Click(object sender, EventArgs e)
 		{
-			openFileDialog.FileName = (File.Exists(txtSourceParameterFile.Text) ? txtSourceParameterFile.Text : string.Empty);
+			openFileDialog.FileName = File.Exists(txtSourceParameterFile.Text) ? txtSourceParameterFile.Text : string.Empty;
 			if (openFileDialog.ShowDialog(this) == DialogResult.OK)
 			{
 				txtSourceParameterFile.Text = openFileDialog.FileName;
@@ -133,7 +133,7 @@ namespace SWAN.UI.GUITool
 			this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
 			this.modeGroup.SuspendLayout();
 			this.tableLayoutPanelParameterFile.SuspendLayout();
-			base.SuspendLayout();
+			this.SuspendLayout();
 			this.modeGroup.Controls.Add(this.tableLayoutPanelParameterFile);
 			this.modeGroup.Controls.Add(this.optGenNewStep4BatchRun);
 			this.modeGroup.Controls.Add(this.optLoadStepFourFile);
@@ -214,17 +214,17 @@ namespace SWAN.UI.GUITool
 			this.openFileDialog.Filter = "Step 4 Parameter Files (*.tpf)|*.tpf";
 			this.openFileDialog.RestoreDirectory = true;
 			this.openFileDialog.Title = "Select Step 4 Parameter File";
-			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
-			base.Controls.Add(this.modeGroup);
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
+			this.Controls.Add(this.modeGroup);
 			this.Font = new System.Drawing.Font("Segoe UI", 8.25f);
-			base.Name = "WizardPageSelectMode";
-			base.Padding = new System.Windows.Forms.Padding(5);
-			base.Size = new System.Drawing.Size(620, 296);
+			this.Name = "WizardPageSelectMode";
+			this.Padding = new System.Windows.Forms.Padding(5);
+			this.Size = new System.Drawing.Size(620, 296);
 			this.modeGroup.ResumeLayout(false);
 			this.modeGroup.PerformLayout();
 			this.tableLayoutPanelParameterFile.ResumeLayout(false);
 			this.tableLayoutPanelParameterFile.PerformLayout();
-			base.ResumeLayout(false);
+			this.ResumeLayout(false);
 		}
 	}
 }

@@ -19,7 +19,7 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
  public IEnumerable<P2TEvent> LoadP2TEvents(string p2tPath, string ztsPath, Scenario scenario)
  {
   List<List<PrzmRowDataWithLineNumber>> eventsFromP2tEvents = GroupP2tRowsIntoEvents(LoadP2tRows(p2tPath)).ToList();
-  IEnumerable<string> enumerable = fileIoHelper.ReadAllLines(ztsPath);
+  IEnumerable<string> ztsLines = fileIoHelper.ReadAllLines(ztsPath);
   List<P2TEvent> result = new List<P2TEvent>();
   for (int i = 0; i < eventsFromP2tEvents.Count; i++)
   {
@@ -35,7 +35,7 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
     RunOffFlux = eventsFromP2tEvents[i].First().RunOffFlux,
     ErosionMass = eventsFromP2tEvents[i].First().ErosionMass,
     ErosionFlux = eventsFromP2tEvents[i].First().ErosionFlux,
-    Precipitation = GetPrecipitation(enumerable, DateOnly.FromDateTime(date))
+    Precipitation = GetPrecipitation(ztsLines, DateOnly.FromDateTime(date))
    };
    if (i > 0)
    {
@@ -78,10 +78,10 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
 
  public CompoundProperties LoadCompoundProperties(string inpPath, bool isMetabolite)
  {
-  List<string> source;
+  List<string> inpLines;
   try
   {
-   source = fileIoHelper.ReadAllLines(inpPath).ToList();
+   inpLines = fileIoHelper.ReadAllLines(inpPath).ToList();
   }
   catch (Exception innerException)
   {
@@ -90,18 +90,18 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
 
   // The compound values sit at fixed offsets from the "Soil Series:" line; if that line is
   // missing, the index is -1 and the offsets point at the wrong lines.
-  int num = source.FindIndex((string x) => x.Contains("Soil Series:"));
-  string[] array = source[num + 11].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-  string[] array2 = source[num + 10].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-  if (isMetabolite && (array.Length < 6 || array2.Length < 6))
+  int soilSeriesIndex = inpLines.FindIndex(x => x.Contains("Soil Series:"));
+  string[] kdFields = inpLines[soilSeriesIndex + 11].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+  string[] rateFields = inpLines[soilSeriesIndex + 10].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+  if (isMetabolite && (kdFields.Length < 6 || rateFields.Length < 6))
   {
    throw new FOCUSException("Metabolite data missing from INP file '" + inpPath + "'.");
   }
 
   // The parent uses the fifth field for Kd and the first for the rate; a metabolite uses the sixth
   // and the second.
-  double kd = double.Parse(isMetabolite ? array[5] : array[4], CultureInfo.InvariantCulture);
-  double rateConstant = double.Parse(isMetabolite ? array2[1] : array2[0], CultureInfo.InvariantCulture);
+  double kd = double.Parse(isMetabolite ? kdFields[5] : kdFields[4], CultureInfo.InvariantCulture);
+  double rateConstant = double.Parse(isMetabolite ? rateFields[1] : rateFields[0], CultureInfo.InvariantCulture);
   return new CompoundProperties
   {
    Kd = kd,
@@ -113,34 +113,34 @@ internal class PrzmDataLoader(IFileIoHelper fileIoHelper) : IPrzmDataLoader
  {
   // Exactly one daily weather line must match the date's prefix. Precipitation is the eighth
   // non-blank field.
-  return double.Parse(ztsData.Single((string x) => x.StartsWith($" TSR PRZ  {date.Year} {date.Month,2} {date.Day,2}")).Split(' ').Where(x => !string.IsNullOrWhiteSpace(x))
+  return double.Parse(ztsData.Single(x => x.StartsWith($" TSR PRZ  {date.Year} {date.Month,2} {date.Day,2}")).Split(' ').Where(x => !string.IsNullOrWhiteSpace(x))
    .ToList()[7], CultureInfo.InvariantCulture);
  }
 
  private List<PrzmRowDataWithLineNumber> LoadP2tRows(string p2tPath)
  {
-  List<string> list = fileIoHelper.ReadAllLines(p2tPath).ToList();
-  List<PrzmRowDataWithLineNumber> list2 = new List<PrzmRowDataWithLineNumber>();
-  for (int i = 0; i < list.Count; i++)
+  List<string> lines = fileIoHelper.ReadAllLines(p2tPath).ToList();
+  List<PrzmRowDataWithLineNumber> rows = new List<PrzmRowDataWithLineNumber>();
+  for (int i = 0; i < lines.Count; i++)
   {
    // Lines starting with '*' or '#' are comments. RowNumber stays 1-based, counted from the raw
    // file, so it points back to the source line.
-   if (!list[i].StartsWith('*') && !list[i].StartsWith('#'))
+   if (!lines[i].StartsWith('*') && !lines[i].StartsWith('#'))
    {
-    List<string> list3 = list[i].Split(' ').Where(x => !string.IsNullOrWhiteSpace(x))
+    List<string> fields = lines[i].Split(' ').Where(x => !string.IsNullOrWhiteSpace(x))
      .ToList();
-    list2.Add(new PrzmRowDataWithLineNumber
+    rows.Add(new PrzmRowDataWithLineNumber
     {
      RowNumber = i + 1,
-     DateAndTime = DateTime.ParseExact(list3[0].Substring(0, 11), "dd-MMM-yyyy", CultureInfo.InvariantCulture),
-     RunOffVolume = double.Parse(list3[1], CultureInfo.InvariantCulture),
-     RunOffFlux = double.Parse(list3[2], CultureInfo.InvariantCulture),
-     ErosionMass = double.Parse(list3[3], CultureInfo.InvariantCulture),
-     ErosionFlux = double.Parse(list3[4], CultureInfo.InvariantCulture)
+     DateAndTime = DateTime.ParseExact(fields[0].Substring(0, 11), "dd-MMM-yyyy", CultureInfo.InvariantCulture),
+     RunOffVolume = double.Parse(fields[1], CultureInfo.InvariantCulture),
+     RunOffFlux = double.Parse(fields[2], CultureInfo.InvariantCulture),
+     ErosionMass = double.Parse(fields[3], CultureInfo.InvariantCulture),
+     ErosionFlux = double.Parse(fields[4], CultureInfo.InvariantCulture)
     });
    }
   }
 
-  return list2;
+  return rows;
  }
 }

@@ -36,11 +36,11 @@ internal class ReferenceData
  {
   try
   {
-   IEnumerable<string> source = fileService.ReadAllLines(filePath);
+   IEnumerable<string> lines = fileService.ReadAllLines(filePath);
    // The first line is a header. Each row holds a yyMMdd date and then tab-separated values for R1
    // to R4; a row with fewer than five fields throws.
-   rows = source.Skip(1).Select((string x) => x.Split('\t'))
-    .Select((string[] x) => new ReferenceDataRow(DateTime.ParseExact(x[0], "yyMMdd", System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[1], System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[2], System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[3], System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[4], System.Globalization.CultureInfo.InvariantCulture))).ToList();
+   rows = lines.Skip(1).Select(x => x.Split('\t'))
+    .Select(x => new ReferenceDataRow(DateTime.ParseExact(x[0], "yyMMdd", System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[1], System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[2], System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[3], System.Globalization.CultureInfo.InvariantCulture), double.Parse(x[4], System.Globalization.CultureInfo.InvariantCulture))).ToList();
    // Both checks throw inside the try, so the caller always sees a FOCUSException with the
    // original error as the inner exception.
    if (!rows.Any())
@@ -48,7 +48,7 @@ internal class ReferenceData
     throw new InvalidDataException("Loaded no data from '" + filePath + "'.");
    }
 
-   if (rows.Any((ReferenceDataRow x) => double.IsNaN(x.R1Value) || double.IsNaN(x.R2Value) || double.IsNaN(x.R3Value) || double.IsNaN(x.R4Value)))
+   if (rows.Any(x => double.IsNaN(x.R1Value) || double.IsNaN(x.R2Value) || double.IsNaN(x.R3Value) || double.IsNaN(x.R4Value)))
    {
     throw new InvalidDataException("Found NaN values in '" + filePath + "'.");
    }
@@ -67,10 +67,10 @@ internal class ReferenceData
  {
   return scenario switch
   {
-   Scenario.R1 => rows.Single((ReferenceDataRow x) => x.Date == date).R1Value,
-   Scenario.R2 => rows.Single((ReferenceDataRow x) => x.Date == date).R2Value,
-   Scenario.R3 => rows.Single((ReferenceDataRow x) => x.Date == date).R3Value,
-   Scenario.R4 => rows.Single((ReferenceDataRow x) => x.Date == date).R4Value,
+   Scenario.R1 => rows.Single(x => x.Date == date).R1Value,
+   Scenario.R2 => rows.Single(x => x.Date == date).R2Value,
+   Scenario.R3 => rows.Single(x => x.Date == date).R3Value,
+   Scenario.R4 => rows.Single(x => x.Date == date).R4Value,
    _ => throw new FOCUSException("Unknown or unsupported FOCUS scenario for VFSMOD."),
   };
  }

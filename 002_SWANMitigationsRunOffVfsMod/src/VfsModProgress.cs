@@ -61,7 +61,7 @@ namespace SWAN.Mitigations.RunOff.VfsMod
         {
             EventDictionary.AddOrUpdate(taskIndex,
                 new ProcessProgress(currentEvent, totalEvents, false),
-                (int key, ProcessProgress oldVal) =>
+                (key, oldVal) =>
                 {
                     // Never set a completed number less than the already set complete, and keep an error:
                     return new ProcessProgress(currentEvent > oldVal.Completed ? currentEvent : oldVal.Completed, totalEvents, oldVal.HasErrored);

@@ -53,19 +53,19 @@ namespace SWAN.Mitigations.RunOff.VfsMod
 
                 // Load Data
                 var przmEvents = przmDataLoader.LoadP2TEvents(parameters.Paths.P2tFilePath, parameters.Paths.ZtsFilePath, parameters.ScenarioParameters.FOCUSScenario).ToList();
-                var compoundProperies = przmDataLoader.LoadCompoundProperties(parameters.Paths.InpFilePath, parameters.ScenarioParameters.IsMetabolite);
+                var compoundProperties = przmDataLoader.LoadCompoundProperties(parameters.Paths.InpFilePath, parameters.ScenarioParameters.IsMetabolite);
 
                 double residualMassSum = 0.0;
                 for (var i = 0; i < przmEvents.Count; i++)
                 {
                     var przmEvent = przmEvents[i];
 
-                    var vFSmodInputFileSet = new VFSmodInputFileSet(przmEvent, parameters.ScenarioParameters, compoundProperies);
+                    var inputFileSet = new VFSmodInputFileSet(przmEvent, parameters.ScenarioParameters, compoundProperties);
                     // Residue left by the previous event is carried in as this event's starting
                     // mass; the first event starts from zero.
-                    vFSmodInputFileSet.IWQ.DgMRES0 = residualMassSum;
+                    inputFileSet.IWQ.DgMRES0 = residualMassSum;
 
-                    var result = eventRunner.ProcessEvent(przmEvent, vFSmodInputFileSet, parameters.Paths.WorkingDirectory);
+                    var result = eventRunner.ProcessEvent(przmEvent, inputFileSet, parameters.Paths.WorkingDirectory);
                     // Feeds the next iteration, so events must run strictly in order and cannot be
                     // parallelised.
                     residualMassSum = result.ResidualMass;

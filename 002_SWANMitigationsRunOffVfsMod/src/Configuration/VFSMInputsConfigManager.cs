@@ -20,7 +20,7 @@ public class VFSMInputsConfigManager
     /// </summary>
     private VFSMInputsConfigManager() { }
 
-    private static VFSMInputsConfig vFSMInputsConfig;
+    private static VFSMInputsConfig cachedConfig;
 
     private static readonly object Padlock = new();
 
@@ -32,13 +32,13 @@ public class VFSMInputsConfigManager
     {
         lock (Padlock)
         {
-            if (vFSMInputsConfig == null)
+            if (cachedConfig == null)
             {
                 // If loading throws, the cache stays null and the next call tries again.
                 LoadConfig();
             }
 
-            return vFSMInputsConfig;
+            return cachedConfig;
         }
     }
 
@@ -50,7 +50,7 @@ public class VFSMInputsConfigManager
         try
         {
             reader = new StreamReader(filepath);
-            vFSMInputsConfig = (VFSMInputsConfig)serializer.Deserialize(reader);
+            cachedConfig = (VFSMInputsConfig)serializer.Deserialize(reader);
         }
         catch
         {

@@ -173,15 +173,15 @@ public static class DataLookUp
   public static Crop GetCrop(string cropName)
   {
     // We use this so we can get a subset of the crop name in order to match the file name.
-    var crop = cropStringToEnum.OfType<DictionaryEntry>()
+    var matchingCrops = cropStringToEnum.OfType<DictionaryEntry>()
 			.Where(x => ((string)x.Key).ToLowerInvariant().StartsWith(cropName.ToLowerInvariant()))
 			.Select(x => (Crop)x.Value)
 			.ToList();
 
     // No match, more than one, or Crop.Undefined (zero) is reported as not permitted.
-    if (crop.Count == 1 && crop[0] != 0)
+    if (matchingCrops.Count == 1 && matchingCrops[0] != Crop.Undefined)
     {
-      return crop[0];
+      return matchingCrops[0];
     }
     else
     {
@@ -221,7 +221,7 @@ public static class DataLookUp
     var applicationMethodLower = applicationMethodName.ToLower();
     if (applicationMethodStringToEnum.ContainsKey(applicationMethodLower))
     {
-      return (ApplicationMethod)applicationMethodStringToEnum[applicationMethodName.ToLower()];
+      return (ApplicationMethod)applicationMethodStringToEnum[applicationMethodLower];
     }
 
     // Unknown names fall back to Other instead of throwing, unlike the other lookups.

@@ -138,7 +138,7 @@ namespace SWAN.FOCUSData.DataHandlers
                 {
                     // The first run's crop stands for the whole project, since validation allows
                     // only one crop.
-                    return this.TOXSWADataArray[ToxswaIndex].Crop;
+                    return this.TOXSWADataArray[0].Crop;
                 }
                 else
                 {
@@ -439,19 +439,19 @@ namespace SWAN.FOCUSData.DataHandlers
                         this.Log(string.Format("Copying .{0} files..", "inp"));
                         foreach (var inpFile in Directory.GetFiles(przmSrcDir, string.Format("*.{0}", "inp")))
                         {
-                            var otherSaveFile = Path.Combine(przmSaveDir, Path.GetFileName(inpFile));
-                            this.Log(string.Format("Copying {0} to {1}", inpFile, otherSaveFile));
+                            var inpSaveFile = Path.Combine(przmSaveDir, Path.GetFileName(inpFile));
+                            this.Log(string.Format("Copying {0} to {1}", inpFile, inpSaveFile));
                             // File.Copy without overwrite throws if the target already exists.
-                            File.Copy(inpFile, otherSaveFile);
+                            File.Copy(inpFile, inpSaveFile);
                         }
 
                         // .zts files
                         this.Log(string.Format("Copying .{0} files..", "zts"));
                         foreach (var ztsFile in Directory.GetFiles(przmSrcDir, string.Format("*.{0}", "zts")))
                         {
-                            var filedest = Path.Combine(przmSaveDir, Path.GetFileName(ztsFile));
-                            this.Log(string.Format("Copying {0} to {1}", ztsFile, filedest));
-                            File.Copy(ztsFile, Path.Combine(przmSaveDir, Path.GetFileName(ztsFile)));
+                            var ztsSaveFile = Path.Combine(przmSaveDir, Path.GetFileName(ztsFile));
+                            this.Log(string.Format("Copying {0} to {1}", ztsFile, ztsSaveFile));
+                            File.Copy(ztsFile, ztsSaveFile);
                         }
 
                         copiedDirectories.Add(t.CropDirectory);
@@ -725,10 +725,10 @@ namespace SWAN.FOCUSData.DataHandlers
             var parentSupportFileParts = toxswaData.SupportFilePath.Split('\\');
             // The path is split on backslashes only. For a path ending in "...\CropX\file.p2t",
             // index Length - 2 gives "CropX".
-            var parentSupportFileFolder = parentSupportFileParts.Length;
+            var parentSupportFilePartCount = parentSupportFileParts.Length;
 
             // The directory for the parent crop is the second-to-last element of the path
-            var parentCropDir = parentSupportFileParts[parentSupportFileFolder - 2];
+            var parentCropDir = parentSupportFileParts[parentSupportFilePartCount - 2];
             // The crop folder is always looked up under PRZM, even for MACRO runs, before deciding
             // on the fallback.
             var parentSupportDir = Path.Combine(this.przmDir, parentCropDir);
@@ -738,7 +738,7 @@ namespace SWAN.FOCUSData.DataHandlers
             {
                 // Falls back to the folder three levels above the file. For example, in
                 // "a\Crop\b\c\file" this picks "Crop". A path with fewer than 4 parts throws here.
-                parentCropDir = parentSupportFileParts[parentSupportFileFolder - 4];
+                parentCropDir = parentSupportFileParts[parentSupportFilePartCount - 4];
                 parentSupportDir = Path.Combine(this.przmDir, parentCropDir);
             }
 

@@ -436,8 +436,8 @@ namespace SWAN.FOCUSData.DataHandlers
                         var przmSrcDir = t.PrzmData.SourceDirectory;
 
                         // .inp files
-                        this.Log(string.Format("Copying .{0} files..", "inp"));
-                        foreach (var inpFile in Directory.GetFiles(przmSrcDir, string.Format("*.{0}", "inp")))
+                        this.Log(string.Format("Copying .{0} files..", FOCUSFileHandler.InpFileExtension));
+                        foreach (var inpFile in Directory.GetFiles(przmSrcDir, string.Format("*.{0}", FOCUSFileHandler.InpFileExtension)))
                         {
                             var inpSaveFile = Path.Combine(przmSaveDir, Path.GetFileName(inpFile));
                             this.Log(string.Format("Copying {0} to {1}", inpFile, inpSaveFile));
@@ -446,8 +446,8 @@ namespace SWAN.FOCUSData.DataHandlers
                         }
 
                         // .zts files
-                        this.Log(string.Format("Copying .{0} files..", "zts"));
-                        foreach (var ztsFile in Directory.GetFiles(przmSrcDir, string.Format("*.{0}", "zts")))
+                        this.Log(string.Format("Copying .{0} files..", FOCUSFileHandler.ZtsFileExtension));
+                        foreach (var ztsFile in Directory.GetFiles(przmSrcDir, string.Format("*.{0}", FOCUSFileHandler.ZtsFileExtension)))
                         {
                             var ztsSaveFile = Path.Combine(przmSaveDir, Path.GetFileName(ztsFile));
                             this.Log(string.Format("Copying {0} to {1}", ztsFile, ztsSaveFile));

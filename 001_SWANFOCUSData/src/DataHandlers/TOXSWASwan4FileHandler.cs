@@ -588,7 +588,7 @@ namespace SWAN.FOCUSData.DataHandlers
                 // Only the value between named groups a and b is replaced; the text around it is
                 // kept. The value is padded to 11 characters, which keeps column alignment for
                 // values up to that width.
-                builder.AppendLine(TOXSWAFileHandlerConstants.WriteLoadingsTableEntryRegex.Replace(loading, string.Format("${{{0}}}{1}${{{2}}}", "a", FormatSixChars(sprayDriftLoading).PadRight(11), "b")));
+                builder.AppendLine(TOXSWAFileHandlerConstants.WriteLoadingsTableEntryRegex.Replace(loading, string.Format("${{{0}}}{1}${{{2}}}", Data, FormatSixChars(sprayDriftLoading).PadRight(11), Data2)));
             }
 
             string endTable = writeQueue.Dequeue();

@@ -14,7 +14,7 @@ namespace SWAN.FOCUSData.DataHandlers
         /// <summary>
         /// Produces "* Mitigations applied: ".
         /// </summary>
-        internal static readonly string IndicatorMitigationsApplied = string.Format("* {0}s applied: ", "Mitigation");
+        internal static readonly string IndicatorMitigationsApplied = string.Format("* {0}s applied: ", FOCUSFileHandler.MitigationIndicator);
         internal static readonly string IndicatorMetFileForSWAN5 = "MeteoStation  MeteoStation";
         internal static readonly string IndicatorMetFileForSWAN4 = "MeteoStation";
         /// <summary>
@@ -39,13 +39,13 @@ namespace SWAN.FOCUSData.DataHandlers
         /// <summary>
         /// Group "b" captures the compound name between "PreVapRef_" and " (Pa)".
         /// </summary>
-        internal static readonly string IndicatorVapourPressure = string.Format(@"PreVapRef_(?<{0}>.*?) \(Pa\)", "b");
+        internal static readonly string IndicatorVapourPressure = string.Format(@"PreVapRef_(?<{0}>.*?) \(Pa\)", FOCUSFileHandler.Data2);
 
         internal static readonly string ModifiedBySWANStamp = String.Format("{0} {1} {2}", IndicatorModifiedBy,
             ApplicationWideConstants.ApplicationNameShort, ApplicationWideConstants.ApplicationVersion);
 
         // this regex will capture multiple compounds in one row
-        internal static readonly string IndicatorVapourTemperature = string.Format(@"TemRefVap_(?<{0}>.*?) \(C\)", "b");
+        internal static readonly string IndicatorVapourTemperature = string.Format(@"TemRefVap_(?<{0}>.*?) \(C\)", FOCUSFileHandler.Data2);
 
         /// <summary>
         /// When reading the waterbody table, we can have either a ditch or lake table and these are not specified in the 
@@ -57,33 +57,33 @@ namespace SWAN.FOCUSData.DataHandlers
         internal static readonly string IndicatorWaterTransformationTable = "table FraPrtDauWat";
 
         // File Type
-        internal static readonly Regex IndicateParentFilePrzm = new Regex(string.Format(@"-C1\.p2t", "a"));
-        internal static readonly Regex IndicateParentFileMacro = new Regex(string.Format(@"_p\.m2t", "a"));
+        internal static readonly Regex IndicateParentFilePrzm = new Regex(@"-C1\.p2t");
+        internal static readonly Regex IndicateParentFileMacro = new Regex(@"_p\.m2t");
         /// <summary>
         /// Matches mitigated copies, whose names have a suffix after "-C1_" before the extension.
         /// </summary>
-        internal static readonly Regex IndicateParentFileAfterMitigationPrzm = new Regex(string.Format(@"-C1_.*\.p2t", "a"));
-        internal static readonly Regex IndicateParentFileAfterMitigationMacro = new Regex(string.Format(@"_p_.*\.m2t", "a"));
+        internal static readonly Regex IndicateParentFileAfterMitigationPrzm = new Regex(@"-C1_.*\.p2t");
+        internal static readonly Regex IndicateParentFileAfterMitigationMacro = new Regex(@"_p_.*\.m2t");
 
         /// <summary>
         /// TOXSWA files will have this as the indicator of version.
         /// </summary>
         internal static readonly string FileVersion = "CallingProgramVersion";
-        internal static readonly Regex IndicatorTOXSWAFile = new Regex(string.Format(@"Input file for TOXSWA", "a"));
-        internal static readonly Regex FileVersionRegex = new Regex(string.Format(@"^\*.*?(?<{0}>TOXSWA.*?version).*", "a"));
-        internal static readonly Regex ReadMitigationRegex = new Regex(string.Format("{0}(?<{1}>.*)", Regex.Escape(IndicatorMitigationsApplied), "a"));
+        internal static readonly Regex IndicatorTOXSWAFile = new Regex(@"Input file for TOXSWA");
+        internal static readonly Regex FileVersionRegex = new Regex(string.Format(@"^\*.*?(?<{0}>TOXSWA.*?version).*", FOCUSFileHandler.Data));
+        internal static readonly Regex ReadMitigationRegex = new Regex(string.Format("{0}(?<{1}>.*)", Regex.Escape(IndicatorMitigationsApplied), FOCUSFileHandler.Data));
         /// <summary>
         /// Skips two whitespace-separated fields, then captures the third and fourth without a
         /// trailing dot.
         /// </summary>
-        internal static readonly Regex ReadWaterBodyTableEntryRegex = new Regex(string.Format(@"^.*?\s+.*?\s+(?<{0}>.*?)\.?\s+(?<{1}>.*?)\.?\s+.*", "a", "b"));
-        internal static readonly Regex ReadLoadingsTableEntryRegex = new Regex(string.Format(@"^.*?\s+.*?\s+(?<{0}>.*?)\.?\s+.*", "a"));
+        internal static readonly Regex ReadWaterBodyTableEntryRegex = new Regex(string.Format(@"^.*?\s+.*?\s+(?<{0}>.*?)\.?\s+(?<{1}>.*?)\.?\s+.*", FOCUSFileHandler.Data, FOCUSFileHandler.Data2));
+        internal static readonly Regex ReadLoadingsTableEntryRegex = new Regex(string.Format(@"^.*?\s+.*?\s+(?<{0}>.*?)\.?\s+.*", FOCUSFileHandler.Data));
 
         /// <summary>
         /// Group "a" keeps the first two fields and their separators, and group "b" keeps
         /// everything after the replaced third field.
         /// </summary>
-        internal static readonly Regex WriteLoadingsTableEntryRegex = new Regex(string.Format(@"^(?<{0}>.*?\s+.*?\s+).*?\.?\s+(?<{1}>.*)", "a", "b"));
+        internal static readonly Regex WriteLoadingsTableEntryRegex = new Regex(string.Format(@"^(?<{0}>.*?\s+.*?\s+).*?\.?\s+(?<{1}>.*)", FOCUSFileHandler.Data, FOCUSFileHandler.Data2));
         
         /// <summary>
         /// Swan data file elements will end with a string

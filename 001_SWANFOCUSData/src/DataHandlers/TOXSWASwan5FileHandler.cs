@@ -123,19 +123,19 @@ namespace SWAN.FOCUSData.DataHandlers
 
                 // Write consumes this queue section by section. Lines it never matches are copied
                 // through verbatim.
-                Queue<string> origianData = new Queue<string>(toxswaData.Lines);
+                Queue<string> originalDataLines = new Queue<string>(toxswaData.Lines);
 
                 try
                 {
                     foreach (DataToWrite dataToWrite in Enum.GetValues(typeof(DataToWrite)).OfType<DataToWrite>())
                     {
-                        WriteSpecificDataType(toxswaData, dataToWrite, origianData, streamWriter);
+                        WriteSpecificDataType(toxswaData, dataToWrite, originalDataLines, streamWriter);
                     }
 
                     // Everything after the last section handled is copied through unchanged.
-                    while (origianData.Any())
+                    while (originalDataLines.Any())
                     {
-                        streamWriter.WriteLine(origianData.Dequeue());
+                        streamWriter.WriteLine(originalDataLines.Dequeue());
                     }
                 }
                 catch (Exception er)
@@ -262,11 +262,11 @@ namespace SWAN.FOCUSData.DataHandlers
 
         private void ReadWaterBodyName(TOXSWAData toxswaData, Match match, StreamReader readingStreamReader)
         {
-            string s = GetData(match);
+            string waterBodyId = GetData(match);
 
             // Keeps only the text after the first underscore. With no underscore, Groups[1] fails
             // to match and yields an empty name.
-            string waterBody = Regex.Match(s, ".*?_(.*)").Groups[1].Value;
+            string waterBody = Regex.Match(waterBodyId, ".*?_(.*)").Groups[1].Value;
 
             toxswaData.WaterBody = waterBody.Trim();
         }
@@ -322,9 +322,7 @@ namespace SWAN.FOCUSData.DataHandlers
 
         private void ReadSubstanceName(TOXSWAData toxswaData, Match match, StreamReader readingStreamReader)
         {
-            string data = GetData(match);
-
-            toxswaData.Substance = data;
+            toxswaData.Substance = GetData(match);
         }
 
         private void ReadCompoundsTable(TOXSWAData toxswaData, Match match, StreamReader readingStreamReader)
@@ -417,7 +415,6 @@ namespace SWAN.FOCUSData.DataHandlers
         /// </summary>
         private void ReadSwanModificationMarker(TOXSWAData toxswaData, Match match, StreamReader readingStreamReader)
         {
-            string version = GetData(match);
             string modificationsString = ReadLine(readingStreamReader, toxswaData);
 
             if (modificationsString.StartsWith(TOXSWAFileHandlerConstants.IndicatorModifiedBy))

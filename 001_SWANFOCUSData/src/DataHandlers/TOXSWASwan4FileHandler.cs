@@ -417,12 +417,12 @@ namespace SWAN.FOCUSData.DataHandlers
                     throw new FOCUSException("End table marker missing for compounds table.");
                 }
 
-                string stringLine = line.Trim();
-                if (stringLine != string.Empty)
+                string compound = line.Trim();
+                if (compound != string.Empty)
                 {
                     // Blank rows are skipped, so CompoundsList holds only non-empty trimmed names
                     // in file order. WriteSupportFilesTable relies on that order.
-                    toxswaData.CompoundsList.Add(stringLine);
+                    toxswaData.CompoundsList.Add(compound);
                 }
             }
         }

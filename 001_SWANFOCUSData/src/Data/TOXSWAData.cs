@@ -164,8 +164,6 @@ namespace SWAN.FOCUSData.Data
             get
             {
                 // An unlisted version gives an empty string; a missing app setting gives null.
-                string exeLocation = string.Empty;
-
                 // Read from app.config corresponding TOXSWA version executable location specified by user in SWAN Project settings
                 switch (SwanVersionNumberForTOXSWA)
                 {
@@ -176,7 +174,7 @@ namespace SWAN.FOCUSData.Data
                         return ConfigurationManager.AppSettings["TOXSWASwan5ExecutableFilename"];
                 }
 
-                return exeLocation;
+                return string.Empty;
             }
         }
 
@@ -357,7 +355,7 @@ namespace SWAN.FOCUSData.Data
 
                 // Gives "<SourceDirectory>\<RunID>.sum"; a SourceDirectory that already ends in a
                 // backslash yields a doubled separator.
-                return $"{SourceDirectory}\\{RunID}{".sum"}";
+                return $"{SourceDirectory}\\{RunID}.sum";
             }
         }
 

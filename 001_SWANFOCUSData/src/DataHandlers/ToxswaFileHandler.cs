@@ -169,9 +169,8 @@ namespace SWAN.FOCUSData.DataHandlers
                
                 try
                 {
-                    StreamReader sr = null;
                     stream.Seek(0, SeekOrigin.Begin);
-                    sr = new StreamReader(stream, IOHelper.TextFileEncoding);
+                    StreamReader sr = new StreamReader(stream, IOHelper.TextFileEncoding);
 
                     string line;
                     // Scans the whole file with no early exit, so the last matching line decides
@@ -182,11 +181,10 @@ namespace SWAN.FOCUSData.DataHandlers
                         if (match.Success)
                         {
                             string dataLine = FOCUSFileHandler.GetData(match);
-                            char sep = '.';
                             // Uses the major number before the first dot, e.g. "5.2" gives 5. A
                             // non-numeric value throws and is wrapped below. A major number other
                             // than 4 or 5 leaves the previous result unchanged.
-                            int major = Int32.Parse(dataLine.Split(sep)[0]);
+                            int major = Int32.Parse(dataLine.Split('.')[0]);
                             if (major == 4)
                                 toxswaDetectedVersion = SwanToxswaVersion.Swan4;
                             else if (major == 5)

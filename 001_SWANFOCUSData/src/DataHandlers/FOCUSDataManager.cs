@@ -632,22 +632,22 @@ namespace SWAN.FOCUSData.DataHandlers
             // check if any of the first file's metabolites are the same as the second file's metabolites
             if (toxswaDataOne.MetaboliteSupportData != null && toxswaDataTwo.MetaboliteSupportData != null)
             {
-                foreach (ISupportData supportDataOneTemp in toxswaDataOne.MetaboliteSupportData)
+                foreach (ISupportData metaboliteDataOne in toxswaDataOne.MetaboliteSupportData)
                 {
-                    foreach (ISupportData supportDataTwoTemp in toxswaDataTwo.MetaboliteSupportData)
+                    foreach (ISupportData metaboliteDataTwo in toxswaDataTwo.MetaboliteSupportData)
                     {
                         // Once a metabolite file has been marked as shared, further comparisons
                         // for it are skipped.
-                        if (supportDataOneTemp.IsReferencedBySingleTOXSWAFile)
+                        if (metaboliteDataOne.IsReferencedBySingleTOXSWAFile)
                         {
                             if ((toxswaDataOne.MetabolitePrzmData != null && toxswaDataTwo.MetabolitePrzmData != null)
                                 || (toxswaDataOne.MetaboliteMacroData != null && toxswaDataTwo.MetaboliteMacroData != null))
                             {
-                                var isIdenticalFile = supportDataOneTemp.FileName.Equals(supportDataTwoTemp.FileName);
+                                var isIdenticalFile = metaboliteDataOne.FileName.Equals(metaboliteDataTwo.FileName);
                                 if (isIdenticalFile)
                                 {
-                                    supportDataOneTemp.IsReferencedBySingleTOXSWAFile = false;
-                                    supportDataTwoTemp.IsReferencedBySingleTOXSWAFile = false;
+                                    metaboliteDataOne.IsReferencedBySingleTOXSWAFile = false;
+                                    metaboliteDataTwo.IsReferencedBySingleTOXSWAFile = false;
                                 }
                             }
                         }

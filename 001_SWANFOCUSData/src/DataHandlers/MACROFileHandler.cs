@@ -181,16 +181,16 @@ namespace SWAN.FOCUSData.DataHandlers
 			WriteRegexes = new Regex[Enum.GetValues(typeof (LinesToLookForWhenWriting)).Length];
 
 			// Order here has to match the above LinesToLookForWhenWriting
-			WriteRegexes[0] = new Regex(AnyLineRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.FileName] = new Regex(AnyLineRegex);
 
 			//*   New File (...\MACRO\z070a.m2t) created on 03/09/2008 14:24:39 by SW
 			//e.g.  *  Surface Water adjusted based on given FCFs
-			WriteRegexes[1] = new Regex(WriteSurfaceWaterRegex);
-			WriteRegexes[2] = new Regex(WriteApplicationHeadingRegex);
-			WriteRegexes[3] = new Regex(WriteApplicationRateRegex);
-			WriteRegexes[4] = new Regex(WriteRowRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.MitigationLine] = new Regex(WriteSurfaceWaterRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.ApplicationHeading] = new Regex(WriteApplicationHeadingRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.Applications] = new Regex(WriteApplicationRateRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.Flux] = new Regex(WriteRowRegex);
 			// NoMoreChangesRequired has no regex and no handler.
-			WriteRegexes[5] = null;
+			WriteRegexes[(int) LinesToLookForWhenWriting.NoMoreChangesRequired] = null;
 		}
 
 		private void InitializeWriteLineHandlers()

@@ -196,12 +196,12 @@ namespace SWAN.FOCUSData.DataHandlers
 			WriteRegexes = new Regex[Enum.GetValues(typeof (LinesToLookForWhenWriting)).Length];
 
 			// Order here has to match the above LinesToLookForWhenWriting
-			WriteRegexes[0] = GetRegex_IdentifierColonValue(IndicatorFilename);
-			WriteRegexes[1] = new Regex(WriteCreatedRegex);
-			WriteRegexes[2] = new Regex(WriteApplicationHeadingRegex);
-			WriteRegexes[3] = new Regex(WriteApplicationRegex);
-			WriteRegexes[4] = new Regex(WriteRowRegex);
-			WriteRegexes[5] = null;
+			WriteRegexes[(int) LinesToLookForWhenWriting.FileName] = GetRegex_IdentifierColonValue(IndicatorFilename);
+			WriteRegexes[(int) LinesToLookForWhenWriting.Created] = new Regex(WriteCreatedRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.ApplicationHeading] = new Regex(WriteApplicationHeadingRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.Applications] = new Regex(WriteApplicationRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.Flux] = new Regex(WriteRowRegex);
+			WriteRegexes[(int) LinesToLookForWhenWriting.NoMoreChangesRequired] = null;
 		}
 
 		private void InitializeWriteLineHandlers()

@@ -417,12 +417,12 @@ namespace SWAN.FOCUSData.DataHandlers
                     throw new FOCUSException("End table marker missing for compounds table.");
                 }
 
-                string stringLine = line.Trim();
-                if (stringLine != string.Empty)
+                string compound = line.Trim();
+                if (compound != string.Empty)
                 {
                     // Blank rows are skipped, so CompoundsList holds only non-empty trimmed names
                     // in file order. WriteSupportFilesTable relies on that order.
-                    toxswaData.CompoundsList.Add(stringLine);
+                    toxswaData.CompoundsList.Add(compound);
                 }
             }
         }
@@ -588,7 +588,7 @@ namespace SWAN.FOCUSData.DataHandlers
                 // Only the value between named groups a and b is replaced; the text around it is
                 // kept. The value is padded to 11 characters, which keeps column alignment for
                 // values up to that width.
-                builder.AppendLine(TOXSWAFileHandlerConstants.WriteLoadingsTableEntryRegex.Replace(loading, string.Format("${{{0}}}{1}${{{2}}}", "a", FormatSixChars(sprayDriftLoading).PadRight(11), "b")));
+                builder.AppendLine(TOXSWAFileHandlerConstants.WriteLoadingsTableEntryRegex.Replace(loading, string.Format("${{{0}}}{1}${{{2}}}", Data, FormatSixChars(sprayDriftLoading).PadRight(11), Data2)));
             }
 
             string endTable = writeQueue.Dequeue();

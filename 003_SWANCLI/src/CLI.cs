@@ -22,7 +22,7 @@ namespace SWAN.CLI
         #region Private Constants
 
         private const string TwoSpaces = "  ";
-        private const string Ident = TwoSpaces;
+        private const string Indent = TwoSpaces;
         private const string ParameterFilePathFlag = "-p";
         private const string ToxswaExecutablePathFlag = "-t";
         private const string InsufficientNumberOfArguments = "Insufficient number of arguments";
@@ -88,39 +88,39 @@ namespace SWAN.CLI
                 {
 
                     case ProcessingStatus.Starting:
-                        Console.WriteLine(Ident + ProcessingStarted);
+                        Console.WriteLine(Indent + ProcessingStarted);
                         break;
 
                     case ProcessingStatus.LoadingParameters:
-                        Console.WriteLine(Ident + LoadingParameterFiles);
+                        Console.WriteLine(Indent + LoadingParameterFiles);
                         break;
 
                     case ProcessingStatus.LoadingFOCUSData:
-                        Console.WriteLine(Ident + LoadingDataFiles);
+                        Console.WriteLine(Indent + LoadingDataFiles);
                         break;
 
                     case ProcessingStatus.ProcessingRunoff:
-                        Console.WriteLine(Ident + ProcessingRunOff);
+                        Console.WriteLine(Indent + ProcessingRunOff);
                         break;
 
                     case ProcessingStatus.ProcessingSprayDrift:
-                        Console.WriteLine(Ident + ProcessingSprayDrift);
+                        Console.WriteLine(Indent + ProcessingSprayDrift);
                         break;
 
                     case ProcessingStatus.ProcessingDAV:
-                        Console.WriteLine(Ident + ProcessingDryDeposition);
+                        Console.WriteLine(Indent + ProcessingDryDeposition);
                         break;
 
                     case ProcessingStatus.Saving:
-                        Console.WriteLine(Ident + FinalizingProjectFiles);
+                        Console.WriteLine(Indent + FinalizingProjectFiles);
                         break;
 
                     case ProcessingStatus.Finished:
-                        Console.WriteLine(Ident + ProcessingCompleted);
+                        Console.WriteLine(Indent + ProcessingCompleted);
                         break;
 
                     case ProcessingStatus.ProgressUpdate:
-                        Console.WriteLine(Ident + Working, e.Message);
+                        Console.WriteLine(Indent + Working, e.Message);
                         break;
                 }
             }

@@ -75,8 +75,8 @@ namespace SWAN.CLI
         /// <param name="e">The <see cref="SWAN.ProcessingEngine.StatusChangedEventArgs"/> instance containing the event data.</param>
         public static void ProcessingStatusChangedEventHandler(Object source, StatusChangedEventArgs e)
         {
-            // Repeated reports of the same status are dropped, except Working, which is printed
-            // again whenever its message text changes.
+            // Repeated reports of the same status are dropped; progress updates are always printed,
+            // since they never become the tracked status.
             if (processingStatus != e.Status || (e.Status == ProcessingStatus.ProgressUpdate && processingMessage != e.Message))
             {
                 // Progress reports do not end the stage they belong to, so its line is not repeated.

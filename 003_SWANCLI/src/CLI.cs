@@ -22,7 +22,7 @@ namespace SWAN.CLI
         #region Private Constants
 
         private const string TwoSpaces = "  ";
-        private const string Ident = TwoSpaces;
+        private const string Indent = TwoSpaces;
         private const string ParameterFilePathFlag = "-p";
         private const string ToxswaExecutablePathFlag = "-t";
         private const string InsufficientNumberOfArguments = "Insufficient number of arguments";
@@ -75,8 +75,8 @@ namespace SWAN.CLI
         /// <param name="e">The <see cref="SWAN.ProcessingEngine.StatusChangedEventArgs"/> instance containing the event data.</param>
         public static void ProcessingStatusChangedEventHandler(Object source, StatusChangedEventArgs e)
         {
-            // Repeated reports of the same status are dropped, except Working, which is printed
-            // again whenever its message text changes.
+            // Repeated reports of the same status are dropped; progress updates are always printed,
+            // since they never become the tracked status.
             if (processingStatus != e.Status || (e.Status == ProcessingStatus.ProgressUpdate && processingMessage != e.Message))
             {
                 // Progress reports do not end the stage they belong to, so its line is not repeated.
@@ -88,39 +88,39 @@ namespace SWAN.CLI
                 {
 
                     case ProcessingStatus.Starting:
-                        Console.WriteLine(Ident + ProcessingStarted);
+                        Console.WriteLine(Indent + ProcessingStarted);
                         break;
 
                     case ProcessingStatus.LoadingParameters:
-                        Console.WriteLine(Ident + LoadingParameterFiles);
+                        Console.WriteLine(Indent + LoadingParameterFiles);
                         break;
 
                     case ProcessingStatus.LoadingFOCUSData:
-                        Console.WriteLine(Ident + LoadingDataFiles);
+                        Console.WriteLine(Indent + LoadingDataFiles);
                         break;
 
                     case ProcessingStatus.ProcessingRunoff:
-                        Console.WriteLine(Ident + ProcessingRunOff);
+                        Console.WriteLine(Indent + ProcessingRunOff);
                         break;
 
                     case ProcessingStatus.ProcessingSprayDrift:
-                        Console.WriteLine(Ident + ProcessingSprayDrift);
+                        Console.WriteLine(Indent + ProcessingSprayDrift);
                         break;
 
                     case ProcessingStatus.ProcessingDAV:
-                        Console.WriteLine(Ident + ProcessingDryDeposition);
+                        Console.WriteLine(Indent + ProcessingDryDeposition);
                         break;
 
                     case ProcessingStatus.Saving:
-                        Console.WriteLine(Ident + FinalizingProjectFiles);
+                        Console.WriteLine(Indent + FinalizingProjectFiles);
                         break;
 
                     case ProcessingStatus.Finished:
-                        Console.WriteLine(Ident + ProcessingCompleted);
+                        Console.WriteLine(Indent + ProcessingCompleted);
                         break;
 
                     case ProcessingStatus.ProgressUpdate:
-                        Console.WriteLine(Ident + Working, e.Message);
+                        Console.WriteLine(Indent + Working, e.Message);
                         break;
                 }
             }

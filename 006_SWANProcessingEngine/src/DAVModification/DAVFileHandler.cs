@@ -73,10 +73,10 @@ public class DAVFileHandler
                 {
                     // Fixed size of 24 hours by 8 applications; extra rows in the file are not
                     // read, and too few make a later read fail.
-                    for (int hour = 0; hour < 24; hour++)
+                    for (int hour = 0; hour < DAVModification.NumberOfDepositionValues; hour++)
                     {
                         float[] depValuesForHour = GetRateArrayForHour(ParseHelper.GetNextParameterLine(textReader), hour);
-                        for (int application = 0; application < 8; application++)
+                        for (int application = 0; application < DAVModification.MaximumApplicationsCount; application++)
                         {
                             davMod.DepositionValues[hour, application] = depValuesForHour[application];
                         }
@@ -89,7 +89,6 @@ public class DAVFileHandler
                 // with the cause kept as inner exception.
                 throw new FOCUSException("An error occurred while loading dry deposition parameters: ", ex);
             }
-            return;
         }
     }
 
@@ -175,7 +174,7 @@ public class DAVFileHandler
         lock (typeof(DAVFileHandler))
         {
             var hourText = GetHourText(hour);
-            var result = new float[8];
+            var result = new float[DAVModification.MaximumApplicationsCount];
             try
             {
                 // First split hour rates using ' ' or Tab character
@@ -195,7 +194,7 @@ public class DAVFileHandler
 
                 // Then check count: the hour and the application rates total to 9.
                 // The following test on nr. of values expects the structure of application columns 'per hour'.
-                if (strippedRates.Count != 8 + 1)
+                if (strippedRates.Count != DAVModification.MaximumApplicationsCount + 1)
                 {
                     throw new FOCUSException("Invalid number of values");
                 }
@@ -206,7 +205,7 @@ public class DAVFileHandler
                     throw new FOCUSException("Unexpected hour: '" + strippedRates[0] + "'");
                 }
 
-                for (var application = 0; application < 8; application++)
+                for (var application = 0; application < DAVModification.MaximumApplicationsCount; application++)
                 {
                     // Each value is checked first so an error can name the application column it
                     // came from.

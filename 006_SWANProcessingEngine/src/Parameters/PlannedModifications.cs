@@ -48,7 +48,7 @@ public class PlannedModifications : AppliedModifications
             string genericStart = "User selections mean that ";
             string runoffOnlyText = "run-off mitigation will be applied without applying spray drift mitigation";
             string davOnlyText = "dry deposition mitigation will be applied without applying spray drift mitigation";
-            string davOnlyButSDIsApplied =
+            string davNotAppliedDespiteSDText =
                 "dry deposition mitigation will not be applied even though spray drift mitigation is being applied and the vapour pressure is greater than or equal to the threshold (" +
                 vapourPressureThreshold + " Pa)";
             string davAppliedDespiteLowVapourPressure =
@@ -58,7 +58,7 @@ public class PlannedModifications : AppliedModifications
 
             int runoffOnlyCount = 0;
             int davOnlyCount = 0;
-            int davButNoSdCount = 0;
+            int davNotAppliedDespiteSDCount = 0;
             int davAppliedDespiteLowVpCount = 0;
             int noMitigationCount = 0;
             foreach (PlannedModifications mod in plannedMods)
@@ -90,15 +90,15 @@ public class PlannedModifications : AppliedModifications
                     sb.Append(tmpEnd);
                 }
 
-                // Despite the counter's name, this case is spray drift planned, vapour pressure at
-                // or above the threshold, and dry deposition not planned.
+                // Spray drift planned, vapour pressure at or above the threshold, and dry deposition
+                // not planned.
                 if (mod.SprayDriftMitigationPlanned &&
                     mod.VapourPressure >= vapourPressureThreshold &&
                     !mod.DAVMitigationPlanned)
                 {
-                    davButNoSdCount++;
+                    davNotAppliedDespiteSDCount++;
                     sb.Append(genericStart);
-                    sb.Append(davOnlyButSDIsApplied);
+                    sb.Append(davNotAppliedDespiteSDText);
                     sb.Append(tmpEnd);
                 }
 
@@ -141,11 +141,11 @@ public class PlannedModifications : AppliedModifications
                     sb.Append(CapitaliseFirstLetter(davOnlyText));
                 }
 
-                if (davButNoSdCount > 0)
+                if (davNotAppliedDespiteSDCount > 0)
                 {
                     sb.Append(Environment.NewLine);
                     sb.Append((++count) + ") ");
-                    sb.Append(CapitaliseFirstLetter(davOnlyButSDIsApplied));
+                    sb.Append(CapitaliseFirstLetter(davNotAppliedDespiteSDText));
                 }
 
                 if (davAppliedDespiteLowVpCount > 0)

@@ -167,7 +167,7 @@ namespace Swan.ProcessingEngine.RunOffModification
 		private static void ApplyReductionByEvent(PRZMData supportData, TOXSWAData toxswaData, List<VfsModEventResult> vfsModResults, Logger logger)
 		{
 			// The results are processed in date order, stepping through the rows of the file to the next event date
-			vfsModResults.Sort((VfsModEventResult s1, VfsModEventResult s2) => s1.EventDate.CompareTo(s2.EventDate));
+			vfsModResults.Sort((s1, s2) => s1.EventDate.CompareTo(s2.EventDate));
 			// Below is MoveNext reset if supported by an enumerator
 			IEnumerator<PRZMData.RowData> dataEnumerator = supportData.Rows.GetEnumerator();
 			// The enumerator is shared across all events, so each event search resumes where the
@@ -179,9 +179,9 @@ namespace Swan.ProcessingEngine.RunOffModification
 			{
 				logger.WriteLine(string.Format("Modifying reductions for Event {0}", vfsResult.EventDate));
 
-				ROReductionValues CurrentEventValues = CalculateReductionValues(toxswaData, vfsResult);
+				ROReductionValues currentEventValues = CalculateReductionValues(toxswaData, vfsResult);
 				logger.WriteLine(string.Format("Using factors [ROVolume = {0}, ROFlux = {1}, ErosionFlux = {2}, ErosionMass = {3}]",
-					CurrentEventValues.CorrectionToRunOffVolume, CurrentEventValues.CorrectionToRunOffFlux, CurrentEventValues.CorrectionToErosionFlux, CurrentEventValues.CorrectionToErosionMass));
+					currentEventValues.CorrectionToRunOffVolume, currentEventValues.CorrectionToRunOffFlux, currentEventValues.CorrectionToErosionFlux, currentEventValues.CorrectionToErosionMass));
 
 				int changedRows = 0;
 				// Find the first record which matches the first row
@@ -203,7 +203,7 @@ namespace Swan.ProcessingEngine.RunOffModification
 							// Passed by ref so the multiplication reaches the row itself. This
 							// takes effect on the stored data only if RowData refers to shared
 							// state.
-							ApplyReductionToRow(CurrentEventValues, ref row);
+							ApplyReductionToRow(currentEventValues, ref row);
 							++changedRows;
 							// Multi-day events are not supported
 							if (row.DateAndTime.TimeOfDay.TotalHours == 0)

@@ -66,13 +66,13 @@ namespace Swan.ProcessingEngine.RunOffModification
         /// </summary>
         private static void LoadConfig()
         {
-            XmlSerializer x = new(typeof(ROConfig));
+            XmlSerializer xmlSerializer = new(typeof(ROConfig));
             string filename = IOHelper.EnsureDirectorySeparator(AppDomain.CurrentDomain.SetupInformation.ApplicationBase) + ConfigFilename;
             TextReader textReader = null;
             try
             {
                 textReader = new StreamReader(filename);
-                roConfig = (ROConfig)x.Deserialize(textReader);
+                roConfig = (ROConfig)xmlSerializer.Deserialize(textReader);
             }
             catch
             {

@@ -221,7 +221,7 @@ public class ProcessingService
             .Select(x => Directory.GetFiles(Path.Combine(x, "TOXSWA\\"), "*.txw"));
         var txwFilenames = toxswaWorkingDirectories
             .Select(x => x.Select(y => Path.GetFileNameWithoutExtension(y)));
-        var toytFilenames = toxswaWorkingDirectories.SelectMany(x => x.Select(y => Path.Combine(Path.GetDirectoryName(y), Path.GetFileNameWithoutExtension(y) + ".ERR")));
+        var errFilenames = toxswaWorkingDirectories.SelectMany(x => x.Select(y => Path.Combine(Path.GetDirectoryName(y), Path.GetFileNameWithoutExtension(y) + ".ERR")));
 
         var toxswaCommandsZippedWithLocations = toxswaLocations
             .Zip(txwFilenames, (location, ids) => ids.Select(id => (location, id)));
@@ -233,7 +233,7 @@ public class ProcessingService
             .SelectMany(x => x)
             .Zip(workingDirectoriesZippedWithToxswaCommands, (cmd, wd) => (cmd.location, cmd.id, wd))
             .Select(x => new ToxswaProcess(x.location, x.id, x.wd))
-            .Zip(toytFilenames, (p, e) => (p, e))
+            .Zip(errFilenames, (p, e) => (p, e))
             .ToList();
     }
 
@@ -575,10 +575,10 @@ public class ProcessingService
 
         var toxswaDataIncludeMetabolitesOrderByPriority = this.focusDataManager.TOXSWADataArray.Where(x => this.wizardData.IsRunoffRequired(x.Scenario, x.WaterBody, 0))
             .Where(x => x.MetabolitePrzmData is not null && x.MetabolitePrzmData.Any())
-            .SelectMany(x => x.MetabolitePrzmData?.Zip(Enumerable.Repeat(x, x.MetabolitePrzmData.Count()), (mpd, td) => (isMetabolite: true, x: td, mpd)));
+            .SelectMany(x => x.MetabolitePrzmData?.Zip(Enumerable.Repeat(x, x.MetabolitePrzmData.Count()), (mpd, td) => (isMetabolite: true, toxswaData: td, mpd)));
 
         var toxswaDataIncludePrimaryOrderByPriority = this.focusDataManager.TOXSWADataArray.Where(x => this.wizardData.IsRunoffRequired(x.Scenario, x.WaterBody, 0))
-            .Select(x => (isMetabolite: false, x, mpd: x.PrzmData));
+            .Select(x => (isMetabolite: false, toxswaData: x, mpd: x.PrzmData));
 
         // Primary substances come before metabolites in this sequence. This matches the
         // active-first policy described above: a metabolite reads concentrations derived from the
@@ -589,7 +589,7 @@ public class ProcessingService
         {
             // Subscribers receive one event per substance file, primary or metabolite, before any
             // VFSMOD process starts.
-            var events = allSubstanceTypes.Select(x => new VfsModProcessesStartingEventArgs(x.x.RunID, x.x.Scenario, x.x.WaterBodyEnum.ToString(), x.isMetabolite, x.mpd.FileName));
+            var events = allSubstanceTypes.Select(x => new VfsModProcessesStartingEventArgs(x.toxswaData.RunID, x.toxswaData.Scenario, x.toxswaData.WaterBodyEnum.ToString(), x.isMetabolite, x.mpd.FileName));
 
             VfsModProcessesBeginning?.Invoke(this, events);
             logger.Write(ROProcessor.GetVfsmodConfigStringRepresentation());
@@ -629,7 +629,7 @@ public class ProcessingService
                     }
 
                     ROProcessor.Process(
-                        data.data.x,
+                        data.data.toxswaData,
                         logger,
                         wizardData.ProjectDataList[0].RunoffData,
                         wizardData.ProjectDataList[0].OutputProjectPath,

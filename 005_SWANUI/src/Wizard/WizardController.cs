@@ -76,11 +76,11 @@ namespace SWAN.UI.Wizard
 
         private readonly IDictionary<WizardPages, WizardPage> batchRunGridWizardPagesHM = new Dictionary<WizardPages, WizardPage>();
 
-        public WizardController(List<IFOCUSDataManager> focusDataManager, IStepFourWarningHandler warningHandler, TOXSWAProcessHandler toxswaProcessHandler)
+        public WizardController(List<IFOCUSDataManager> focusDataManagers, IStepFourWarningHandler warningHandler, TOXSWAProcessHandler toxswaProcessHandler)
         {
             this.wizardData = new WizardData();
 
-            this.focusDataManagers = focusDataManager;
+            this.focusDataManagers = focusDataManagers;
             this.warningHandler = warningHandler;
 
             // Create wizards and put them in a hashtable for easy accessibility
@@ -135,13 +135,13 @@ namespace SWAN.UI.Wizard
 
             // The counter is pre-incremented before use, so the first candidate is always suffix 2
             // and never the existing or implied suffix 1.
-            int x = 1;
+            int suffix = 1;
 
             do
             {
                 // The regex is anchored at the end, so only a trailing "_digits" is replaced. The
                 // existing number is discarded, not incremented.
-                newPath = regex.Replace(outputProjectPath, "_" + ++x);
+                newPath = regex.Replace(outputProjectPath, "_" + ++suffix);
             }
             while (Directory.Exists(newPath));
 
@@ -217,7 +217,7 @@ namespace SWAN.UI.Wizard
                         case WarningResult.Continue:
                             break;
                         case WarningResult.Cancel:
-                            // Exit aborts the whole switch. Later warnings are not shown and the
+                            // Cancel aborts the whole switch. Later warnings are not shown and the
                             // destination page is not entered.
                             return;
                     }
@@ -286,7 +286,7 @@ namespace SWAN.UI.Wizard
 
             // The selected page is not used here. SelectProject edits are handled by the main
             // batch grid page, other steps by their batch-specific page copies.
-            var pageControl = batchGridWizardPageUpdated == WizardPages.SelectProject ? GetPage(currentPage) : GetBatchRunPage(batchGridWizardPageUpdated);
+            var page = batchGridWizardPageUpdated == WizardPages.SelectProject ? GetPage(currentPage) : GetBatchRunPage(batchGridWizardPageUpdated);
             updateFunction(this.wizardData);
             this.BatchRunStepChanged?.Invoke(this, new BatchRunStepChangedEventArgs(nextWizardStep, projectDataIndexUpdated));
         }
@@ -301,8 +301,8 @@ namespace SWAN.UI.Wizard
                 throw new InvalidOperationException("ProcessIncompleteBatchGrid:Invalid state.");
             }
 
-            var pageControl = batchGridWizardPageUpdated == WizardPages.SelectProject ? GetPage(currentPage) : GetBatchRunPage(batchGridWizardPageUpdated);
-            var warnings = await pageControl.ProcessIncompleteBatchRunState(this.wizardData, projectDataIndexUpdated, warningHandler);
+            var page = batchGridWizardPageUpdated == WizardPages.SelectProject ? GetPage(currentPage) : GetBatchRunPage(batchGridWizardPageUpdated);
+            var warnings = await page.ProcessIncompleteBatchRunState(this.wizardData, projectDataIndexUpdated, warningHandler);
             if (warningHandler != null)
             {
                 // Warnings already accepted in an earlier grid pass, matched by message and owner,
@@ -315,7 +315,7 @@ namespace SWAN.UI.Wizard
                         case WarningResult.Continue:
                             break;
                         case WarningResult.Cancel:
-                            // On Exit, no page is entered and BatchRunStepChanged is not raised,
+                            // On Cancel, no page is entered and BatchRunStepChanged is not raised,
                             // so the grid stays on the current step.
                             return false;
                     }

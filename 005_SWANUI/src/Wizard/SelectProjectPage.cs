@@ -283,14 +283,14 @@ namespace SWAN.UI.Wizard
                     {
                         // The comparison goes by index, so the same pairs in a different order
                         // count as incompatible.
-                        var mta = focusDataManager.ModificationsApplied.ToList();
+                        var appliedModifications = focusDataManager.ModificationsApplied.ToList();
 
                         for (int i = 0; i < projectData.PlannedModifications.Count; i++)
                         {
-                            AppliedModifications am = mta[i];
+                            AppliedModifications appliedModification = appliedModifications[i];
 
-                            if ((projectData.PlannedModifications[i].ScenarioName != am.ScenarioName) ||
-                                     (projectData.PlannedModifications[i].WaterbodyName != am.WaterbodyName))
+                            if ((projectData.PlannedModifications[i].ScenarioName != appliedModification.ScenarioName) ||
+                                     (projectData.PlannedModifications[i].WaterbodyName != appliedModification.WaterbodyName))
                             {
                                 result = false;
                                 reason = "the list of distinct scenario / water body combinations is different.";

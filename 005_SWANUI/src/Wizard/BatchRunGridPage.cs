@@ -219,12 +219,12 @@ public class BatchRunGridPage : WizardPage
         StringBuilder errors = new();
         foreach (KeyValuePair<string, List<string>> kvp in projects)
         {
-            List<string> users = kvp.Value;
-            if (users.Count > 1)
+            List<string> projectNumbers = kvp.Value;
+            if (projectNumbers.Count > 1)
             {
                 // Each entry is appended with no separator. For example, projects 1 and 3 sharing
                 // path P give "Project nos.: 1, 3: P".
-                errors.Append("Project nos.: " + string.Join(", ", users.ToArray()) + ": " + kvp.Key);
+                errors.Append("Project nos.: " + string.Join(", ", projectNumbers.ToArray()) + ": " + kvp.Key);
             }
         }
 

@@ -6,7 +6,7 @@ namespace SWAN.UI.Wizard
 {
     /// <summary>
     /// Turns a StepFourWarning into a modal task dialog on the owner form and maps the chosen
-    /// button to Continue or Exit.
+    /// button to Continue or Cancel.
     /// </summary>
     public class WarningHandler : IStepFourWarningHandler
     {
@@ -51,7 +51,7 @@ namespace SWAN.UI.Wizard
         {
             TaskDialogButton response = UIHelper.ShowWarningMessage(owner, message, buttons);
             // OK is the only button when cancel is not allowed, so that path always continues;
-            // closing the dialog any other way yields Exit.
+            // closing the dialog any other way yields Cancel.
             return (response == TaskDialogButton.Yes || response == TaskDialogButton.OK) ? WarningResult.Continue : WarningResult.Cancel;
         }
     }

@@ -84,7 +84,7 @@ namespace SWAN.UI.Wizard
                 // Validation only happens when moving forward (NEXT)
                 if (direction == WizardDirections.Next)
                 {
-                    // An Exit choice in WarnImmediately throws FOCUSException from here. That
+                    // A Cancel choice in WarnImmediately throws FOCUSException from here. That
                     // skips PostProcess and leaves the stored handler set.
                     this.Validate(wizardData);
                 }
@@ -132,7 +132,7 @@ namespace SWAN.UI.Wizard
         }
 
         /// <summary>
-        /// Prompts the user at once. Exit is signalled by throwing FOCUSException with exitText.
+        /// Prompts the user at once. Cancel is signalled by throwing FOCUSException with exitText.
         /// Without a handler, the warning is dropped and processing continues.
         /// </summary>
         protected void WarnImmediately(StepFourWarning warning, string exitText, bool allowCancel)

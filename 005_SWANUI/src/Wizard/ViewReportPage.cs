@@ -3,7 +3,7 @@ using Swan.ProcessingEngine.Parameters;
 namespace SWAN.UI.Wizard
 {
     /// <summary>
-    /// Shown in every mode except verbose Step 3+4.
+    /// Shown in every mode except the batch run.
     /// </summary>
     public class ViewReportPage : WizardPage
     {

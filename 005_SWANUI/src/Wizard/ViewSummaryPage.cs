@@ -3,7 +3,7 @@ using Swan.ProcessingEngine.Parameters;
 namespace SWAN.UI.Wizard
 {
     /// <summary>
-    /// Shown only in Step 3+4 and Step 4 modes; verbose mode skips it.
+    /// Shown only in Step 3+4 and Step 4 modes; the batch run skips it.
     /// </summary>
     public class ViewSummaryPage : WizardPage
     {

@@ -6,15 +6,15 @@ namespace SWAN.UI.Wizard;
 public enum WizardPages
 {
     /// <summary>
-    /// The select_ mode
+    /// The select mode
     /// </summary>
     SelectMode = 0,
     /// <summary>
-    /// The select_ project
+    /// The select project
     /// </summary>
     SelectProject = 1,
     /// <summary>
-    /// The select_ mitigations
+    /// The select mitigations
     /// </summary>
     SelectMitigations = 2,
     /// <summary>

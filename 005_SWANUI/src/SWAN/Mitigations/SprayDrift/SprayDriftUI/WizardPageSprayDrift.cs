@@ -43,7 +43,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
     /// <summary>
     /// Vegetative Vertical Strip Width modification width, to display a message if it is different from the input given by the user
     /// </summary>
-    float? vsfModWidth;
+    float? vfsModWidth;
 
     /// <summary>
     /// Valid modifcations for the Vegetative Vertical Strip
@@ -95,7 +95,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
     protected override void UIThreadUpdateProjectDataFromControl(WizardData wizardData, int projectDataIndex)
     {
         var projectData = wizardData.ProjectDataList[projectDataIndex];
-        vsfModWidth = projectData.RunoffData.StripBufferWidth;
+        vfsModWidth = projectData.RunoffData.StripBufferWidth;
         reductionMode = projectData.RunoffData.ReductionMode;
         // The warning may always be asked again (alwaysAsk), as in every tool mode.
         identity = new Identity(projectData, true);
@@ -183,12 +183,12 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         // Otherwise the width warning is suppressed through a null width and RunOffMode.None.
         if(projectData.ApplyRunoffModification)
         {
-            vsfModWidth = projectData.RunoffData.StripBufferWidth;
+            vfsModWidth = projectData.RunoffData.StripBufferWidth;
             reductionMode = projectData.RunoffData.ReductionMode;
         }
         else
         {
-            vsfModWidth = null;
+            vfsModWidth = null;
             reductionMode = RunOffMode.None;
         }
 
@@ -281,7 +281,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
 
         chkStreamUpstream.Checked = false;
 
-        vsfModWidth = null;
+        vfsModWidth = null;
 
         identity = null;
     }
@@ -360,7 +360,7 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
         }
         else
         {
-            // Leaving every option unchecked is rejected, so Undefined is not written through the
+            // Leaving every option unchecked is rejected, so Unknown is not written through the
             // normal path.
             throw new FOCUSException("Please select an option");
         }
@@ -408,11 +408,11 @@ public partial class WizardPageSprayDrift : WizardPageControlBase
             // GuardedNotificationMessage decides whether this identity and width may still be
             // warned about, so the same warning is not repeated endlessly.
             if (GuardedNotificationMessage.CanAskMessage(identity, selectedBufferWidth) &&
-                vsfModWidth.HasValue && selectedBufferWidth != vsfModWidth)
+                vfsModWidth.HasValue && selectedBufferWidth != vfsModWidth)
             {
                 var td = new TaskDialogPage()
                 {
-                    Text = $"Warning: The value for the buffer width ({selectedBufferWidth}m) does not match the run-off strip buffer width ({vsfModWidth}m).",
+                    Text = $"Warning: The value for the buffer width ({selectedBufferWidth}m) does not match the run-off strip buffer width ({vfsModWidth}m).",
                     Caption = ApplicationWideConstants.ApplicationName,
                     Buttons = { TaskDialogButton.OK },
                     Icon = TaskDialogIcon.Warning,

@@ -9,7 +9,7 @@ namespace Swan.ProcessingEngine.DAVModification;
 /// <summary>
 /// Class for configuring PRZM or MACRO flux values in accordance
 /// with the dry deposition rates.
-/// DAV stands for Dampfausbreitung (gas propagation), as defined by the GAP paper.
+/// DAV stands for dry deposition after volatilisation.
 /// DAV configuration files are always in English (culture-invariant).
 /// </summary>
 public class DAVModification
